@@ -1,0 +1,98 @@
+using System;
+using System.Text;
+
+public sealed class Account2
+{
+    public Account2()
+    {
+    }
+
+    public static string FormatTimestamp(DateTime input)
+    {
+        string year = input.ToString(StringTable.GetString(173585245));
+        string month = input.ToString(StringTable.GetString(173585226));
+        string day = input.ToString(StringTable.GetString(173585265));
+        string hour = input.ToString(StringTable.GetString(173585272));
+        string minute = input.ToString(StringTable.GetString(173585255));
+        string second = input.ToString(StringTable.GetString(173585262));
+        return year + StringTable.GetString(173585301) + month + StringTable.GetString(173585301) + day
+            + StringTable.GetString(173586953) + hour + StringTable.GetString(173585309) + minute
+            + StringTable.GetString(173585309) + second;
+    }
+
+    public static string FormatDate(DateTime input)
+    {
+        string year = input.ToString(StringTable.GetString(173585245));
+        string month = input.ToString(StringTable.GetString(173585226));
+        string day = input.ToString(StringTable.GetString(173585265));
+        return year + StringTable.GetString(173585301) + month + StringTable.GetString(173585301) + day;
+    }
+
+    public static bool IsValidFormat(string date)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(date, StringTable.GetString(173585285), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+    }
+
+    public static int CurrentYearMonth()
+    {
+        DateTime now = DateTime.Now;
+        return ((now.Year * 100) + DateTime.Now.Month);
+    }
+
+    public static int PreviousYearMonth()
+    {
+        DateTime now = DateTime.Now;
+        if (now.Month != 1)
+        {
+            DateTime time2 = DateTime.Now;
+            return (((time2.Year * 100) + DateTime.Now.Month) - 1);
+        }
+        return (((DateTime.Now.Year - 1) * 100) + 12);
+    }
+
+    public static int CurrentYear()
+    {
+        return DateTime.Now.Year;
+    }
+
+    public static int PreviousYear()
+    {
+        return (DateTime.Now.Year - 1);
+    }
+
+    public static int CurrentMonthDays()
+    {
+        DateTime now = DateTime.Now;
+        return GetDaysInMonth(now.Year, DateTime.Now.Month);
+    }
+
+    public static int PreviousMonthDays()
+    {
+        DateTime now = DateTime.Now;
+        int year = now.Month != 1 ? DateTime.Now.Year : DateTime.Now.Year - 1;
+        DateTime time2 = DateTime.Now;
+        int iMonth = time2.Month == 1 ? 12 : DateTime.Now.Month - 1;
+
+        return GetDaysInMonth(year, iMonth);
+    }
+
+    public static int GetDaysInMonth(int iYear, int iMonth)
+    {
+        return DateTime.DaysInMonth(iYear, iMonth);
+    }
+
+    public static DateTime StartOfWeek(DateTime dt)
+    {
+        int day = ((int)dt.DayOfWeek) - 1;
+        DateTime time = dt.AddDays((double)-day);
+        return time;
+    }
+
+    public static DateTime NextWeekStart(DateTime dt)
+    {
+        int day = ((int)dt.DayOfWeek) - 1;
+        DateTime time = dt.AddDays((double)-day);
+        DateTime time2 = time.AddDays(7.0);
+        return time2;
+    }
+}

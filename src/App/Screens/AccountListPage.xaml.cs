@@ -1,0 +1,79 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Phone.Controls;
+
+namespace App.Screens
+{
+    public sealed partial class AccountListPage : PhoneApplicationPage
+    {
+        public AccountListPage()
+        {
+            InitializeComponent();
+        }
+
+        private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
+        {
+            AccountList.ItemsSource = Account.GetBalances();
+        }
+
+        private void GoToCreate(object sender, EventArgs e)
+        {
+            NavigationService.Navigate(new Uri("/CreateSeriesTypePage.xaml", UriKind.Relative));
+        }
+
+        private void AccountList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (AccountList.SelectedItems.Count > 0)
+            {
+                Account favoriteSeries = (Account)AccountList.SelectedItems[0];
+
+                // The ADD_NEW_SERIES entry is a placeholder row, so selecting it does not
+                // navigate.
+                if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
+                {
+                    NavigationService.Navigate(new Uri("/SportsgamePlanPage.xaml?type=" + favoriteSeries.GetCode(), UriKind.Relative));
+                }
+            }
+        }
+
+        /// <summary>
+        /// An account still in use is refused with a toast and left in place.
+        /// </summary>
+        void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
+        {
+            var menuItem = sender as MenuItem;
+            Account item = (menuItem as FrameworkElement).DataContext as Account;
+            if (item.IsUse())
+            {
+                ToastNotifier.ShowToast(Result.ERROR_SERIES_TYPE_USING);
+                return;
+            }
+
+            item.Delete();
+            // After a delete the list is rebound from GetAll, not GetBalances as on load, so the
+            // two sources must show the same rows.
+            AccountList.ItemsSource = Account.GetAll();
+        }
+
+        void MenuItem_Click_Play(object sender, RoutedEventArgs e)
+        {
+            var menuItem = sender as MenuItem;
+            Account item = (menuItem as FrameworkElement).DataContext as Account;
+            NavigationService.Navigate(new Uri("/SportsgamePlanPage.xaml?type=" + item.GetCode(), UriKind.Relative));
+        }
+
+        /// <summary>
+        /// Marking the tap handled on the placeholder row keeps it from opening its context menu.
+        /// </summary>
+        private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
+        {
+            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account;
+
+            if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
+            {
+                e.Handled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,75 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Phone.Controls;
+
+namespace App.Screens
+{
+    public sealed partial class CategoryListPage : PhoneApplicationPage
+    {
+        public CategoryListPage()
+        {
+            InitializeComponent();
+        }
+
+        private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
+        {
+            // The list loads from GetBalances, but after a delete it is rebound from GetAll.
+            CategoryList.ItemsSource = Account3.GetBalances();
+        }
+
+        private void GoToCreate(object sender, EventArgs e)
+        {
+            NavigationService.Navigate(new Uri("/CreateSeriesPage.xaml", UriKind.Relative));
+        }
+
+        private void CategoryList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            if (CategoryList.SelectedItems.Count > 0)
+            {
+                Account3 favoriteSeries = (Account3)CategoryList.SelectedItems[0];
+
+                // The ADD_NEW_SERIES placeholder row is not navigable.
+                if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
+                {
+                    NavigationService.Navigate(new Uri("/PlayPage.xaml?type=" + favoriteSeries.GetCode(), UriKind.Relative));
+                }
+            }
+        }
+
+        void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
+        {
+            var menuItem = sender as MenuItem;
+            Account3 item = (menuItem as FrameworkElement).DataContext as Account3;
+            // A category with transactions is refused with a toast and left in place.
+            if (item.HasTransactions())
+            {
+                ToastNotifier.ShowToast(Result.ERROR_SERIES_USING);
+                return;
+            }
+
+            item.Delete();
+            CategoryList.ItemsSource = Account3.GetAll();
+        }
+
+        void MenuItem_Click_Play(object sender, RoutedEventArgs e)
+        {
+            var menuItem = sender as MenuItem;
+            Account3 item = (menuItem as FrameworkElement).DataContext as Account3;
+            NavigationService.Navigate(new Uri("/PlayPage.xaml?type=" + item.GetCode(), UriKind.Relative));
+        }
+
+        /// <summary>
+        /// Handling the tap on the placeholder row keeps its context menu from opening.
+        /// </summary>
+        private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
+        {
+            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account3;
+
+            if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
+            {
+                e.Handled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,169 @@
+namespace App.Screens
+{
+    using System;
+    using System.Windows;
+    using System.Windows.Controls;
+    using Microsoft.Phone.Controls;
+
+    public sealed partial class EntryEditPage : PhoneApplicationPage
+    {
+        /// <summary>
+        /// Either a category or a subcategory is added or edited, depending on the query string:
+        /// one key carries the item, another marks it as a subcategory.
+        /// </summary>
+        private bool isEdit;
+        private string itemCode = string.Empty;
+        private string groupCode = StringTable.Get(173582993);
+        private bool isChild = false;
+        private bool isFirstLoad = true;
+
+        public EntryEditPage()
+        {
+            this.InitializeComponent();
+        }
+
+        private void ModePivot_SelectionChanged(object e, SelectionChangedEventArgs a)
+        {
+        }
+
+        private void Page_Loaded(object e, RoutedEventArgs a)
+        {
+            // For a subcategory the item key is matched through FindByName, and for a category
+            // through FindByCode.
+            this.isChild = this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173581540));
+
+            if (this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173582751)))
+            {
+                // Loaded may fire again after returning from a picker page; this flag keeps the
+                // fields from being refilled over the user's edits.
+                if (isFirstLoad)
+                {
+                    isFirstLoad = false;
+                    itemCode = NavigationContext.QueryString[StringTable.Get(173582751)];
+
+                    Category2 item;
+                    if (this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173581540)))
+                    {
+                        // While editing, only the pivot for the item's own type stays, so
+                        // SelectedIndex cannot switch the type being saved.
+                        if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(0); }
+                        item = Category2.FindByName(itemCode);
+                        groupCode = item.GetCode2();
+                        this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+
+                        foreach (var item1 in this.OwnerPicker.Items)
+                        {
+                            // Preselects the parent by comparing the candidate's code with the
+                            // subcategory's parent code.
+                            if (((Category2)item1).GetCode() == item.GetParentCode())
+                            {
+                                this.OwnerPicker.SelectedItem = item1;
+                                break;
+                            }
+                        }
+
+                        this.MemberNameBox.Text = item.Name;
+                        this.MemberDescriptionBox.Text = item.Description;
+                    }
+                    else
+                    {
+                        if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(1); }
+                        item = Category2.FindByCode(itemCode);
+                        groupCode = item.GetCode2();
+                        this.NameBox.Text = item.Name;
+                        this.DescriptionBox.Text = item.Description;
+                        this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+                    }
+
+                    isEdit = true;
+                }
+            }
+            else
+            {
+                // Adding: the group comes from the query string, and dropping the second app bar
+                // button removes delete because nothing exists to delete yet.
+                groupCode = this.NavigationContext.QueryString[StringTable.Get(173583217)];
+                this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+                if (this.ApplicationBar.Buttons.Count > 1) { this.ApplicationBar.Buttons.RemoveAt(1); }
+            }
+        }
+
+        private void SaveButton_Click(object e, EventArgs a)
+        {
+            if (!this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173582751)))
+            {
+                // When adding, the visible pivot decides whether the new item is a category or a
+                // subcategory.
+                this.isChild = (this.ModePivot.SelectedIndex == 1);
+            }
+
+            Category2 item;
+            if (!this.isChild)
+            {
+                if (NameBox.Text.Length == 0) { ToastNotifier.ShowToast(StringTable.Get(173582726)); return; }
+
+                if (isEdit)
+                {
+                    item = Category2.FindByCode(itemCode);
+                }
+                else
+                {
+                    item = new Category2();
+                }
+                item.SetCode2(groupCode);
+                item.Name = this.NameBox.Text;
+                item.Description = this.DescriptionBox.Text;
+            }
+            else
+            {
+                if (MemberNameBox.Text.Length == 0) { ToastNotifier.ShowToast(StringTable.Get(173582726)); return; }
+
+                if (isEdit)
+                {
+                    item = Category2.FindByName(itemCode);
+                }
+                else
+                {
+                    item = new Category2();
+                }
+                var itemP = OwnerPicker.SelectedItem as Category2;
+                // A subcategory takes its group from the parent it is given, not from the page's
+                // groupCode.
+                item.SetCode2(itemP.GetCode2());
+                item.SetParentCode(itemP.GetCode());
+                item.Name = this.MemberNameBox.Text;
+                item.Description = this.MemberDescriptionBox.Text;
+            }
+
+            if (isEdit)
+            {
+                item.Update();
+            }
+            else
+            {
+                item.Insert();
+            }
+
+            NavigationService.GoBack();
+        }
+
+        private void DeleteButton_Click(object e, EventArgs a)
+        {
+            if (!this.isChild)
+            {
+                // Deleting is refused while the category still has children, checked through both
+                // the stored relation and the loaded Children list.
+                if (Category2.FindByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                if (Category2.FindByCode(itemCode).Children.Count > 0) { ToastNotifier.ShowToast(StringTable.Get(173582139)); return; }
+                Category2.FindByCode(itemCode).Delete();
+            }
+            else
+            {
+                if (Category2.FindByName(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                Category2.FindByName(itemCode).Delete();
+            }
+
+            this.NavigationService.GoBack();
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Phone.Controls;
+
+namespace App.Screens
+{
+    public sealed partial class ManageItemsPage : PhoneApplicationPage
+    {
+        public ManageItemsPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Content is reloaded on every navigation so changes made on other pages show on return.
+        /// </summary>
+        protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            LoadContent();
+        }
+
+        private void addButton_Click(object sender, EventArgs e)
+        {
+            ItemStore.AddUndefined();
+
+            LoadContent();
+        }
+
+        private void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
+        {
+            // Two separate confirmations must both be accepted before the item is deleted.
+            if (MessageBox.Show(Result.DIALOG_CONFIRM, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            {
+                return;
+            }
+
+            if (MessageBox.Show(Result.DIALOG_CONFIRM2, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            {
+                return;
+            }
+
+            var menuItem = sender as FrameworkElement;
+            StoredItem item = menuItem.DataContext as StoredItem;
+            // The list is not reloaded after a delete, unlike after a clear.
+            ItemStore.DeleteWallet(item.GetAccountId());
+            ToastNotifier.ShowToast(Result.OK_DELETE);
+        }
+
+        private void MenuItem_ClickClear(object sender, RoutedEventArgs e)
+        {
+            if (MessageBox.Show(Result.DIALOG_CONFIRM_CLEAR_AMOUNT, Result.DIALOG_CONFIRM_CLEAR_AMOUNT_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            {
+                return;
+            }
+
+            var menuItem = sender as FrameworkElement;
+            StoredItem item = menuItem.DataContext as StoredItem;
+            ItemStore.ClearFlow(item.GetAccountId());
+            ToastNotifier.ShowToast(Result.OK_CLEAR_FLOW);
+
+            LoadContent();
+        }
+
+        /// <summary>
+        /// An empty store shows the empty panel and leaves ItemsSource unchanged.
+        /// </summary>
+        void LoadContent()
+        {
+            if (ItemStore.WalletList().Count > 0)
+            {
+                ItemList.Visibility = Visibility.Visible;
+                EmptyPanel.Visibility = Visibility.Collapsed;
+                ItemList.ItemsSource = ItemStore.WalletList();
+            }
+            else
+            {
+                ItemList.Visibility = Visibility.Collapsed;
+                EmptyPanel.Visibility = Visibility.Visible;
+            }
+        }
+
+        /// <summary>
+        /// A tap opens the same context menu as a hold; the Parent check skips opening one already
+        /// shown.
+        /// </summary>
+        private void ItemPanel_Tap(object sender, System.Windows.Input.GestureEventArgs e)
+        {
+            UIElement item = sender as UIElement;
+            ContextMenu menu = ContextMenuService.GetContextMenu(item);
+            if (menu.Parent == null)
+            {
+                menu.IsOpen = true;
+            }
+        }
+    }
+}

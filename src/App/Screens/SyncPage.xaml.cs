@@ -1,0 +1,81 @@
+using Microsoft.Phone.Controls;
+using Microsoft.Phone.Shell;
+using System;
+using System.Windows;
+
+namespace App.Screens
+{
+    public sealed partial class SyncPage : PhoneApplicationPage
+    {
+        public SyncPage()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Read once when the page is created, so a logged-in user syncs on the first visit only.
+        /// </summary>
+        bool GoTolockPwdPage = AppSettings.Current().UserIsLogged();
+        protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
+        {
+            base.OnNavigatedTo(e);
+
+            // A sync also runs when another page set SP_SYNC_REQUESTED; the flag is removed so it
+            // fires once.
+            if (GoTolockPwdPage ||
+                (PhoneApplicationService.Current.State.ContainsKey(Result.SP_SYNC_REQUESTED)
+                && (bool)PhoneApplicationService.Current.State[Result.SP_SYNC_REQUESTED]))
+            {
+                GoTolockPwdPage = false;
+                PhoneApplicationService.Current.State.Remove(Result.SP_SYNC_REQUESTED);
+
+                GreateNewResult();
+            }
+        }
+
+        private void CreateResultTypeTapHandler(object sender, System.Windows.Input.GestureEventArgs e)
+        {
+            // Without a token or password the user is sent to MyPage instead of syncing.
+            if (AppSettings.Current().GetAuthToken() == string.Empty || AppSettings.Current().GetPassword() == string.Empty)
+            {
+                NavigationService.Navigate(new Uri("/MyPage.xaml", UriKind.Relative));
+                return;
+            }
+
+            GreateNewResult();
+        }
+
+        private void GreateNewResult()
+        {
+            // The same check is repeated because the automatic path in OnNavigatedTo reaches here
+            // without it; without credentials it returns silently.
+            if (AppSettings.Current().GetAuthToken() == string.Empty || AppSettings.Current().GetPassword() == string.Empty)
+            {
+                return;
+            }
+
+            ProgressOverlay.Show();
+
+            SyncJob job = new SyncJob();
+            // The EventHandler overload reports network failure and the ItemCallback overload
+            // shows the job's message; each hides the overlay.
+            job.AddListener(new EventHandler(GreateNewResult));
+            job.AddListener(new ItemCallback(GreateNewResult));
+
+            job.Start();
+        }
+
+        private void GreateNewResult(ItemInfo info)
+        {
+            ProgressOverlay.Hide();
+
+            ToastNotifier.ShowToast(info.GetMessage());
+        }
+
+        private void GreateNewResult(object sender, EventArgs e)
+        {
+            ProgressOverlay.Hide();
+            ToastNotifier.ShowToast(Result.ERROR_NETWORK);
+        }
+    }
+}

@@ -1,0 +1,129 @@
+using System.Text;
+using Newtonsoft.Json;
+using System.Data.SQLite;
+using System.Windows;
+using System.IO.IsolatedStorage;
+
+public sealed class AppSettings
+{
+    private static AppSettings _self;
+
+    private bool loggedIn;
+
+    private string _UserAccount;
+
+    private string _BranchCode;
+
+    private string _SessionId;
+
+    private string _LastSyncDate;
+
+    private string _LastBackupDate;
+
+    public void SetLoggedIn(bool value)
+    {
+        this.loggedIn = value;
+    }
+
+    public bool IsLoggedIn()
+    {
+        return this.loggedIn;
+    }
+
+    public void SetUserAccount(string value)
+    {
+        this._UserAccount = value;
+    }
+
+    public string GetUserAccount()
+    {
+        return this._UserAccount;
+    }
+
+    public void SetBranchCode(string value)
+    {
+        this._BranchCode = value;
+    }
+
+    public string GetBranchCode()
+    {
+        return this._BranchCode;
+    }
+
+    public void SetSessionId(string value)
+    {
+        this._SessionId = value;
+    }
+
+    public string GetSessionId()
+    {
+        return this._SessionId;
+    }
+
+    public void SetLastSyncDate(string value)
+    {
+        this._LastSyncDate = value;
+    }
+
+    public string GetLastSyncDate()
+    {
+        return this._LastSyncDate;
+    }
+
+    public void SetLastBackupDate(string value)
+    {
+        this._LastBackupDate = value;
+    }
+
+    public string GetLastBackupDate()
+    {
+        return this._LastBackupDate;
+    }
+
+    private AppSettings()
+    {
+    }
+
+    public static AppSettings Instance()
+    {
+        if (_self == null)
+        {
+            _self = Load();
+        }
+        return _self;
+    }
+
+    public static AppSettings Load()
+    {
+        var config = new AppSettings();
+        config.SetLoggedIn(GetValue<bool>(StringTable.GetString(173588305), false));
+        config.SetUserAccount(GetValue<string>(StringTable.GetString(173588298), string.Empty));
+        config.SetBranchCode(GetValue<string>(StringTable.GetString(173588351), string.Empty));
+        config.SetSessionId(GetValue<string>(StringTable.GetString(173588332), string.Empty));
+        config.SetLastSyncDate(GetValue<string>(StringTable.GetString(173588383), string.Empty));
+        config.SetLastBackupDate(GetValue<string>(StringTable.GetString(173588360), string.Empty));
+        return config;
+    }
+
+    static T GetValue<T>(string key, T defaultValue)
+    {
+        T value;
+        if (!IsolatedStorageSettings.ApplicationSettings.TryGetValue(key, out value))
+        {
+            value = defaultValue;
+        }
+        return value;
+    }
+
+    public void Save()
+    {
+        var config = IsolatedStorageSettings.ApplicationSettings;
+        config[StringTable.GetString(173588305)] = this.IsLoggedIn();
+        config[StringTable.GetString(173588298)] = this.GetUserAccount();
+        config[StringTable.GetString(173588351)] = this.GetBranchCode();
+        config[StringTable.GetString(173588332)] = this.GetSessionId();
+        config[StringTable.GetString(173588383)] = this.GetLastSyncDate();
+        config[StringTable.GetString(173588360)] = this.GetLastBackupDate();
+        config.Save();
+    }
+}

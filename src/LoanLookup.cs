@@ -1,0 +1,51 @@
+using System.Collections.Generic;
+using System.Text;
+
+static partial class LoanLookup
+{
+    static LoanLookup()
+    {
+        ExpenseKinds.Add(StringTable.GetString(173582075), StringTable.GetString(173582048));
+        ExpenseKinds.Add(StringTable.GetString(173582061), StringTable.GetString(173586714));
+        ExpenseKinds.Add(StringTable.GetString(173586693), StringTable.GetString(173586736));
+        ExpenseKinds.Add(StringTable.GetString(173586723), StringTable.GetString(173586735));
+        ExpenseKinds.Add(StringTable.GetString(173586772), StringTable.GetString(173586753));
+        ExpenseKinds.Add(StringTable.GetString(173586766), StringTable.GetString(173586810));
+
+        IncomeKinds.Add(StringTable.GetString(173583018), StringTable.GetString(173586791));
+        IncomeKinds.Add(StringTable.GetString(173582993), StringTable.GetString(173586796));
+
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173582993), StringTable.GetString(173586796)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173583018), StringTable.GetString(173586791)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584310), StringTable.GetString(173581331)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584300), StringTable.GetString(173586841)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584345), StringTable.GetString(173586822)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584324), StringTable.GetString(173586867)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584375), StringTable.GetString(173586872)));
+
+        LoanKinds.Add(StringTable.GetString(173584300), StringTable.GetString(173586841));
+        LoanKinds.Add(StringTable.GetString(173584345), StringTable.GetString(173586822));
+        LoanKinds.Add(StringTable.GetString(173584324), StringTable.GetString(173586867));
+        LoanKinds.Add(StringTable.GetString(173584375), StringTable.GetString(173586872));
+    }
+
+    private static Dictionary<string, string> ExpenseKinds = new Dictionary<string, string>();
+
+    private static Dictionary<string, string> IncomeKinds = new Dictionary<string, string>();
+
+    public static List<KeyValuePair<string, string>> BillKind
+    {
+        get { return _list; }
+        set { _list = value; }
+    }
+
+    private static List<KeyValuePair<string, string>> _list = new List<KeyValuePair<string, string>>();
+
+    static Dictionary<string, string> LoanKinds = new Dictionary<string, string>();
+
+    public static Dictionary<string, string> LoanKind
+    {
+        get { return LoanKinds; }
+        set { LoanKinds = value; }
+    }
+}

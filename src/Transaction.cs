@@ -1,0 +1,681 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.Text.RegularExpressions;
+
+public sealed class Transaction
+{
+    // 筛选条件
+    private static string isFilter;
+
+    // 账单ID
+    private string id;
+
+    // 金额
+    private double amount;
+
+    // 周期
+    private string recurrenceText;
+
+    // 周期缓存
+    private Category2 recurrence;
+
+    // 计划
+    private string scheduleText;
+
+    // 计划缓存
+    private Category2 schedule;
+
+    // 付款账户
+    private string payerText;
+
+    // 付款账户缓存
+    private Account3 payer;
+
+    // 收款账户
+    private string payeeText;
+
+    // 收款账户缓存
+    private Account3 payee;
+
+    // 分类
+    private string categoryText;
+
+    // 分类缓存
+    private Category category;
+
+    // 标签
+    private string labelText;
+
+    // 标签缓存
+    private Account label;
+
+    // 账单类型
+    private TransactionKind type;
+
+    // 备注
+    private string memo;
+
+    // 账单说明
+    private string description;
+
+    // 账单时间
+    private DateTime date;
+
+    // 排序
+    private int sortOrder;
+
+    static private List<Transaction> all = null;
+
+    public string GetId()
+    {
+        return id;
+    }
+
+    public void SetId(string id)
+    {
+        this.id = id;
+    }
+
+    public double Amount
+    {
+        get
+        {
+            return amount;
+        }
+
+        set
+        {
+            if (this.type == TransactionKind.Expense || this.type == TransactionKind.Transfer || this.type == TransactionKind.Lend || this.type == TransactionKind.Repay)
+            {
+                amount = -Math.Abs(Math.Round(value,2));
+            }
+            else
+            {
+                amount = Math.Abs(Math.Round(value,2));
+            }
+        }
+    }
+
+    public void SetMemo(string memo)
+    {
+        this.memo = memo;
+    }
+
+    public string GetMemo()
+    {
+        return memo;
+    }
+
+    public string Description
+    {
+        get
+        {
+            return description;
+        }
+
+        set
+        {
+            this.description = value;
+        }
+    }
+
+    public DateTime Date
+    {
+        get
+        {
+            return date;
+        }
+        set
+        {
+            this.date = value;
+        }
+    }
+
+    public void SetSortOrder(int sortOrder)
+    {
+        this.sortOrder = sortOrder;
+    }
+
+    public int GetSortOrder()
+    {
+        return this.sortOrder;
+    }
+
+    public string GetRecurrenceText()
+    {
+        return recurrenceText;
+    }
+
+    public void SetRecurrenceText(string text)
+    {
+        // 被修改的时候，清空对象，等待重新获取
+        this.recurrence = null;
+        this.recurrenceText = text;
+    }
+
+    public Category2 GetRecurrence()
+    {
+        if (String.IsNullOrEmpty(this.recurrenceText))
+        {
+            return null;
+        }
+
+        if (this.recurrence == null)
+        {
+            this.recurrence = Category2.FindByCode(this.recurrenceText);
+        }
+
+        return this.recurrence;
+    }
+
+    public void SetRecurrence(Category2 recurrence)
+    {
+        this.recurrence = recurrence;
+        this.recurrenceText = recurrence == null ? null : recurrence.GetCode();
+    }
+
+    public string GetScheduleText()
+    {
+        return scheduleText;
+    }
+
+    public void SetScheduleText(string text)
+    {
+        // 被修改的时候，清空对象，等待重新获取
+        this.schedule = null;
+        this.scheduleText = text;
+    }
+
+    public Category2 GetSchedule()
+    {
+        if (String.IsNullOrEmpty(this.scheduleText))
+        {
+            return null;
+        }
+
+        if (this.schedule == null)
+        {
+            this.schedule = Category2.FindByName(this.scheduleText);
+        }
+
+        return this.schedule;
+    }
+
+    public void SetSchedule(Category2 schedule)
+    {
+        this.schedule = schedule;
+        this.scheduleText = schedule == null ? null : schedule.GetCode();
+    }
+
+    public string GetPayerText()
+    {
+        return payerText;
+    }
+
+    public void SetPayerText(string text)
+    {
+        // 账户被修改的时候，清空对象，等待重新获取
+        this.payer = null;
+        this.payerText = text;
+    }
+
+    public Account3 GetPayer()
+    {
+        if (String.IsNullOrEmpty(this.payerText))
+        {
+            return null;
+        }
+
+        if (this.payer == null)
+        {
+            this.payer = Account3.FindByName(this.payerText);
+        }
+
+        return this.payer;
+    }
+
+    public void SetPayer(Account3 account)
+    {
+        this.payer = account;
+        this.payerText = account == null ? null : account.GetCode();
+    }
+
+    public string GetPayeeText()
+    {
+        return payeeText;
+    }
+
+    public void SetPayeeText(string text)
+    {
+        // 账户被修改的时候，清空对象，等待重新获取
+        this.payee = null;
+        this.payeeText = text;
+    }
+
+    public Account3 GetPayee()
+    {
+        if (String.IsNullOrEmpty(this.payeeText))
+        {
+            return null;
+        }
+
+        if (this.payee == null)
+        {
+            this.payee = Account3.FindByName(this.payeeText);
+        }
+
+        return this.payee;
+    }
+
+    public void SetPayee(Account3 account)
+    {
+        this.payee = account;
+        this.payeeText = account == null ? null : account.GetCode();
+    }
+
+    public string GetCategoryText()
+    {
+        return categoryText;
+    }
+
+    public void SetCategoryText(string text)
+    {
+        // 分类被修改的时候，清空对象，等待重新获取
+        this.category = null;
+        this.categoryText = text;
+    }
+
+    public Category GetCategory()
+    {
+        if (String.IsNullOrEmpty(this.categoryText))
+        {
+            return null;
+        }
+
+        if (this.category == null)
+        {
+            this.category = Category.go(this.categoryText);
+        }
+
+        return this.category;
+    }
+
+    public void SetCategory(Category category)
+    {
+        this.category = category;
+        this.categoryText = category == null ? null : category.GetCode();
+    }
+
+    public string GetLabelText()
+    {
+        return labelText;
+    }
+
+    public void SetLabelText(string text)
+    {
+        // 标签被修改的时候，清空对象，等待重新获取
+        this.label = null;
+        this.labelText = text;
+    }
+
+    public Account GetLabel()
+    {
+        if (String.IsNullOrEmpty(this.labelText))
+        {
+            return null;
+        }
+
+        if (this.label == null)
+        {
+            this.label = Account.ha(this.labelText);
+        }
+
+        return this.label;
+    }
+
+    public void SetLabel(Account label)
+    {
+        this.label = label;
+        this.labelText = label == null ? null : label.GetCode();
+    }
+
+    public new TransactionKind GetType()
+    {
+        return type;
+    }
+
+    public void SetType(TransactionKind type)
+    {
+        this.type = type;
+        if (this.type == TransactionKind.Expense || this.type == TransactionKind.Transfer || this.type == TransactionKind.Lend || this.type == TransactionKind.Repay)
+        {
+            this.amount = -Math.Abs(this.amount);
+        }
+        else
+        {
+            this.amount = Math.Abs(this.amount);
+        }
+    }
+
+    /// <summary>
+    /// 保存账单
+    /// </summary>
+    public void Insert()
+    {
+        string memo = this.GetMemo().Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        int month = this.Date.Year * 100 + this.Date.Month;
+
+        object[] objects = new object[]{
+            StringTable.hn(173572769),
+            Guid.NewGuid().ToString(), StringTable.hn(173572633),
+            this.Amount, StringTable.hn(173572608),
+            memo, StringTable.hn(173575536),
+            this.recurrenceText, StringTable.hn(173575536),
+            this.scheduleText, StringTable.hn(173575536),
+            this.payerText, StringTable.hn(173575536),
+            this.payeeText, StringTable.hn(173575536),
+            this.GetLabelText(), StringTable.hn(173575536),
+            this.GetCategoryText(), StringTable.hn(173575536),
+            description, StringTable.hn(173575536),
+            this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173572633),
+            month, StringTable.hn(173572608),
+            this.type.ToString().ToLower(),
+            StringTable.hn(173575550)
+        };
+
+        string sql = String.Concat(objects);
+        Database.ExecuteNonQuery2(sql);
+        all = null;
+    }
+
+    public void Delete()
+    {
+        string sql = StringTable.hn(173573468) + this.id + StringTable.hn(173581130);
+        Database.ExecuteNonQuery2(sql);
+        all = null;
+    }
+
+    public void Update()
+    {
+        string memo = this.GetMemo().Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        int month = this.Date.Year * 100 + this.Date.Month;
+
+        object[] objects = new object[]{
+            StringTable.hn(173573478), this.Amount, StringTable.hn(173573508), memo, StringTable.hn(173573563), this.recurrenceText, StringTable.hn(173573549), this.scheduleText, StringTable.hn(173573579), this.payerText, StringTable.hn(173573630), this.payeeText, StringTable.hn(173573142), description, StringTable.hn(173573135), this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173573176), month, StringTable.hn(173573161), this.type.ToString().ToLower(), StringTable.hn(173573211), this.GetLabelText(), StringTable.hn(173573197), this.GetCategoryText(), StringTable.hn(173573217), this.id, StringTable.hn(173581130)
+        };
+
+        string sql = String.Concat(objects);
+        Database.ExecuteNonQuery2(sql);
+        all = null;
+    }
+
+    // ------------ 静态方法区块 ------------
+
+    /// <summary>
+    /// 获取所有账单
+    /// </summary>
+    /// <returns>账单的列表</returns>
+    static public List<Transaction> LoadAll()
+    {
+        return LoadFiltered(string.Empty);
+    }
+
+    /// <summary>
+    /// 获取所有账单集合
+    /// </summary>
+    /// <returns>所有账单集合</returns>
+    static public List<DailyBills> GroupByDate(string filter)
+    {
+        List<DailyBills> billByDateList = new List<DailyBills>();
+
+        List<Transaction> bills = LoadFiltered(filter);
+
+        DateTime lastDate = DateTime.MinValue;
+
+        // 将数据按订单日期，分组出一个账单日期对象的列表
+        foreach (Transaction bill in bills)
+        {
+            if (bill.Date != lastDate)
+            {
+                lastDate = bill.Date;
+                DailyBills billByDate = new DailyBills();
+                billByDate.Date = bill.Date;
+                billByDate.BillList = (from b in bills where b.Date == billByDate.Date select b).ToList();
+                billByDateList.Add(billByDate);
+            }
+        }
+        return billByDateList;
+    }
+
+    /// <summary>
+    /// 获取所有账单
+    /// </summary>
+    /// <returns>账单的列表</returns>
+    static public List<Transaction> LoadFiltered(string filter)
+    {
+        if (Transaction.isFilter == null || Transaction.isFilter != filter)
+        {
+            all = null;
+            Transaction.isFilter = filter;
+        }
+
+        if (all == null)
+        {
+            if (!string.IsNullOrEmpty(filter))
+            {
+                filter = StringTable.hn(173587579) + filter;
+            }
+
+            List<Transaction> result = new List<Transaction>();
+
+            string sql = StringTable.hn(173573268) + filter + StringTable.hn(173573894);
+
+            SQLiteDataReader sqliteDataReader = Database.ExecuteReader(sql);
+
+            while (sqliteDataReader.Read())
+            {
+                result.Add(FromReader(sqliteDataReader));
+            }
+
+            sqliteDataReader.Close();
+
+            all = result;
+        }
+
+        return all;
+    }
+
+    static public Dictionary<string, double> GetTotals(string filter)
+    {
+        return GetTotalsByFilter(filter, string.Empty);
+    }
+
+    static public Dictionary<string, double> GetTotalsByFilter(string filter, string filterByType)
+    {
+        Dictionary<string, double> result = new Dictionary<string, double>();
+
+        result[StringTable.hn(173582993)] = 0;
+        result[StringTable.hn(173583018)] = 0;
+        result[StringTable.hn(173573970)] = 0;
+        result[StringTable.hn(173573953)] = 0;
+        result[StringTable.hn(173574007)] = 0;
+        result[StringTable.hn(173584345)] = 0;
+        result[StringTable.hn(173584300)] = 0;
+        result[StringTable.hn(173584324)] = 0;
+        result[StringTable.hn(173584375)] = 0;
+
+        string where = string.Empty;
+        if (!string.IsNullOrEmpty(filter))
+        {
+            where = StringTable.hn(173573985) + filter;
+        }
+
+        if (!string.IsNullOrEmpty(filterByType))
+        {
+            where = StringTable.hn(173580940) + filterByType;
+        }
+
+        if (where.Length > 0)
+        {
+            where += StringTable.hn(173575396);
+        }
+
+        string sql = StringTable.hn(173574034) + where + StringTable.hn(173574054);
+
+        SQLiteDataReader reader = Database.ExecuteReader(sql);
+
+        while (reader.Read())
+        {
+            result[(reader.GetString(0)).ToLower()] = Math.Round(reader.GetDouble(1), 2);
+        }
+
+        reader.Close();
+
+        result[StringTable.hn(173574007)] = Math.Round(result[StringTable.hn(173582993)] + result[StringTable.hn(173583018)] + result[StringTable.hn(173584345)] + result[StringTable.hn(173584300)] + result[StringTable.hn(173584324)] + result[StringTable.hn(173584375)], 2);
+
+        Regex regex = new Regex(StringTable.hn(173574105));
+
+        if (regex.IsMatch(where))
+        {
+            string accountId = regex.Match(where).Groups[1].Value;
+            sql = StringTable.hn(173574128) + where + StringTable.hn(173573644);
+            reader = Database.ExecuteReader(sql);
+            while (reader.Read())
+            {
+                if (reader.GetString(0) == accountId)
+                {
+                    result[StringTable.hn(173573953)] += reader.GetDouble(2);
+                }
+                else if (reader.GetString(1) == accountId)
+                {
+                    result[StringTable.hn(173573970)] += -reader.GetDouble(2);
+                }
+            }
+            reader.Close();
+            result[StringTable.hn(173574007)] += result[StringTable.hn(173573953)] + result[StringTable.hn(173573970)];
+        }
+        else
+        {
+            result.Remove(StringTable.hn(173573970));
+            result.Remove(StringTable.hn(173573953));
+        }
+        return result;
+    }
+
+    static public List<string> ListNames()
+    {
+        List<string> result = new List<string>();
+
+        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(StringTable.hn(173573678));
+
+        while (sqliteDataReader.Read())
+        {
+            result.Add(sqliteDataReader.GetString(0));
+        }
+
+        sqliteDataReader.Close();
+
+        return result;
+    }
+
+    static public Transaction FindById(string id)
+    {
+        List<Transaction> bills = LoadAll();
+        return (from b in bills where b.GetId() == id select b).First();
+    }
+
+    static public Transaction FromReader(SQLiteDataReader reader)
+    {
+        Transaction bill = new Transaction();
+        bill.SetId((String)reader[StringTable.hn(173582751)]);
+        bill.SetMemo((String)reader[StringTable.hn(173573780)]);
+        bill.Description = (String)reader[StringTable.hn(173572742)];
+        try
+        {
+            bill.Date = (DateTime)reader[StringTable.hn(173587457)];
+        }
+        catch
+        {
+            bill.Date = DateTime.MaxValue;
+        }
+        bill.SetRecurrenceText((String)reader[StringTable.hn(173587934)]);
+        bill.SetScheduleText((String)reader[StringTable.hn(173573760)]);
+        bill.SetPayerText((String)reader[StringTable.hn(173587916)]);
+        bill.SetPayeeText((String)reader[StringTable.hn(173572963)]);
+        bill.SetLabelText((String)reader[StringTable.hn(173587475)]);
+        bill.SetCategoryText((String)reader[StringTable.hn(173587939)]);
+
+        String init = (String)reader[StringTable.hn(173583217)];
+        if (init == StringTable.hn(173582993))
+        {
+            bill.type = TransactionKind.Expense;
+        }
+        else if (init == StringTable.hn(173583018))
+        {
+            bill.type = TransactionKind.Income;
+        }
+        else if (init == StringTable.hn(173584310))
+        {
+            bill.type = TransactionKind.Transfer;
+        }
+        else if (init == StringTable.hn(173584300))
+        {
+            bill.type = TransactionKind.Lend;
+        }
+        else if (init == StringTable.hn(173584345))
+        {
+            bill.type = TransactionKind.Borrow;
+        }
+        else if (init == StringTable.hn(173584375))
+        {
+            bill.type = TransactionKind.Repay;
+        }
+        else if (init == StringTable.hn(173584324))
+        {
+            bill.type = TransactionKind.Refund;
+        }
+
+        bill.Amount = (double)reader[StringTable.hn(173585671)];
+
+        return bill;
+    }
+
+    static public List<int> LoadMonths()
+    {
+        List<int> result = new List<int>();
+
+        SQLiteDataReader reader = Database.ExecuteReader(StringTable.hn(173573818));
+
+        while (reader.Read())
+        {
+            result.Add((int)reader.GetInt64(0));
+        }
+        reader.Close();
+
+        return result;
+    }
+
+    static public List<int> LoadYears()
+    {
+        List<int> result = new List<int>();
+        List<int> allMonth = LoadMonths();
+        foreach (int month in allMonth)
+        {
+            int year = month / 100;
+            if (!result.Contains(year))
+            {
+                result.Add(year);
+            }
+        }
+        return result;
+    }
+
+    static public void ResetCache()
+    {
+        all = null;
+    }
+}
