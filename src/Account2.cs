@@ -33,6 +33,32 @@ public sealed class Account2
         return System.Text.RegularExpressions.Regex.IsMatch(date, StringTable.GetString(173585285), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
     }
 
+    public static bool IsValidPhone(string phone)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(phone, @"^1\d{10}$");
+    }
+
+    public static bool IsEmail(string email)
+    {
+        return System.Text.RegularExpressions.Regex.IsMatch(email, @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
+    }
+
+    /// <summary>
+    /// 支出分类数量
+    /// </summary>
+    public static int SpendCount()
+    {
+        return Category2.FilterByCode(StringTable.hn(173582993)).Count;
+    }
+
+    /// <summary>
+    /// 收入分类数量
+    /// </summary>
+    public static int IncomeCount()
+    {
+        return Category2.FilterByCode(StringTable.hn(173583018)).Count;
+    }
+
     public static int CurrentYearMonth()
     {
         DateTime now = DateTime.Now;

@@ -20,6 +20,10 @@ public sealed class AppSettings
 
     private string _LastBackupDate;
 
+    private string _CurPwd;
+
+    private string _Phone;
+
     public void SetLoggedIn(bool value)
     {
         this.loggedIn = value;
@@ -80,6 +84,32 @@ public sealed class AppSettings
         return this._LastBackupDate;
     }
 
+    /// <summary>
+    /// 本地锁密码; empty means no lock.
+    /// </summary>
+    public void SetCurPwd(string value)
+    {
+        this._CurPwd = value;
+    }
+
+    public string GetCurPwd()
+    {
+        return this._CurPwd;
+    }
+
+    /// <summary>
+    /// 反馈手机号
+    /// </summary>
+    public void Phone(string value)
+    {
+        this._Phone = value;
+    }
+
+    public string Phone()
+    {
+        return this._Phone;
+    }
+
     private AppSettings()
     {
     }
@@ -102,6 +132,8 @@ public sealed class AppSettings
         config.SetSessionId(GetValue<string>(StringTable.GetString(173588332), string.Empty));
         config.SetLastSyncDate(GetValue<string>(StringTable.GetString(173588383), string.Empty));
         config.SetLastBackupDate(GetValue<string>(StringTable.GetString(173588360), string.Empty));
+        config.SetCurPwd(GetValue<string>("LockPassword", string.Empty));
+        config.Phone(GetValue<string>("Phone", string.Empty));
         return config;
     }
 
@@ -124,6 +156,8 @@ public sealed class AppSettings
         config[StringTable.GetString(173588332)] = this.GetSessionId();
         config[StringTable.GetString(173588383)] = this.GetLastSyncDate();
         config[StringTable.GetString(173588360)] = this.GetLastBackupDate();
+        config["LockPassword"] = this.GetCurPwd();
+        config["Phone"] = this.Phone();
         config.Save();
     }
 }

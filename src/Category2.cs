@@ -176,7 +176,7 @@ public sealed class Category2 : ReportItem
         // Searches only the list GetRootItems returns, so entries held only as children are not
         // found here.
         List<Category2> list = GetRootItems();
-        var query = list.Where(o => o.GetCode2() == code);
+        var query = list.Where(o => o.GetCode() == code);
         if (query.Count() > 0)
         {
             return query.First();
@@ -188,15 +188,15 @@ public sealed class Category2 : ReportItem
     }
 
     /// <summary>
-    /// 按名称查询对象
+    /// 按代码查询子分类
     /// </summary>
-    /// <param name="name">名称</param>
+    /// <param name="name">分类代码</param>
     /// <returns>对象</returns>
     public static Category2 FindByName(string name)
     {
-        // Searches the flat list of all rows; with duplicate names the first match wins.
+        // Callers pass a row's code; the flat list holds the child rows, so only a child is found.
         List<Category2> list = GetAllItems();
-        var query = list.Where(o => o.Name == name);
+        var query = list.Where(o => o.GetCode() == name);
         if (query.Count() > 0)
         {
             return query.First();
@@ -223,8 +223,6 @@ public sealed class Category2 : ReportItem
             {
                 list.Add(ReadTree(reader));
             }
-            // The reader was opened with CloseConnection, so closing it also closes the shared
-            // connection.
             reader.Close();
 
             _fundList = list;

@@ -39,7 +39,7 @@ public sealed class DataBootstrap
         // it makes the next start seed again.
         if (!store.FileExists(databasePath) || reset)
         {
-            CopyResource(assemblyName, "?????", databasePath);
+            CopyResource(assemblyName, databasePath, databasePath);
             CopyResource(assemblyName, "?????", "?????");
 
             // After a reset the files under the connection were replaced, so a connection is
@@ -104,9 +104,9 @@ public sealed class DataBootstrap
     {
         Transaction.ResetCache();
         Account3.ResetCache();
-        Account.zx();
+        Account.ResetCache();
         Category2.ClearCache();
-        Category.zq();
+        Category.ResetCache();
     }
 
     /// <summary>
@@ -140,7 +140,7 @@ public sealed class DataBootstrap
         book.SetCode("!?????");
         book.Name = "?????";
         book.Description = "?????";
-        book.zw();
+        book.Insert();
 
         // Every entry in names needs a matching key in children, because CreateCategories looks
         // each one up with the indexer and throws KeyNotFoundException otherwise.
@@ -188,13 +188,13 @@ public sealed class DataBootstrap
         category.SetCode("!?????");
         category.Name = "?????15";
         category.Description = "?????15";
-        category.zp();
+        category.Insert();
 
         category = new Category();
         category.SetCode("!>!01");
         category.Name = "?????";
         category.Description = "?????";
-        category.zp();
+        category.Insert();
         #endregion
 
         #region 创建 SQL 语句
@@ -280,10 +280,10 @@ public sealed class DataBootstrap
     /// </summary>
     public static void Bootstrap()
     {
-        AppSettings.xy().ci(string.Empty);
-        AppSettings.xy().xz();
+        AppSettings.Instance().SetSessionId(string.Empty);
+        AppSettings.Instance().Save();
 
-        Database.ja();
+        Database.CloseConnection();
         Seed(true);
         InitializeModules();
     }

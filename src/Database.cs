@@ -54,53 +54,56 @@ public static class Database
         _transaction.Commit();
     }
 
-    public static int ExecuteNonQuery2(string strSQL)
+    public static int ExecuteNonQuery2(string strSQL, params object[] values)
     {
-        return ExecuteNonQuery3(_connection, strSQL);
+        return ExecuteNonQuery3(_connection, strSQL, values);
     }
 
-    public static int ExecuteNonQuery3(SQLiteConnection connection, string strSQL)
+    public static int ExecuteNonQuery3(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL);
+        SQLiteCommand command = CreateCommand(connection, strSQL, values);
         int result = command.ExecuteNonQuery();
         return result;
     }
 
-    public static SQLiteDataReader ExecuteReader(string strSQL)
+    public static SQLiteDataReader ExecuteReader(string strSQL, params object[] values)
     {
-        return ExecuteReader(_connection, strSQL);
+        return ExecuteReader(_connection, strSQL, values);
     }
 
-    public static SQLiteDataReader ExecuteReader(SQLiteConnection connection, string strSQL)
+    public static SQLiteDataReader ExecuteReader(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL);
-        // CloseConnection means closing the reader closes the shared connection; later calls need
-        // OpenConnection first.
-        SQLiteDataReader reader = command.ExecuteReader(CommandBehavior.CloseConnection);
+        SQLiteCommand command = CreateCommand(connection, strSQL, values);
+        // Closing the reader leaves the shared connection open for the next call.
+        SQLiteDataReader reader = command.ExecuteReader();
         return reader;
     }
 
-    public static object ExecuteScalar3(string strSQL)
+    public static object ExecuteScalar3(string strSQL, params object[] values)
     {
-        return ExecuteScalar2(_connection, strSQL);
+        return ExecuteScalar2(_connection, strSQL, values);
     }
 
-    public static object ExecuteScalar2(SQLiteConnection connection, string strSQL)
+    public static object ExecuteScalar2(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL);
+        SQLiteCommand command = CreateCommand(connection, strSQL, values);
         object result = command.ExecuteScalar();
         return result;
     }
 
     /// <summary>
-    /// Commands are not bound to _transaction explicitly.
+    /// Commands are not bound to _transaction explicitly. Values bind to @p0, @p1, ... in order.
     /// </summary>
-    private static SQLiteCommand CreateCommand(SQLiteConnection connection, string strSQL)
+    private static SQLiteCommand CreateCommand(SQLiteConnection connection, string strSQL, object[] values)
     {
         SQLiteCommand command = new SQLiteCommand();
         command.Connection = connection;
         command.CommandText = strSQL;
         command.CommandType = CommandType.Text;
+        for (int i = 0; i < values.Length; i++)
+        {
+            command.Parameters.AddWithValue("@p" + i, values[i]);
+        }
         return command;
     }
 }

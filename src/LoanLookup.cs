@@ -48,4 +48,21 @@ static partial class LoanLookup
         get { return LoanKinds; }
         set { LoanKinds = value; }
     }
+
+    /// <summary>
+    /// 账户类型列表
+    /// </summary>
+    public static List<KeyValuePair<string, string>> GetArticles()
+    {
+        return new List<KeyValuePair<string, string>>(ExpenseKinds);
+    }
+
+    /// <summary>
+    /// The service's base address: the VBDCPT_SERVICE setting, else the service stand-in on this
+    /// machine.
+    /// </summary>
+    public static string Url_Domain()
+    {
+        return System.Environment.GetEnvironmentVariable("VBDCPT_SERVICE") ?? "http://127.0.0.1:5080";
+    }
 }

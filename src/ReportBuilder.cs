@@ -15,10 +15,10 @@ public sealed class ReportBuilder
     /// </summary>
     static ReportBuilder()
     {
-        yearFilter = "'" + Account2.cs() + "'";
-        otherYearFilter = "'" + Account2.ct() + "'";
-        yearPatternFilter = "'" + Account2.cu() + "??" + Account2.cu() + "%'";
-        otherYearPatternFilter = "'" + Account2.cv() + "??" + Account2.cv() + "%'";
+        yearFilter = "'" + Account2.CurrentYearMonth() + "'";
+        otherYearFilter = "'" + Account2.PreviousYearMonth() + "'";
+        yearPatternFilter = "'" + Account2.CurrentYear() + "??" + Account2.CurrentYear() + "%'";
+        otherYearPatternFilter = "'" + Account2.PreviousYear() + "??" + Account2.PreviousYear() + "%'";
     }
 
     public ReportBuilder()
@@ -72,11 +72,11 @@ public sealed class ReportBuilder
                 break;
 
             case "???":
-                rows = CreateItemRows(Category.zo().ToArray(), kind, filter);
+                rows = CreateItemRows(Category.GetAll().ToArray(), kind, filter);
                 break;
 
             case "?????":
-                rows = CreateItemRows(Account.zv().ToArray(), kind, filter);
+                rows = CreateItemRows(Account.GetAll().ToArray(), kind, filter);
                 break;
 
             case "??????":
@@ -84,11 +84,11 @@ public sealed class ReportBuilder
                 // * 100 + the month count.
                 if (period == 0)
                 {
-                    rows = CreatePeriodRows((Account2.cs() * 100) + 1, (Account2.cs() * 100) + Account2.cw(), kind, filter);
+                    rows = CreatePeriodRows((Account2.CurrentYearMonth() * 100) + 1, (Account2.CurrentYearMonth() * 100) + Account2.CurrentMonthDays(), kind, filter);
                 }
                 else
                 {
-                    rows = CreatePeriodRows((Account2.ct() * 100) + 1, (Account2.ct() * 100) + Account2.cx(), kind, filter);
+                    rows = CreatePeriodRows((Account2.PreviousYearMonth() * 100) + 1, (Account2.PreviousYearMonth() * 100) + Account2.PreviousMonthDays(), kind, filter);
                 }
                 break;
 

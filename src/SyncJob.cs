@@ -97,7 +97,7 @@ public sealed class SyncJob
         {
             Action cbDelegate = () =>
             {
-                FailedHandler(this, error);
+                FailedHandler(error);
             };
 
             Deployment.Current.Dispatcher.BeginInvoke(cbDelegate);
@@ -172,7 +172,7 @@ public sealed class SyncJob
 
         expost.GetFormData().Add(StringTable.GetString(173585727), AppSettings.Instance().GetUserAccount());
         expost.GetFormData().Add(StringTable.GetString(173585704), AppSettings.Instance().GetBranchCode());
-        expost.SendPost(LoanLookup.GetUserPath() + StringTable.GetString(173585753));
+        expost.SendPost(LoanLookup.Url_Domain() + StringTable.GetString(173585753));
     }
 
     private void ExPostFailed(object sender, EventArgs e)
@@ -294,7 +294,7 @@ public sealed class SyncJob
         expost.GetFormData().Add(StringTable.GetString(173574710), StringTable.GetString(173574694));
         expost.GetFormData().Add(StringTable.GetString(173574741), Account2.FormatTimestamp(DateTime.UtcNow));
         expost.GetFormData().Add(StringTable.GetString(173574731), string.Join(StringTable.GetString(173574777), tables.ToArray()));
-        expost.SendPost(LoanLookup.GetUserPath() + StringTable.GetString(173574753));
+        expost.SendPost(LoanLookup.Url_Domain() + StringTable.GetString(173574753));
         return true;
     }
 

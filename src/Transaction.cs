@@ -296,7 +296,7 @@ public sealed class Transaction
 
         if (this.category == null)
         {
-            this.category = Category.go(this.categoryText);
+            this.category = Category.FindById(this.categoryText);
         }
 
         return this.category;
@@ -329,7 +329,7 @@ public sealed class Transaction
 
         if (this.label == null)
         {
-            this.label = Account.ha(this.labelText);
+            this.label = Account.Find(this.labelText);
         }
 
         return this.label;

@@ -9,4 +9,24 @@ public sealed class TreeLeaf
     private string Company;
 
     private int Phone400;
+
+    public string GetGroupKey()
+    {
+        return Company;
+    }
+
+    public void SetGroupKey(string value)
+    {
+        Company = value;
+    }
+
+    public int GetMode()
+    {
+        return Phone400;
+    }
+
+    public void SetMode(int value)
+    {
+        Phone400 = value;
+    }
 }

@@ -14,12 +14,12 @@ namespace App.Screens
 
         private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
         {
-            AccountList.ItemsSource = Account.GetBalances();
+            AccountList.ItemsSource = Account.GetAll();
         }
 
         private void GoToCreate(object sender, EventArgs e)
         {
-            NavigationService.Navigate(new Uri("/CreateSeriesTypePage.xaml", UriKind.Relative));
+            NavigationService.Navigate(new Uri("/PageArticleType.xaml", UriKind.Relative));
         }
 
         private void AccountList_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -32,7 +32,7 @@ namespace App.Screens
                 // navigate.
                 if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
                 {
-                    NavigationService.Navigate(new Uri("/SportsgamePlanPage.xaml?type=" + favoriteSeries.GetCode(), UriKind.Relative));
+                    NavigationService.Navigate(new Uri("/PageArticleType.xaml?Edit=" + favoriteSeries.GetCode(), UriKind.Relative));
                 }
             }
         }
@@ -44,7 +44,7 @@ namespace App.Screens
         {
             var menuItem = sender as MenuItem;
             Account item = (menuItem as FrameworkElement).DataContext as Account;
-            if (item.IsUse())
+            if (item.IsUsed())
             {
                 ToastNotifier.ShowToast(Result.ERROR_SERIES_TYPE_USING);
                 return;
@@ -60,7 +60,7 @@ namespace App.Screens
         {
             var menuItem = sender as MenuItem;
             Account item = (menuItem as FrameworkElement).DataContext as Account;
-            NavigationService.Navigate(new Uri("/SportsgamePlanPage.xaml?type=" + item.GetCode(), UriKind.Relative));
+            NavigationService.Navigate(new Uri("/PageArticleType.xaml?Edit=" + item.GetCode(), UriKind.Relative));
         }
 
         /// <summary>

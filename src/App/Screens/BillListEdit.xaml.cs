@@ -5,12 +5,8 @@ namespace App.Screens
     using System.Globalization;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Documents;
-    using System.Windows.Ink;
     using System.Windows.Input;
-    using System.Windows.Media.Animation;
     using Microsoft.Phone.Controls;
-    using Microsoft.Phone.Controls.Primitives;
     using Microsoft.Phone.Shell;
 
     public sealed partial class TransactionFilterPage : PhoneApplicationPage

@@ -4,13 +4,9 @@ namespace App.Screens
     using System.Collections.Generic;
     using System.Windows;
     using System.Windows.Controls;
-    using System.Windows.Documents;
-    using System.Windows.Ink;
     using System.Windows.Input;
     using System.Windows.Media;
-    using System.Windows.Media.Animation;
     using Microsoft.Phone.Controls;
-    using Microsoft.Phone.Controls.Primitives;
 
     public sealed partial class CategoryTreePage : PhoneApplicationPage
     {

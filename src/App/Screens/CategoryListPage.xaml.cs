@@ -20,7 +20,7 @@ namespace App.Screens
 
         private void GoToCreate(object sender, EventArgs e)
         {
-            NavigationService.Navigate(new Uri("/CreateSeriesPage.xaml", UriKind.Relative));
+            NavigationService.Navigate(new Uri("/PageBudgetItem.xaml", UriKind.Relative));
         }
 
         private void CategoryList_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -32,7 +32,7 @@ namespace App.Screens
                 // The ADD_NEW_SERIES placeholder row is not navigable.
                 if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
                 {
-                    NavigationService.Navigate(new Uri("/PlayPage.xaml?type=" + favoriteSeries.GetCode(), UriKind.Relative));
+                    NavigationService.Navigate(new Uri("/PageBudgetItem.xaml?Edit=" + favoriteSeries.GetCode(), UriKind.Relative));
                 }
             }
         }
@@ -56,7 +56,7 @@ namespace App.Screens
         {
             var menuItem = sender as MenuItem;
             Account3 item = (menuItem as FrameworkElement).DataContext as Account3;
-            NavigationService.Navigate(new Uri("/PlayPage.xaml?type=" + item.GetCode(), UriKind.Relative));
+            NavigationService.Navigate(new Uri("/PageBudgetItem.xaml?Edit=" + item.GetCode(), UriKind.Relative));
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace App.Screens
 
         private void addButton_Click(object sender, EventArgs e)
         {
-            ItemStore.AddUndefined();
+            ItemStore.CreateBackup();
 
             LoadContent();
         }
@@ -43,7 +43,7 @@ namespace App.Screens
             var menuItem = sender as FrameworkElement;
             StoredItem item = menuItem.DataContext as StoredItem;
             // The list is not reloaded after a delete, unlike after a clear.
-            ItemStore.DeleteWallet(item.GetAccountId());
+            ItemStore.DeleteBackup(item.GetFileName());
             ToastNotifier.ShowToast(Result.OK_DELETE);
         }
 
@@ -56,7 +56,7 @@ namespace App.Screens
 
             var menuItem = sender as FrameworkElement;
             StoredItem item = menuItem.DataContext as StoredItem;
-            ItemStore.ClearFlow(item.GetAccountId());
+            ItemStore.RestoreBackup(item.GetFileName());
             ToastNotifier.ShowToast(Result.OK_CLEAR_FLOW);
 
             LoadContent();
@@ -67,11 +67,11 @@ namespace App.Screens
         /// </summary>
         void LoadContent()
         {
-            if (ItemStore.WalletList().Count > 0)
+            if (ItemStore.LoadBackups().Count > 0)
             {
                 ItemList.Visibility = Visibility.Visible;
                 EmptyPanel.Visibility = Visibility.Collapsed;
-                ItemList.ItemsSource = ItemStore.WalletList();
+                ItemList.ItemsSource = ItemStore.LoadBackups();
             }
             else
             {

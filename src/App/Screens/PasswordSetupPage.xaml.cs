@@ -25,7 +25,7 @@ namespace App.Screens
             base.OnNavigatedTo(e);
 
             // With no stored password there is nothing to clear, so the clear button is hidden.
-            if (AppSettings.Current().GetCurPwd().Length == 0)
+            if (AppSettings.Instance().GetCurPwd().Length == 0)
             {
                 ClearButton.Visibility = Visibility.Collapsed;
             }
@@ -67,8 +67,8 @@ namespace App.Screens
                     // Setting the flag marks the session unlocked, so the new password is not
                     // asked for again straight away.
                     PhoneApplicationService.Current.State[Result.SP_LOCK_PASSWORD_CONFIRMED] = true;
-                    AppSettings.Current().SetCurPwd(ensurePwd);
-                    AppSettings.Current().Update();
+                    AppSettings.Instance().SetCurPwd(ensurePwd);
+                    AppSettings.Instance().Save();
 
                     MessageBox.Show(Result.OK_RESET_PASSWORD);
                     NavigationService.GoBack();
@@ -81,15 +81,15 @@ namespace App.Screens
 
         private void ClearButton_Click(object sender, RoutedEventArgs e)
         {
-            if (AppSettings.Current().GetCurPwd().Length == 0)
+            if (AppSettings.Instance().GetCurPwd().Length == 0)
             {
                 ToastNotifier.ShowToast(Result.ERROR_NOT_EXISTS);
                 return;
             }
 
             // An empty stored password means no lock, which is also what OnNavigatedTo checks.
-            AppSettings.Current().SetCurPwd(string.Empty);
-            AppSettings.Current().Update();
+            AppSettings.Instance().SetCurPwd(string.Empty);
+            AppSettings.Instance().Save();
             ToastNotifier.ShowToast(Result.OK_CANCEL_LOCK_PASSWORD);
         }
     }

@@ -30,11 +30,11 @@ namespace App.Screens
 
             // A match sets the session flag before navigating, so the next page can see the
             // password was confirmed.
-            if (password == AppSettings.Current().GetCurPwd())
+            if (password == AppSettings.Instance().GetCurPwd())
             {
                 ToastNotifier.ShowToast(Result.OK_OLD_PASSWORD_CONFIRM);
                 PhoneApplicationService.Current.State[Result.SP_LOCK_PASSWORD_CONFIRMED] = true;
-                NavigationService.Navigate(new Uri("/LocalPasswordPage.xaml", UriKind.Relative));
+                NavigationService.Navigate(new Uri("/App/Screens/PasswordSetupPage.xaml", UriKind.Relative));
                 return;
             }
 

@@ -73,7 +73,7 @@ namespace App.Screens
 
             // The ok button is disabled until a reply arrives, so repeated taps cannot send
             // duplicate requests.
-            client.SendPost(LoanLookup.GetApiDomain() + Result.API_PASSWORD_MODIY);
+            client.SendPost(LoanLookup.Url_Domain() + Result.API_PASSWORD_MODIY);
             (ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = false;
             ProgressOverlay.Show();
         }
@@ -104,9 +104,9 @@ namespace App.Screens
             MessageBox.Show(Result.OK_PASSWORD_MODIFY);
             // Credentials are saved only after the server accepts them, using the fields kept from
             // the click.
-            AppSettings.Current().SetUserName(username);
-            AppSettings.Current().SetPassword(password);
-            AppSettings.Current().Update();
+            AppSettings.Instance().SetUserAccount(username);
+            AppSettings.Instance().SetBranchCode(password);
+            AppSettings.Instance().Save();
 
             NavigationService.GoBack();
         }

@@ -39,9 +39,9 @@ namespace App.Screens
         {
             // IsChecked is a nullable bool, so this cast throws if the check box is ever in its
             // third (null) state.
-            AppSettings.Instance().AutoLogin((bool)this.RememberCheckBox.IsChecked);
-            AppSettings.Instance().UserName(this.UsernameBox.Text);
-            AppSettings.Instance().Password(this.PasswordBox.Password);
+            AppSettings.Instance().SetLoggedIn((bool)this.RememberCheckBox.IsChecked);
+            AppSettings.Instance().SetUserAccount(this.UsernameBox.Text);
+            AppSettings.Instance().SetBranchCode(this.PasswordBox.Password);
             AppSettings.Instance().Save();
             // A "Home" query key means the login page was opened from the home flow; setting
             // NeedNavigateToDetail lets the root frame's Navigating handler stop redirecting away
@@ -56,11 +56,11 @@ namespace App.Screens
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-            this.RememberCheckBox.IsChecked = new bool?(AppSettings.Instance().AutoLogin());
-            this.UsernameBox.Text = AppSettings.Instance().UserName();
-            this.PasswordBox.Password = AppSettings.Instance().Password();
+            this.RememberCheckBox.IsChecked = new bool?(AppSettings.Instance().IsLoggedIn());
+            this.UsernameBox.Text = AppSettings.Instance().GetUserAccount();
+            this.PasswordBox.Password = AppSettings.Instance().GetBranchCode();
             // The clear button is hidden whenever a user name is already stored.
-            if (AppSettings.Instance().UserName().Length > 0)
+            if (AppSettings.Instance().GetUserAccount().Length > 0)
             {
                 this.ClearButton.Visibility = Visibility.Collapsed;
             }
@@ -68,7 +68,7 @@ namespace App.Screens
 
         private void OnRegisterClick(object sender, RoutedEventArgs e)
         {
-            base.NavigationService.Navigate(new Uri("/PageRegister.xaml", UriKind.Relative));
+            base.NavigationService.Navigate(new Uri("/App/Screens/RegisterPage.xaml", UriKind.Relative));
         }
 
         [DebuggerNonUserCode]
@@ -133,7 +133,7 @@ namespace App.Screens
             else
             {
                 this.contentLoaded = true;
-                Application.LoadComponent(this, new Uri("/PrideMex;component/AddArticleType.xaml", UriKind.Relative));
+                Application.LoadComponent(this, new Uri("/VBDCPT;component/AddArticleType.xaml", UriKind.Relative));
                 this.LayoutRoot = (Grid)base.FindName("LayoutRoot");
                 this.ContentPanel = (StackPanel)base.FindName("ContentPanel");
                 this.ApplicationTitle = (TextBlock)base.FindName("tbTitle");
@@ -205,7 +205,7 @@ namespace App.Screens
             // state is true.
             if (e.Uri.ToString().Contains("/PageLogin.xaml"))
             {
-                if (AppSettings.Instance().UserId().Length > 0)
+                if (AppSettings.Instance().GetUserAccount().Length > 0)
                 {
                     bool flag = false;
                     if (PhoneApplicationService.Current.State.ContainsKey("NeedNavigateToDetail"))
@@ -309,7 +309,7 @@ namespace App.Screens
 
         private void NavigateToStart()
         {
-           this.GetRootFrame().Navigate(new Uri("/PageSplash.xaml", UriKind.Relative));
+           this.GetRootFrame().Navigate(new Uri("/PageStastics.xaml", UriKind.Relative));
         }
 
         // Fields
@@ -650,7 +650,7 @@ namespace App.Screens
             else
             {
                 this.contentLoaded = true;
-                Application.LoadComponent(this, new Uri("/PrideMex;component/PageSuggest.xaml", UriKind.Relative));
+                Application.LoadComponent(this, new Uri("/VBDCPT;component/PageSuggest.xaml", UriKind.Relative));
                 this.LayoutRoot = (Grid)base.FindName("LayoutRoot");
                 this.ContentPanel = (StackPanel)base.FindName("ContentPanel");
                 this.ApplicationTitle = (TextBlock)base.FindName("tbTitle");
@@ -880,7 +880,7 @@ namespace App.Screens
             {
                 // GetType here is the Transaction's own method returning a TransactionKind; it
                 // hides object.GetType.
-                if (data.GetType() == TransactionKind.Spend)
+                if (data.GetType() == TransactionKind.Expense)
                 {
                     brush = new SolidColorBrush(Colors.Red);
                 }
@@ -933,7 +933,7 @@ namespace App.Screens
             {
                 // For spending and income the title reads schedule, separator, recurrence, with a
                 // fixed placeholder string used for whichever part is null.
-                if ((data.GetType() == TransactionKind.Spend) || (data.GetType() == TransactionKind.Income))
+                if ((data.GetType() == TransactionKind.Expense) || (data.GetType() == TransactionKind.Income))
                 {
                     if (data.GetRecurrence() != null)
                     {

@@ -15,7 +15,7 @@ namespace App.Screens
         /// <summary>
         /// Read once when the page is created, so a logged-in user syncs on the first visit only.
         /// </summary>
-        bool GoTolockPwdPage = AppSettings.Current().UserIsLogged();
+        bool GoTolockPwdPage = AppSettings.Instance().IsLoggedIn();
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
@@ -36,9 +36,9 @@ namespace App.Screens
         private void CreateResultTypeTapHandler(object sender, System.Windows.Input.GestureEventArgs e)
         {
             // Without a token or password the user is sent to MyPage instead of syncing.
-            if (AppSettings.Current().GetAuthToken() == string.Empty || AppSettings.Current().GetPassword() == string.Empty)
+            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
             {
-                NavigationService.Navigate(new Uri("/MyPage.xaml", UriKind.Relative));
+                NavigationService.Navigate(new Uri("/PageLogin.xaml", UriKind.Relative));
                 return;
             }
 
@@ -49,7 +49,7 @@ namespace App.Screens
         {
             // The same check is repeated because the automatic path in OnNavigatedTo reaches here
             // without it; without credentials it returns silently.
-            if (AppSettings.Current().GetAuthToken() == string.Empty || AppSettings.Current().GetPassword() == string.Empty)
+            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
             {
                 return;
             }
@@ -59,10 +59,10 @@ namespace App.Screens
             SyncJob job = new SyncJob();
             // The EventHandler overload reports network failure and the ItemCallback overload
             // shows the job's message; each hides the overlay.
-            job.AddListener(new EventHandler(GreateNewResult));
-            job.AddListener(new ItemCallback(GreateNewResult));
+            job.AddFinished(new EventHandler(GreateNewResult));
+            job.AddFailed(new ItemCallback(GreateNewResult));
 
-            job.Start();
+            job.StartSync();
         }
 
         private void GreateNewResult(ItemInfo info)

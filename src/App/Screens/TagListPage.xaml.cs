@@ -39,7 +39,7 @@ namespace App.Screens
             var menuItem = sender as MenuItem;
             Category item = (menuItem as FrameworkElement).DataContext as Category;
             // A tag still in use cannot be deleted; the list is rebound only after a real delete.
-            if (item.IsUse())
+            if (item.IsInUse())
             {
                 ToastNotifier.ShowToast(Result.ERROR_FILTER_USING);
                 return;

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Data.Common;
 using System.IO.IsolatedStorage;
 using System.Windows;
-using Microsoft.Phone.Net.NetworkInformation;
 using Microsoft.Phone.Shell;
-using Microsoft.Phone.Tasks;
 using Newtonsoft.Json;
 
 namespace PrideMex.Helpers

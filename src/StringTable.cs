@@ -1,0 +1,20 @@
+/// <summary>
+/// The app's hidden strings are not kept in this source: a lookup gives back its id's digits.
+/// </summary>
+public static class StringTable
+{
+    public static string Get(int id)
+    {
+        return id.ToString();
+    }
+
+    public static string GetString(int id)
+    {
+        return Get(id);
+    }
+
+    public static string hn(int id)
+    {
+        return Get(id);
+    }
+}

@@ -1,0 +1,56 @@
+using System.IO;
+using Xunit;
+
+public class StartTests
+{
+    [Fact]
+    public void StartCopiesTheStoreReportsTheLostResourceAndOpensHome()
+    {
+        string store = Phone.NewStore();
+        string[] first = Phone.Run(store);
+        Assert.Contains("message: Object reference not set to an instance of an object.", first[0]);
+        Assert.Contains("at DataBootstrap.CopyResource", first[0]);
+        Assert.Contains("== HomePage /PageStastics.xaml", first[0]);
+        Assert.Contains("#2 支出类型过滤", first[0]);
+        Assert.True(File.Exists(Path.Combine(store, "Resources", "DLL", "algorithms.base.dll")));
+
+        // The copied store marks it seeded: the next start leaves it and shows no error.
+        string[] second = Phone.Run(store);
+        Assert.DoesNotContain("message:", second[0]);
+        Assert.Contains("== HomePage /PageStastics.xaml", second[0]);
+    }
+
+    [Fact]
+    public void EachMenuButtonOpensItsPageAndBackReturns()
+    {
+        string[][] buttons =
+        {
+            new[] { "login", "LoginPage" }, new[] { "register", "RegisterPage" }, new[] { "lock password", "PasswordSetupPage" },
+            new[] { "unlock", "PasswordUnlockPage" }, new[] { "borrowers", "AccountListPage" }, new[] { "new borrower", "ItemEditPage" },
+            new[] { "members", "TagListPage" }, new[] { "accounts", "CategoryListPage" }, new[] { "new account", "TransactionEditPage2" },
+            new[] { "reports", "CategoryTreePage" }, new[] { "backups", "ManageItemsPage" }, new[] { "sync", "SyncPage" },
+            new[] { "reset", "ResetPage" }, new[] { "feedback", "FeedbackPage" }, new[] { "help", "HelpPage" }, new[] { "about", "AboutPage" },
+        };
+        string[] lines = new string[buttons.Length * 2];
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            lines[2 * i] = "tap " + buttons[i][0];
+            lines[2 * i + 1] = "back";
+        }
+        string[] screens = Phone.Run(Phone.Seeded(), lines);
+        for (int i = 0; i < buttons.Length; i++)
+        {
+            Assert.Contains("== " + buttons[i][1] + " ", screens[2 * i + 1]);
+            Assert.Contains("== HomePage", screens[2 * i + 2]);
+        }
+    }
+
+    [Fact]
+    public void APageWithHiddenDataShowsTheAppsErrorAndStaysWhereItWas()
+    {
+        string[] screens = Phone.Run(Phone.Seeded(), "tap search");
+        Assert.Contains("message: SQL logic error", screens[1]);
+        Assert.Contains("at Account3.GetAll()", screens[1]);
+        Assert.Contains("== HomePage", screens[1]);
+    }
+}
