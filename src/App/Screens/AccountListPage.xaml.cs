@@ -51,8 +51,7 @@ namespace App.Screens
             }
 
             item.Delete();
-            // After a delete the list is rebound from GetAll, not GetBalances as on load, so the
-            // two sources must show the same rows.
+            // After a delete the list is rebound from GetAll, as on load.
             AccountList.ItemsSource = Account.GetAll();
         }
 

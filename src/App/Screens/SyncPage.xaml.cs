@@ -35,7 +35,7 @@ namespace App.Screens
 
         private void CreateResultTypeTapHandler(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            // Without a token or password the user is sent to MyPage instead of syncing.
+            // Without a token or password the user is sent to the login page instead of syncing.
             if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
             {
                 NavigationService.Navigate(new Uri("/PageLogin.xaml", UriKind.Relative));
