@@ -40,8 +40,9 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             if (Console.IsInputRedirected) Console.WriteLine("> " + line);
-            string[] words = line.Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length == 0) continue;
+            // What follows the verb stays as typed, so that text typed into a box keeps its spaces.
+            string[] words = line.TrimStart().Split(new[] { ' ' }, 2);
+            if (words[0].Length == 0) continue;
             string rest = words.Length > 1 ? words[1] : string.Empty;
             if (words[0] == "quit" || (words[0] == "back" && !PhoneScreen.Frame.CanGoBack))
             {
@@ -51,7 +52,7 @@ public static class Program
             }
             if (words[0] == "answer")
             {
-                PhoneScreen.Answer = rest == "cancel" ? MessageBoxResult.Cancel : MessageBoxResult.OK;
+                PhoneScreen.Answer = rest.Trim() == "cancel" ? MessageBoxResult.Cancel : MessageBoxResult.OK;
                 continue;
             }
             try
@@ -69,8 +70,9 @@ public static class Program
     }
 
     /// <summary>Finds what the command acts on (ArgumentException when it is not there) and gives the action.</summary>
-    private static Action Command(string verb, string rest)
+    private static Action Command(string verb, string typed)
     {
+        string rest = typed.Trim();
         string[] args = rest.Split(' ');
         switch (verb)
         {
@@ -81,7 +83,7 @@ public static class Program
                 return () => Tap(target);
             case "type":
                 UIElement box = Find(args[0]);
-                string text = rest.Length > args[0].Length ? rest.Substring(args[0].Length + 1) : string.Empty;
+                string text = typed.Length > args[0].Length ? typed.Substring(args[0].Length + 1) : string.Empty;
                 if (box is PasswordBox) return () => ((PasswordBox)box).Password = text;
                 return () =>
                 {

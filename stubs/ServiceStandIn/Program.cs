@@ -1,7 +1,7 @@
 // Stands in for the app's web service, on 127.0.0.1 only (port from the first argument, 5080 by
 // default). It serves the two form posts the app makes:
 //   /Register    username, mobile, password: a plain stand-in of a sign-up service, "ok" when all
-//                three are there, else a short message;
+//                three are there (not blank), else a short message;
 //   /SuggestAdd  SuggestByBar, SuggestContent, SuggestMessage: each message is kept, one line in
 //                suggestions.txt in the folder it runs in, and answered "ok".
 using System;
@@ -63,7 +63,7 @@ public static class Program
 
     private static bool Has(Dictionary<string, string> form, string key)
     {
-        return Field(form, key).Length > 0;
+        return !string.IsNullOrWhiteSpace(Field(form, key));
     }
 
     private static string Field(Dictionary<string, string> form, string key)

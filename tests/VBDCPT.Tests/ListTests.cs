@@ -5,17 +5,20 @@ public class ListTests
     [Fact]
     public void BorrowersAreAddedEditedAndDeleted()
     {
-        string[] s = Phone.Run(Phone.Seeded(), "tap new borrower", "appbar 0", "type txtName Alice", "appbar 0", "tap borrowers",
-            "pick AccountList 0", "type txtName Alicia", "appbar 0", "menu AccountList 0 delete");
-        Assert.DoesNotContain("(delete)", s[1]);
-        Assert.Contains("toast: 173582726", s[2]);
-        Assert.Contains("== ItemEditPage", s[2]);
-        Assert.Contains("== HomePage", s[4]);
-        Assert.Contains("#0 Alice\n", s[5]);
-        Assert.Contains("txtName: [Alice]", s[6]);
-        Assert.Contains("appbar: 0 (save)  1 (delete)", s[6]);
-        Assert.Contains("#0 Alicia\n", s[8]);
-        Assert.Contains("AccountList: (empty)", s[9]);
+        string[] s = Phone.Run(Phone.Seeded(), "tap borrowers", "appbar 0", "appbar 0", "type txtName Bob", "appbar 0", "appbar 0",
+            "type txtName Alice", "appbar 0", "pick AccountList 0", "type txtName Alicia", "appbar 0", "menu AccountList 1 open", "appbar 1",
+            "menu AccountList 0 delete");
+        Assert.DoesNotContain("(delete)", s[2]);
+        Assert.Contains("toast: 173582726", s[3]);
+        Assert.Contains("== ItemEditPage", s[3]);
+        Assert.Contains("#0 Alice\n    #1 Bob", s[8]);
+        Assert.Contains("txtName: [Alice]", s[9]);
+        Assert.Contains("appbar: 0 (save)  1 (delete)", s[9]);
+        Assert.Contains("#0 Alicia\n    #1 Bob", s[11]);
+        Assert.Contains("txtName: [Bob]", s[12]);
+        Assert.Contains("== AccountListPage", s[13]);
+        Assert.DoesNotContain("Bob", s[13]);
+        Assert.Contains("AccountList: (empty)", s[14]);
     }
 
     [Fact]

@@ -25,6 +25,22 @@ public class ServiceTests
     }
 
     [Fact]
+    public void ARefusedSignUpShowsTheReplyAndEnablesOkAgain()
+    {
+        using (Service service = new Service())
+        {
+            string store = Phone.NewStore();
+            string[] s = Phone.RunWith(service.Address, store, "tap register", "type UserNameBox bob", "type EmailBox bob@example.com",
+                "type PasswordBox   ", "type ConfirmPasswordBox   ", "appbar 0", "back", "tap login");
+            Assert.Contains("toast: username, mobile and password are all needed", s[6]);
+            Assert.Contains("== RegisterPage", s[6]);
+            Assert.DoesNotContain("disabled", s[6]);
+            // Nothing was stored: login still opens.
+            Assert.Contains("== LoginPage", s[8]);
+        }
+    }
+
+    [Fact]
     public void RegisterWithoutTheServiceShowsTheNetworkErrorAndEnablesOkAgain()
     {
         string[] s = Phone.Run(Phone.NewStore(), "tap register", "type UserNameBox bob", "type EmailBox bob@example.com",
