@@ -49,8 +49,6 @@ namespace System.Windows.Controls
         }
 
         public bool IsEnabled { get; set; }
-
-        public double FontSize { get; set; }
     }
 
     public class ContentControl : Control, IAddChild
@@ -121,8 +119,6 @@ namespace System.Windows.Controls
         }
 
         public string Text { get; set; }
-
-        public bool IsReadOnly { get; set; }
     }
 
     public class PasswordBox : Control
@@ -142,7 +138,6 @@ namespace System.Windows.Controls
 
     public class ProgressBar : Control
     {
-        public bool IsIndeterminate { get; set; }
     }
 
     public class Border : FrameworkElement, IAddChild

@@ -18,11 +18,6 @@ namespace System.Windows.Threading
         {
         }
 
-        public bool CheckAccess()
-        {
-            return true;
-        }
-
         public void BeginInvoke(Action a)
         {
             lock (queue)

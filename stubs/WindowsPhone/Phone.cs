@@ -29,18 +29,9 @@ namespace Microsoft.Phone.Controls
         {
         }
 
-        protected virtual void OnNavigatedFrom(NavigationEventArgs e)
-        {
-        }
-
         internal void NavigatedTo(NavigationEventArgs e)
         {
             OnNavigatedTo(e);
-        }
-
-        internal void NavigatedFrom(NavigationEventArgs e)
-        {
-            OnNavigatedFrom(e);
         }
     }
 
@@ -111,7 +102,6 @@ namespace Microsoft.Phone.Controls
             PhoneApplicationPage current = Content as PhoneApplicationPage;
             if (current != null)
             {
-                current.NavigatedFrom(new NavigationEventArgs(page, source));
                 backStack.Push(current);
             }
             Show(page);
@@ -120,10 +110,7 @@ namespace Microsoft.Phone.Controls
 
         public void GoBack()
         {
-            PhoneApplicationPage current = (PhoneApplicationPage)Content;
-            PhoneApplicationPage previous = backStack.Pop();
-            current.NavigatedFrom(new NavigationEventArgs(previous, previous.Source));
-            Show(previous);
+            Show(backStack.Pop());
         }
 
         public void RemoveBackEntry()
@@ -168,8 +155,6 @@ namespace Microsoft.Phone.Controls
 
     public class Pivot : Selector
     {
-        public string Title { get; set; }
-
         internal override bool AlwaysSelects
         {
             get { return true; }
@@ -184,8 +169,6 @@ namespace Microsoft.Phone.Controls
     public class ListPicker : Selector
     {
         public static readonly DependencyProperty ItemCountThresholdProperty = new DependencyProperty();
-
-        public object Header { get; set; }
 
         internal override bool AlwaysSelects
         {
@@ -315,10 +298,6 @@ namespace Microsoft.Phone.Shell
             get { return buttons; }
         }
 
-        public bool IsVisible { get; set; }
-
-        public bool IsMenuEnabled { get; set; }
-
         void IAddChild.AddChild(object child)
         {
             buttons.Add(child);
@@ -333,8 +312,6 @@ namespace Microsoft.Phone.Shell
         }
 
         public string Text { get; set; }
-
-        public Uri IconUri { get; set; }
 
         public bool IsEnabled { get; set; }
 
@@ -478,10 +455,6 @@ namespace AmCharts.Windows.QuickCharts
     public class PieChart : Control
     {
         public IEnumerable DataSource { get; set; }
-
-        public string TitleMemberPath { get; set; }
-
-        public string ValueMemberPath { get; set; }
     }
 
     public class SerialChart : Control
@@ -489,8 +462,6 @@ namespace AmCharts.Windows.QuickCharts
         private readonly List<ColumnGraph> graphs = new List<ColumnGraph>();
 
         public IEnumerable DataSource { get; set; }
-
-        public string CategoryValueMemberPath { get; set; }
 
         public IList<ColumnGraph> Graphs
         {
@@ -500,6 +471,5 @@ namespace AmCharts.Windows.QuickCharts
 
     public class ColumnGraph : DependencyObject
     {
-        public string ValueMemberPath { get; set; }
     }
 }

@@ -71,8 +71,6 @@ namespace System.Windows
 
         public event RoutedEventHandler LostFocus;
 
-        public event MouseEventHandler MouseMove;
-
         internal virtual IList<UIElement> VisualChildren
         {
             get { return none; }
@@ -291,6 +289,4 @@ namespace System.Windows.Input
     {
         public bool Handled { get; set; }
     }
-
-    public delegate void MouseEventHandler(object sender, MouseEventArgs e);
 }
