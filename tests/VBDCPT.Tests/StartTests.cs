@@ -14,10 +14,13 @@ public class StartTests
         Assert.Contains("#2 支出类型过滤", first[0]);
         Assert.True(File.Exists(Path.Combine(store, "Resources", "DLL", "algorithms.base.dll")));
 
-        // The copied store marks it seeded: the next start leaves it and shows no error.
-        string[] second = Phone.Run(store);
+        // The copied store marks it seeded: the next start leaves it and shows no error. A menu
+        // entry's header unfolds its line, here with the count of expense categories.
+        string[] second = Phone.Run(store, "tap 支出类型过滤");
         Assert.DoesNotContain("message:", second[0]);
         Assert.Contains("== HomePage /PageStastics.xaml", second[0]);
+        Assert.DoesNotContain("1735869690173586953", second[0]);
+        Assert.Contains("#2 支出类型过滤\n        #0 1735869690173586953", second[1]);
     }
 
     [Fact]
