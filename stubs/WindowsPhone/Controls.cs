@@ -441,9 +441,6 @@ namespace System.Windows.Media.Imaging
     {
         public BitmapImage(Uri uriSource)
         {
-            UriSource = uriSource;
         }
-
-        public Uri UriSource { get; set; }
     }
 }

@@ -287,6 +287,5 @@ namespace System.Windows.Input
 
     public class MouseButtonEventArgs : MouseEventArgs
     {
-        public bool Handled { get; set; }
     }
 }
