@@ -109,14 +109,14 @@ public sealed class Account2
 
     public static DateTime StartOfWeek(DateTime dt)
     {
-        int day = ((int)dt.DayOfWeek) - 1;
+        int day = ((int)dt.DayOfWeek + 6) % 7;
         DateTime time = dt.AddDays((double)-day);
         return time;
     }
 
     public static DateTime NextWeekStart(DateTime dt)
     {
-        int day = ((int)dt.DayOfWeek) - 1;
+        int day = ((int)dt.DayOfWeek + 6) % 7;
         DateTime time = dt.AddDays((double)-day);
         DateTime time2 = time.AddDays(7.0);
         return time2;

@@ -218,12 +218,12 @@ public sealed class Account3 : ReportItem
 
             if (this.GetRepaySum() != 0)
             {
-                result = result + StringTable.hn(173572394) + this.GetRefundSum();
+                result = result + StringTable.hn(173572394) + this.GetRepaySum();
             }
 
             if (this.GetRefundSum() != 0)
             {
-                result = result + StringTable.hn(173572441) + this.GetRepaySum();
+                result = result + StringTable.hn(173572441) + this.GetRefundSum();
             }
 
             return result.Trim();

@@ -315,7 +315,10 @@ public sealed class Category2 : ReportItem
             // After re-parenting, a matching row means dependent rows must be moved to the new
             // parent as well.
             strSQL = StringResources.FUNDCHECKPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDCHECKPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
-            if (Database.ExecuteReader(strSQL).Read())
+            SQLiteDataReader reader = Database.ExecuteReader(strSQL);
+            bool mustMove = reader.Read();
+            reader.Close();
+            if (mustMove)
             {
                 strSQL = StringResources.FUNDMOVEPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDMOVEPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
                 Database.ExecuteNonQuery2(strSQL);

@@ -54,14 +54,13 @@ public sealed class DataBootstrap
     }
 
     /// <summary>
-    /// OpenOrCreate does not truncate, so a shorter resource copied over a longer file leaves the
-    /// old tail bytes after the new data.
+    /// Create truncates, so a shorter resource copied over a longer file leaves no old tail bytes.
     /// </summary>
     private static void CopyResource(string assemblyName, string resourcePath, string targetPath)
     {
         IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForApplication();
         Stream source = Application.GetResourceStream(new Uri(resourcePath, UriKind.Relative)).Stream;
-        IsolatedStorageFileStream target = new IsolatedStorageFileStream(targetPath, FileMode.OpenOrCreate, FileAccess.Write, store);
+        IsolatedStorageFileStream target = new IsolatedStorageFileStream(targetPath, FileMode.Create, FileAccess.Write, store);
         // Rewinds so the whole resource is copied even if the stream was read before.
         source.Position = 0L;
 

@@ -61,9 +61,11 @@ public static class Database
 
     public static int ExecuteNonQuery3(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL, values);
-        int result = command.ExecuteNonQuery();
-        return result;
+        using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
+        {
+            int result = command.ExecuteNonQuery();
+            return result;
+        }
     }
 
     public static SQLiteDataReader ExecuteReader(string strSQL, params object[] values)
@@ -73,10 +75,13 @@ public static class Database
 
     public static SQLiteDataReader ExecuteReader(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL, values);
-        // Closing the reader leaves the shared connection open for the next call.
-        SQLiteDataReader reader = command.ExecuteReader();
-        return reader;
+        // Closing the reader leaves the shared connection open for the next call. A command disposed
+        // while its reader is open is released when the reader closes.
+        using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
+        {
+            SQLiteDataReader reader = command.ExecuteReader();
+            return reader;
+        }
     }
 
     public static object ExecuteScalar3(string strSQL, params object[] values)
@@ -86,9 +91,11 @@ public static class Database
 
     public static object ExecuteScalar2(SQLiteConnection connection, string strSQL, params object[] values)
     {
-        SQLiteCommand command = CreateCommand(connection, strSQL, values);
-        object result = command.ExecuteScalar();
-        return result;
+        using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
+        {
+            object result = command.ExecuteScalar();
+            return result;
+        }
     }
 
     /// <summary>

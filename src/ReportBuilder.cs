@@ -143,6 +143,8 @@ public sealed class ReportBuilder
             total += reader.GetDouble(1);
         }
 
+        reader.Close();
+
         foreach (ReportRow row in rows)
         {
             // Prevents division by zero when the query returns no amounts.

@@ -93,11 +93,12 @@ public sealed class SyncJob
     private void OnSyncError(int tid, string message)
     {
         var error = new ItemInfo(tid, message);
-        if (FailedHandler != null)
+        var handler = FailedHandler;
+        if (handler != null)
         {
             Action cbDelegate = () =>
             {
-                FailedHandler(error);
+                handler(error);
             };
 
             Deployment.Current.Dispatcher.BeginInvoke(cbDelegate);
@@ -115,7 +116,11 @@ public sealed class SyncJob
 
     private void NotifyFinished()
     {
-        FinishedHandler(this, new EventArgs());
+        var handler = FinishedHandler;
+        if (handler != null)
+        {
+            handler(this, new EventArgs());
+        }
     }
 
     private static string EscapeSql(string value)
@@ -145,6 +150,14 @@ public sealed class SyncJob
         }
         reader.Close();
         return columns;
+    }
+
+    private static bool RowExists(string sql)
+    {
+        var reader = Database.ExecuteReader(sql);
+        var exists = reader.Read();
+        reader.Close();
+        return exists;
     }
 
     private static bool ContainsName(List<string> names, string name)
@@ -182,7 +195,19 @@ public sealed class SyncJob
 
     private void ExPostSuccess(object sender, MessageEventArgs e)
     {
-        var data = JsonConvert.DeserializeObject<TokenData>(e.GetMessage());
+        TokenData data = null;
+        try
+        {
+            data = JsonConvert.DeserializeObject<TokenData>(e.GetMessage());
+        }
+        catch (JsonException)
+        {
+        }
+        if (data == null)
+        {
+            OnSyncError(555, StringTable.GetString(173574807));
+            return;
+        }
         if (string.IsNullOrEmpty(data.Id))
         {
             OnSyncError(data.Error, data.Message);
@@ -349,11 +374,11 @@ public sealed class SyncJob
                 var name = EscapeSql(row[nameIndex]);
                 var version = EscapeSql(row[updateIndex]);
                 var select = StringTable.GetString(173574818) + table + StringTable.GetString(173574873) + name + StringTable.GetString(173581130);
-                if (!Database.ExecuteReader(select).Read())
+                if (!RowExists(select))
                 {
                     var query = StringTable.GetString(173574863) + table + StringTable.GetString(173574885) + name
                         + StringTable.GetString(173575427) + version + StringTable.GetString(173581130);
-                    if (!Database.ExecuteReader(query).Read())
+                    if (!RowExists(query))
                     {
                         var sql = StringTable.GetString(173575477) + item.TableName + StringTable.GetString(173575470)
                             + string.Join(StringTable.GetString(173575508), columns.ToArray())
@@ -415,6 +440,7 @@ public sealed class SyncJob
             sql = StringTable.GetString(173575525) + table + StringTable.GetString(173575354) + name + StringTable.GetString(173581130);
             Database.ExecuteNonQuery2(sql);
         }
+        reader.Close();
         sql = StringTable.GetString(173575525) + table + StringTable.GetString(173575381) + table + StringTable.GetString(173575396);
         Database.ExecuteNonQuery2(sql);
     }

@@ -24,7 +24,7 @@ public sealed class ToastNotifier
         toast.Title = title;
         toast.Message = message;
         toast.FontSize = 30;
-        toast.TextOrientation = System.Windows.Controls.Orientation.Horizontal;
+        toast.TextOrientation = System.Windows.Controls.Orientation.Vertical;
         toast.TextWrapping = System.Windows.TextWrapping.Wrap;
         toast.Show();
     }

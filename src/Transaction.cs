@@ -516,7 +516,7 @@ public sealed class Transaction
 
         if (!string.IsNullOrEmpty(filterByType))
         {
-            where = StringTable.hn(173580940) + filterByType;
+            where += StringTable.hn(173580940) + filterByType;
         }
 
         if (where.Length > 0)

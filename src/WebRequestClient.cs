@@ -253,11 +253,11 @@ public sealed class WebRequestClient
             WebRequestClient req = result.AsyncState as WebRequestClient;
             if (req != null)
             {
-                // With no fields the request stream is never written, so an empty POST is sent.
-                if (req.GetFormData() != null && req.GetFormData().Count > 0)
+                //要提交的流
+                using (StreamWriter sw = new StreamWriter(req.GetRequest().EndGetRequestStream(result)))
                 {
-                    //要提交的流
-                    using (StreamWriter sw = new StreamWriter(req.GetRequest().EndGetRequestStream(result)))
+                    // With no fields nothing is written, so an empty POST is sent.
+                    if (req.GetFormData() != null && req.GetFormData().Count > 0)
                     {
                         foreach (KeyValuePair<string, string> kvp in req.GetFormData())
                         {

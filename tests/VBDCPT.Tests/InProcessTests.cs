@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -55,6 +56,9 @@ public class CategoryTreeTests
         Assert.Equal(new[] { "bread", "milk" }, food.Children.Select(c => c.Name));
         Assert.Equal("it's food", food.Description);
         Assert.Same(food, Category2.FindByName("c2").GetParent());
+        Transaction bill = new Transaction();
+        bill.SetScheduleText("c1");
+        Assert.Equal("bread", bill.GetSchedule().Name);
         Assert.Equal("rent", Category2.FindByCode("r2").Name);
         Assert.Null(Category2.FindByCode("c1"));
     }
@@ -140,6 +144,28 @@ public class ConverterTests
         Assert.Equal("173581331173...", converter.Convert(Bill(TransactionKind.Transfer, "", ""), null, null, null));
         Assert.Equal("173584196173...", converter.Convert(Bill(TransactionKind.Income, "", ""), null, null, null));
         Assert.Equal("173581336", converter.Convert(Bill(TransactionKind.Lend, "", ""), null, null, null));
+    }
+}
+
+public class AccountSumTests
+{
+    [Fact]
+    public void AWeekStartsOnTheMondayBeforeASunday()
+    {
+        Assert.Equal(new DateTime(2026, 12, 7), Account2.StartOfWeek(new DateTime(2026, 12, 13)));
+        Assert.Equal(new DateTime(2026, 12, 14), Account2.NextWeekStart(new DateTime(2026, 12, 13)));
+        Assert.Equal(new DateTime(2026, 12, 14), Account2.StartOfWeek(new DateTime(2026, 12, 14)));
+    }
+
+    [Fact]
+    public void TheSummaryShowsTheRepayAndRefundSumsEachAfterItsOwnLabel()
+    {
+        Account3 account = new Account3();
+        account.SetRepaySum(5);
+        Assert.Equal("1735723945", account.Summary);
+        account = new Account3();
+        account.SetRefundSum(7);
+        Assert.Equal("1735724417", account.Summary);
     }
 }
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Xunit;
 
@@ -46,6 +47,16 @@ public class StartTests
             Assert.Contains("== " + buttons[i][1] + " ", screens[2 * i + 1]);
             Assert.Contains("== HomePage", screens[2 * i + 2]);
         }
+    }
+
+    [Fact]
+    public void ResetAsksTwiceThenCopiesTheBundledStoreOverALongerOne()
+    {
+        string store = Phone.Seeded("CREATE TABLE Pad (x)", "INSERT INTO Pad VALUES (zeroblob(100000))");
+        string[] s = Phone.Run(store, "tap reset", "tap reset");
+        Assert.Contains("message: 173576495: 173576474\nmessage: 173576495: 173576542\ntoast: 173576551", s[2]);
+        Assert.Equal(new FileInfo(Path.Combine(AppContext.BaseDirectory, "Resources", "DLL", "algorithms.base.dll")).Length,
+            new FileInfo(Path.Combine(store, "Resources", "DLL", "algorithms.base.dll")).Length);
     }
 
     [Fact]
