@@ -19,13 +19,13 @@ namespace App.Screens
 
         public TransactionFilterPage()
         {
-            // DataContext is set before InitializeComponent so that the picker ItemsSource
-            // bindings resolve against this page's list properties.
-            this.DataContext = this;
-            this.InitializeComponent();
-
             this.billKinds = new List<KeyValuePair<string, string>>(LoanLookup.BillKind);
             this.billKinds.Insert(0, new KeyValuePair<string, string>(string.Empty, StringTable.Get(173580517)));
+
+            // DataContext is set before InitializeComponent, and the kind list is filled before it,
+            // so that the picker ItemsSource bindings resolve against this page's list properties.
+            this.DataContext = this;
+            this.InitializeComponent();
 
             // These defaults open the date range wide; the search only adds a start bound for
             // dates after 1999-01-01 and an end bound for dates before 2037-01-01.

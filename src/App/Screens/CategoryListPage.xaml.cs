@@ -14,7 +14,6 @@ namespace App.Screens
 
         private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
         {
-            // The list loads from GetBalances, but after a delete it is rebound from GetAll.
             CategoryList.ItemsSource = Account3.GetBalances();
         }
 
@@ -49,7 +48,7 @@ namespace App.Screens
             }
 
             item.Delete();
-            CategoryList.ItemsSource = Account3.GetAll();
+            CategoryList.ItemsSource = Account3.GetBalances();
         }
 
         void MenuItem_Click_Play(object sender, RoutedEventArgs e)

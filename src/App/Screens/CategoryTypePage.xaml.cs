@@ -78,10 +78,12 @@ namespace App.Screens
                     isEdit = true;
                 }
             }
-            else
+            else if (isFirstLoad)
             {
                 // Adding: the group comes from the query string, and dropping the second app bar
-                // button removes delete because nothing exists to delete yet.
+                // button removes delete because nothing exists to delete yet. Done on the first
+                // Loaded only, so the parent chosen in the picker's full-screen list stays.
+                isFirstLoad = false;
                 groupCode = this.NavigationContext.QueryString[StringTable.Get(173583217)];
                 this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
                 if (this.ApplicationBar.Buttons.Count > 1) { this.ApplicationBar.Buttons.RemoveAt(1); }

@@ -42,9 +42,10 @@ namespace App.Screens
 
             var menuItem = sender as FrameworkElement;
             StoredItem item = menuItem.DataContext as StoredItem;
-            // The list is not reloaded after a delete, unlike after a clear.
             ItemStore.DeleteBackup(item.GetFileName());
             ToastNotifier.ShowToast(Result.OK_DELETE);
+
+            LoadContent();
         }
 
         private void MenuItem_ClickClear(object sender, RoutedEventArgs e)

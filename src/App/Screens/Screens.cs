@@ -332,8 +332,8 @@ namespace App.Screens
 		{
 			Transaction transaction = (sender as global::Microsoft.Phone.Controls.MenuItem).DataContext as Transaction;
 			transaction.Delete();
-			// Reloading refills allEntries and resets paging, but visibleEntries is not cleared
-			// here, so the reloaded first page is appended to the entries already shown.
+			// Cleared before reloading, as on navigation, so the first page is not shown twice.
+			this.visibleEntries.Clear();
 			this.LoadEntries();
 		}
 
@@ -534,22 +534,45 @@ namespace App.Screens
 		}
 
 		/// <summary>
+		/// The payer's picker on the selected pivot; the transfer pivot's payer is picked on the
+		/// expense pivot.
+		/// </summary>
+		private global::Microsoft.Phone.Controls.ListPicker PayerPicker
+		{
+			get
+			{
+				int pivot = this.TypePivot.SelectedIndex;
+				return pivot == 1 ? this.IncomeAccountPicker : (pivot == 3 ? this.LoanAccountPicker : this.AccountPicker);
+			}
+		}
+
+		/// <summary>
+		/// The date picker on the selected pivot.
+		/// </summary>
+		private global::Microsoft.Phone.Controls.DatePicker PivotDatePicker
+		{
+			get
+			{
+				return new[] { this.ExpenseDatePicker, this.IncomeDatePicker, this.TransferDatePicker, this.LoanDatePicker }[this.TypePivot.SelectedIndex];
+			}
+		}
+
+		/// <summary>
 		/// Returns false and shows a toast on the first missing field; kind is passed in but never
 		/// read.
 		/// </summary>
 		private bool ValidateInput(string kind)
 		{
-			// Pivot indexes 0 and 1 need a category, but both read ExpenseCategoryBox.Tag, so an
-			// income entry passes only once an expense category Tag is set.
+			// Pivot indexes 0 and 1 need a category, each in its own category box.
 			if ((this.TypePivot.SelectedIndex == 0) || (this.TypePivot.SelectedIndex == 1))
 			{
-				if (this.ExpenseCategoryBox.Tag == null)
+				if ((this.TypePivot.SelectedIndex == 0 ? this.ExpenseCategoryBox : this.IncomeCategoryBox).Tag == null)
 				{
 					ToastNotifier.ShowToast(StringTable.Get(173584247));
 					return false;
 				}
 			}
-			if (this.AccountPicker.SelectedItem == null)
+			if (this.PayerPicker.SelectedItem == null)
 			{
 				ToastNotifier.ShowToast(StringTable.Get(173584234));
 				return false;
@@ -615,13 +638,12 @@ namespace App.Screens
 				memo = this.LoanNoteBox.Text;
 				description = this.LoanDescriptionBox.Text;
 			}
-			// The payer always comes from AccountPicker, for every kind; the income and loan
-			// account pickers are never read, and ValidateInput requires AccountPicker for all
-			// kinds.
-			transaction.SetPayer(this.AccountPicker.SelectedItem as Account3);
-			// The date always comes from the expense pivot's picker, whatever pivot is selected;
-			// the income, transfer and loan date pickers are never read here.
-			transaction.Date = this.ExpenseDatePicker.Value.Value;
+			// A note or description box left blank shows the placeholder, which is not saved.
+			if (memo.Trim() == StringTable.Get(173582812)) { memo = string.Empty; }
+			if (description.Trim() == StringTable.Get(173582812)) { description = string.Empty; }
+			// The payer and the date come from the pickers of the selected pivot.
+			transaction.SetPayer(this.PayerPicker.SelectedItem as Account3);
+			transaction.Date = this.PivotDatePicker.Value.Value;
 			transaction.Amount = amount;
 			transaction.SetMemo(memo);
 			transaction.Description = description;
@@ -648,11 +670,10 @@ namespace App.Screens
 					// both are set together or both stay null.
 					transaction.SetRecurrence(transaction.GetSchedule().GetParent());
 				}
-				// The member always comes from ExpenseMemberPicker, also for income;
-				// IncomeMemberPicker is never read.
-				if (this.ExpenseMemberPicker.SelectedItem != null)
+				global::Microsoft.Phone.Controls.ListPicker memberPicker = this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker;
+				if (memberPicker.SelectedItem != null)
 				{
-					transaction.SetCategory(this.ExpenseMemberPicker.SelectedItem as Category);
+					transaction.SetCategory(memberPicker.SelectedItem as Category);
 				}
 			}
 			else if (kind == (StringTable.Get(173584310)))
@@ -724,13 +745,6 @@ namespace App.Screens
 						transaction = Transaction.FindById(this.transactionId);
 						if (transaction != null)
 						{
-							this.AccountPicker.SelectedItem = transaction.GetPayer();
-							this.ExpenseDatePicker.Value = new global::System.Nullable<global::System.DateTime>(transaction.Date);
-							// The amount is shown unsigned, so any sign the stored value carries
-							// is not shown.
-							this.ExpenseAmountBox.Text = global::System.Math.Abs(transaction.Amount).ToString();
-							this.ExpenseNoteBox.Text = transaction.GetMemo();
-							this.ExpenseDescriptionBox.Text = transaction.Description;
 							if ((transaction.GetType() == TransactionKind.Expense) || (transaction.GetType() == TransactionKind.Income))
 							{
 								if (transaction.GetType() == TransactionKind.Expense)
@@ -753,7 +767,7 @@ namespace App.Screens
 								}
 								if (transaction.GetCategory() != null)
 								{
-									this.ExpenseMemberPicker.SelectedItem = transaction.GetCategory();
+									(this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker).SelectedItem = transaction.GetCategory();
 								}
 							}
 							else if (transaction.GetType() == TransactionKind.Transfer)
@@ -786,11 +800,20 @@ namespace App.Screens
 									this.BorrowerPicker.SelectedItem = transaction.GetLabel();
 								}
 							}
+							// The stored values go to the boxes of the pivot the kind selected.
+							int pivot = this.TypePivot.SelectedIndex;
+							this.PayerPicker.SelectedItem = transaction.GetPayer();
+							this.PivotDatePicker.Value = new global::System.Nullable<global::System.DateTime>(transaction.Date);
+							// The amount is shown unsigned, so any sign the stored value carries
+							// is not shown.
+							new[] { this.ExpenseAmountBox, this.IncomeAmountBox, this.TransferAmountBox, this.LoanAmountBox }[pivot].Text = global::System.Math.Abs(transaction.Amount).ToString();
+							new[] { this.ExpenseNoteBox, this.IncomeNoteBox, this.TransferNoteBox, this.LoanNoteBox }[pivot].Text = transaction.GetMemo();
+							new[] { this.ExpenseDescriptionBox, this.IncomeDescriptionBox, this.TransferDescriptionBox, this.LoanDescriptionBox }[pivot].Text = transaction.Description;
+							// Only a found transaction is edited; with an empty or unknown id a
+							// save adds a new one.
+							this.isEditing = true;
 						}
 					}
-					// Any page opened with the id key counts as editing, even when the id is empty
-					// or no transaction is found, so a save then goes through FindById and Update.
-					this.isEditing = true;
 				}
 			}
 			else if (this.ApplicationBar.Buttons.Count > 1)
@@ -834,8 +857,7 @@ namespace App.Screens
 		{
 			global::System.Windows.Controls.TextBox textBox = sender as global::System.Windows.Controls.TextBox;
 			// This and the lost-focus handler swap a fixed placeholder text with an empty box, so
-			// a box left blank shows the placeholder again, and the save reads that placeholder as
-			// note or description.
+			// a box left blank shows the placeholder again; the save stores it as empty.
 			if (textBox.Text.Trim() == StringTable.Get(173582812))
 			{
 				textBox.Text = string.Empty;

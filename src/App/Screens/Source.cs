@@ -444,8 +444,8 @@ namespace App.Screens
         public ItemEditPage() { this.editId = string.Empty; this.InitializeComponent(); }
 
         /// <summary>
-        /// An "Edit" key in the query string puts the page in edit mode, even when its value is
-        /// empty or matches no account.
+        /// An "Edit" key in the query string that names a stored account puts the page in edit
+        /// mode; an empty or unknown one leaves a save to add a new account.
         /// </summary>
         private void OnLoaded(object sender, RoutedEventArgs e)
         {
@@ -459,9 +459,9 @@ namespace App.Screens
                     {
                         this.NameBox.Text = account.Name;
                         this.DescriptionBox.Text = account.Description;
+                        this.isEditing = true;
                     }
                 }
-                this.isEditing = true;
             }
             else
             {
@@ -723,6 +723,9 @@ namespace App.Screens
                 {
                     this.firstLoad = false;
                     this.editId = base.NavigationContext.QueryString["Edit"];
+                    // The category list is loaded whether or not the record is found, so OnSave
+                    // always has a category to read.
+                    this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
                     if (!string.IsNullOrEmpty(this.editId))
                     {
                         Account3 account = Account3.FindByName(this.editId);
@@ -731,10 +734,6 @@ namespace App.Screens
                             this.NameBox.Text = account.Name;
                             this.AmountBox.Text = account.Amount.ToString();
                             this.DescriptionBox.Text = account.Description;
-                            // In edit mode the category list is loaded only when the record is
-                            // found; if it is missing the picker stays empty and OnSave fails when
-                            // it reads SelectedItem.
-                            this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
                             foreach (KeyValuePair<string, string> pair in this.CategoryPicker.Items)
                             {
                                 // The picker is matched by key, so the stored kind must equal one
@@ -745,14 +744,18 @@ namespace App.Screens
                                     break;
                                 }
                             }
+                            // Only a found record is edited; else a save adds a new one.
+                            this.isEditing = true;
                         }
                     }
-                    this.isEditing = true;
                     return;
                 }
             }
-            else
+            else if (this.firstLoad)
             {
+                // Filled on the first Loaded only, as in edit mode, so the choice made in the
+                // picker's full-screen list stays.
+                this.firstLoad = false;
                 this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
                 // In add mode the delete button, which is at index 1, is removed.
                 base.ApplicationBar.Buttons.RemoveAt(1);
