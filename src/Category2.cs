@@ -315,10 +315,7 @@ public sealed class Category2 : ReportItem
             // After re-parenting, a matching row means dependent rows must be moved to the new
             // parent as well.
             strSQL = StringResources.FUNDCHECKPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDCHECKPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
-            SQLiteDataReader reader = Database.ExecuteReader(strSQL);
-            bool mustMove = reader.Read();
-            reader.Close();
-            if (mustMove)
+            if (Database.RowExists(strSQL))
             {
                 strSQL = StringResources.FUNDMOVEPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDMOVEPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
                 Database.ExecuteNonQuery2(strSQL);

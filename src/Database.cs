@@ -84,6 +84,17 @@ public static class Database
         }
     }
 
+    /// <summary>
+    /// Whether the query gives a row; its reader is closed before returning.
+    /// </summary>
+    public static bool RowExists(string strSQL)
+    {
+        SQLiteDataReader reader = ExecuteReader(strSQL);
+        bool exists = reader.Read();
+        reader.Close();
+        return exists;
+    }
+
     public static object ExecuteScalar3(string strSQL, params object[] values)
     {
         return ExecuteScalar2(_connection, strSQL, values);

@@ -152,14 +152,6 @@ public sealed class SyncJob
         return columns;
     }
 
-    private static bool RowExists(string sql)
-    {
-        var reader = Database.ExecuteReader(sql);
-        var exists = reader.Read();
-        reader.Close();
-        return exists;
-    }
-
     private static bool ContainsName(List<string> names, string name)
     {
         return name != null && names.Any(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
@@ -374,11 +366,11 @@ public sealed class SyncJob
                 var name = EscapeSql(row[nameIndex]);
                 var version = EscapeSql(row[updateIndex]);
                 var select = StringTable.GetString(173574818) + table + StringTable.GetString(173574873) + name + StringTable.GetString(173581130);
-                if (!RowExists(select))
+                if (!Database.RowExists(select))
                 {
                     var query = StringTable.GetString(173574863) + table + StringTable.GetString(173574885) + name
                         + StringTable.GetString(173575427) + version + StringTable.GetString(173581130);
-                    if (!RowExists(query))
+                    if (!Database.RowExists(query))
                     {
                         var sql = StringTable.GetString(173575477) + item.TableName + StringTable.GetString(173575470)
                             + string.Join(StringTable.GetString(173575508), columns.ToArray())
