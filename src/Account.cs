@@ -1,16 +1,178 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Data.SQLite;
 
 /// <summary>
-/// 借款人: a borrower, carried by a bill as its label.
+/// 账户
 /// </summary>
 public sealed class Account : ReportItem
 {
-    static private List<Account> all;
+    // 账户金额
+    private double amount;
 
-    // 描述
+    // 账户余额
+    private double balanceAmount;
+
+    // 期间收入
+    private double inAmount;
+
+    // 期间支出
+    private double outAmount;
+
+    // 期间转出
+    private double refundOutAmount;
+
+    // 期间转入
+    private double refundInAmount;
+
+    // 期间借入
+    private double borrowAmount;
+
+    // 期间贷出
+    private double lendAmount;
+
+    // 期间偿还借款
+    private double refundAmount;
+
+    // 期间偿还贷款
+    private double repayAmount;
+
+    static private List<Account> allBalances;
+
+    // 账户类型
+    private string kind;
+
+    // 排序位置
+    private int position;
+
+    // 账单数量
+    private int transactionCount;
+
+    // 账户描述
     private string description;
+
+    public string GetKind()
+    {
+        return this.kind;
+    }
+
+    public void SetKind(string kind)
+    {
+        this.kind = kind;
+    }
+
+    public double Amount
+    {
+        get { return Math.Round(this.amount, 2); }
+        set { this.amount = value; }
+    }
+
+    public double Balance
+    {
+        get { return Math.Round(this.amount + this.inAmount + this.outAmount + this.refundOutAmount + this.refundInAmount + this.borrowAmount + this.lendAmount + this.refundAmount + this.repayAmount, 2); }
+        set { this.balanceAmount = value; }
+    }
+
+    public double GetIncomeSum()
+    {
+        return Math.Round(this.inAmount, 2);
+    }
+
+    public void SetIncomeSum(double amount)
+    {
+        this.inAmount = amount;
+    }
+
+    public double GetExpenseSum()
+    {
+        return Math.Round(this.outAmount, 2);
+    }
+
+    public void SetExpenseSum(double amount)
+    {
+        this.outAmount = amount;
+    }
+
+    public double GetTransferOut()
+    {
+        return Math.Round(this.refundOutAmount, 2);
+    }
+
+    public void SetTransferOut(double amount)
+    {
+        this.refundOutAmount = amount;
+    }
+
+    public double GetTransferIn()
+    {
+        return Math.Round(this.refundInAmount, 2);
+    }
+
+    public void SetTransferIn(double amount)
+    {
+        this.refundInAmount = amount;
+    }
+
+    public double GetBorrowSum()
+    {
+        return Math.Round(this.borrowAmount, 2);
+    }
+
+    public void SetBorrowSum(double amount)
+    {
+        this.borrowAmount = amount;
+    }
+
+    public double GetLendSum()
+    {
+        return Math.Round(this.lendAmount, 2);
+    }
+
+    public void SetLendSum(double amount)
+    {
+        this.lendAmount = amount;
+    }
+
+    public double GetRefundSum()
+    {
+        return Math.Round(this.refundAmount, 2);
+    }
+
+    public void SetRefundSum(double amount)
+    {
+        this.refundAmount = amount;
+    }
+
+    public double GetRepaySum()
+    {
+        return Math.Round(this.repayAmount, 2);
+    }
+
+    public void SetRepaySum(double amount)
+    {
+        this.repayAmount = amount;
+    }
+
+    public int GetPosition()
+    {
+        return this.position;
+    }
+
+    public void SetPosition(int position)
+    {
+        this.position = position;
+    }
+
+    public int GetTransactionCount()
+    {
+        return this.transactionCount;
+    }
+
+    public void SetTransactionCount(int count)
+    {
+        this.transactionCount = count;
+    }
 
     public string Description
     {
@@ -18,60 +180,344 @@ public sealed class Account : ReportItem
         set { this.description = value; }
     }
 
-    static public Account Find(string id)
+    public string Summary
     {
-        return GetAll().Find(a => a.GetCode() == id);
+        get
+        {
+            string result = string.Empty;
+
+            if (this.GetExpenseSum() != 0)
+            {
+                result = result + StringTable.hn(173575878) + this.GetExpenseSum();
+            }
+
+            if (this.GetIncomeSum() != 0)
+            {
+                result = result + StringTable.hn(173575927) + this.GetIncomeSum();
+            }
+
+            if (this.GetTransferOut() != 0)
+            {
+                result = result + StringTable.hn(173575910) + this.GetTransferOut();
+            }
+
+            if (this.GetTransferIn() != 0)
+            {
+                result = result + StringTable.hn(173572373) + this.GetTransferIn();
+            }
+
+            if (this.GetLendSum() != 0)
+            {
+                result = result + StringTable.hn(173572356) + this.GetLendSum();
+            }
+
+            if (this.GetBorrowSum() != 0)
+            {
+                result = result + StringTable.hn(173572411) + this.GetBorrowSum();
+            }
+
+            if (this.GetRepaySum() != 0)
+            {
+                result = result + StringTable.hn(173572394) + this.GetRepaySum();
+            }
+
+            if (this.GetRefundSum() != 0)
+            {
+                result = result + StringTable.hn(173572441) + this.GetRefundSum();
+            }
+
+            return result.Trim();
+        }
+    }
+
+    /// <summary>
+    /// 是否已经有账单
+    /// </summary>
+    /// <returns>布尔值</returns>
+    public bool HasTransactions()
+    {
+        string sql = StringTable.hn(173572424) + this.GetCode() + StringTable.hn(173581130);
+
+        int count = int.Parse(Database.ExecuteScalar3(sql).ToString());
+        return count > 0;
+    }
+
+    /// <summary>
+    /// 设置排序位置
+    /// </summary>
+    /// <param name="position">位置</param>
+    public void MoveTo(int position)
+    {
+        if (position != this.GetPosition())
+        {
+            this.SetPosition(position);
+            object[] objects = new object[]{
+                StringTable.hn(173572481), this.GetPosition(), StringTable.hn(173572516), this.GetCode(), StringTable.hn(173581130)
+            };
+            string sql = String.Concat(objects);
+            Database.ExecuteNonQuery2(sql);
+            allBalances = null;
+        }
     }
 
     static public List<Account> GetAll()
     {
-        if (all == null)
+        return LoadAccounts(true);
+    }
+
+    static public List<Account> LoadAccounts(bool useCache)
+    {
+        // 如果不使用缓存
+        if (!useCache)
         {
-            List<Account> result = new List<Account>();
-            SQLiteDataReader reader = Database.ExecuteReader("SELECT Id, Name, Description FROM Borrower ORDER BY Name");
-            while (reader.Read())
-            {
-                Account account = new Account();
-                account.SetCode(reader.GetString(0));
-                account.Name = reader.GetString(1);
-                account.Description = reader.IsDBNull(2) ? string.Empty : reader.GetString(2);
-                result.Add(account);
-            }
-            reader.Close();
-            all = result;
+            allBalances = null;
         }
-        return all;
+
+        // 缓存不存在
+        if (allBalances == null)
+        {
+            List<Account> result = LoadWhere(StringTable.hn(173572570));
+
+            allBalances = result;
+        }
+
+        return allBalances;
     }
 
-    /// <summary>
-    /// 是否被账单使用
-    /// </summary>
-    public bool IsUsed()
+    static public List<Account> GetBalances()
     {
-        return Convert.ToInt32(Database.ExecuteScalar3("SELECT COUNT(*) FROM Bill WHERE Label = @p0", this.GetCode())) > 0;
+        List<Account> balanceList = new List<Account>(GetAll());
+
+        string sql = StringTable.hn(173572172);
+        SQLiteDataReader reader = Database.ExecuteReader(sql);
+
+        foreach (Account balance in balanceList)
+        {
+            balance.SetTransferOut(0);
+            balance.SetTransferIn(0);
+            balance.Balance = balance.Amount;
+        }
+
+        // 统计各账户的收支
+        while (reader.Read())
+        {
+            string code = string.Empty;
+            if (!reader.IsDBNull(0))
+            {
+                code = (string)reader[StringTable.hn(173587916)];
+            }
+            string init = (string)reader[StringTable.hn(173583217)];
+            double sum = (double)reader[StringTable.hn(173585671)];
+
+            foreach (Account balance in balanceList)
+            {
+                if (balance.GetCode() == code)
+                {
+                    if (init == StringTable.hn(173583018))
+                    {
+                        balance.SetIncomeSum(sum);
+                    }
+                    else if (init == StringTable.hn(173582993))
+                    {
+                        balance.SetExpenseSum(sum);
+                    }
+                    else if (init == StringTable.hn(173584345))
+                    {
+                        balance.SetBorrowSum(sum);
+                    }
+                    else if (init == StringTable.hn(173584300))
+                    {
+                        balance.SetLendSum(sum);
+                    }
+                    else if (init == StringTable.hn(173584324))
+                    {
+                        balance.SetRefundSum(sum);
+                    }
+                    else if (init == StringTable.hn(173584375))
+                    {
+                        balance.SetRepaySum(sum);
+                    }
+                    balance.Balance = balance.Balance + sum;
+                }
+            }
+        }
+        reader.Close();
+
+        // 统计各账户的转账
+        sql = StringTable.hn(173572876);
+        reader = Database.ExecuteReader(sql);
+        while (reader.Read())
+        {
+            string fromCode;
+            string toCode;
+            if (reader.IsDBNull(0))
+            {
+                fromCode = balanceList[0].GetCode();
+            }
+            else
+            {
+                fromCode = (string)reader[StringTable.hn(173587916)];
+            }
+
+            if (reader.IsDBNull(1))
+            {
+                toCode = balanceList[0].GetCode();
+            }
+            else
+            {
+                toCode = (string)reader[StringTable.hn(173572963)];
+            }
+
+            double sum = (double)reader[StringTable.hn(173585671)];
+
+            foreach (Account balance in balanceList)
+            {
+                if (balance.GetCode() == fromCode)
+                {
+                    balance.Balance += sum;
+                    balance.SetTransferIn(balance.GetTransferIn() + sum);
+                }
+                else if (balance.GetCode() == toCode)
+                {
+                    balance.SetTransferOut(balance.GetTransferOut() + -sum);
+                    balance.Balance += -sum;
+                }
+            }
+        }
+        reader.Close();
+
+        Account total = new Account();
+        total.Name = StringTable.hn(173573015);
+        total.SetCode(StringTable.hn(173582569));
+        total.Amount = 0;
+        total.SetIncomeSum(0);
+        total.SetExpenseSum(0);
+        total.SetBorrowSum(0);
+        total.SetLendSum(0);
+        total.SetRefundSum(0);
+        total.SetRepaySum(0);
+        total.Balance = 0;
+
+        // 统计所有账户金额
+        foreach (Account balance in balanceList)
+        {
+            total.Amount += balance.Amount;
+            total.SetIncomeSum(total.GetIncomeSum() + balance.GetIncomeSum());
+            total.SetExpenseSum(total.GetExpenseSum() + balance.GetExpenseSum());
+            total.SetBorrowSum(total.GetBorrowSum() + balance.GetBorrowSum());
+            total.SetLendSum(total.GetLendSum() + balance.GetLendSum());
+            total.SetRefundSum(total.GetRefundSum() + balance.GetRefundSum());
+            total.SetRepaySum(total.GetRepaySum() + balance.GetRepaySum());
+        }
+
+        // 计算总账户净值
+        total.Balance = total.Amount + total.GetIncomeSum() + total.GetExpenseSum() + total.GetBorrowSum() + total.GetLendSum() + total.GetRefundSum() + total.GetRepaySum();
+
+        // 将总账户加入账户列表
+        balanceList.Add(total);
+
+        return balanceList;
     }
 
-    public void Insert()
+    static public Account FindByName(string name)
     {
-        string id = string.IsNullOrEmpty(this.GetCode()) ? Guid.NewGuid().ToString() : this.GetCode();
-        Database.ExecuteNonQuery2("INSERT INTO Borrower (Id, Name, Description) VALUES (@p0, @p1, @p2)", id, this.Name, this.Description);
-        all = null;
+        List<Account> balances = GetAll();
+        IEnumerable<Account> found = from a in balances where a.GetCode() == name select a;
+        if (found.Count() > 0)
+        {
+            return found.First();
+        }
+        return null;
     }
 
-    public void Update()
+    static public void DeleteById(string id)
     {
-        Database.ExecuteNonQuery2("UPDATE Borrower SET Name = @p0, Description = @p1 WHERE Id = @p2", this.Name, this.Description, this.GetCode());
-        all = null;
+        string sql = StringTable.hn(173573020) + id + StringTable.hn(173581130);
+        Database.ExecuteNonQuery2(sql);
+        allBalances = null;
     }
 
     public void Delete()
     {
-        Database.ExecuteNonQuery2("DELETE FROM Borrower WHERE Id = @p0", this.GetCode());
-        all = null;
+        DeleteById(this.GetCode());
     }
 
+    public void Save()
+    {
+        string id = this.GetCode();
+        if (string.IsNullOrEmpty(id))
+        {
+            id = Guid.NewGuid().ToString();
+        }
+        string name = this.Name.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+
+        object[] objects = new object[]{
+            StringTable.hn(173573074),
+            id, StringTable.hn(173575536),
+            name, StringTable.hn(173575536),
+            this.GetKind(), StringTable.hn(173572633),
+            this.amount, StringTable.hn(173572608),
+            description,
+            StringTable.hn(173575550)
+        };
+        string sql = String.Concat(objects);
+        Database.ExecuteNonQuery2(sql);
+        allBalances = null;
+    }
+
+    public void Update()
+    {
+        string name = this.Name.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string description = (this.Description ?? string.Empty).Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        object[] objects = new object[]{
+            StringTable.hn(173572623), name, StringTable.hn(173572689), this.GetKind(), StringTable.hn(173572674), this.amount, StringTable.hn(173572722), description, StringTable.hn(173572709), this.GetCode(), StringTable.hn(173581130)
+        };
+        string sql = String.Concat(objects);
+        Database.ExecuteNonQuery2(sql);
+        allBalances = null;
+    }
+
+    static public List<Account> LoadWhere(string sql)
+    {
+        List<Account> result = new List<Account>();
+        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(sql);
+
+        while (sqliteDataReader.Read())
+        {
+            result.Add(Account.FromReader(sqliteDataReader));
+        }
+
+        sqliteDataReader.Close();
+        return result;
+    }
+
+    static public Account FromReader(SQLiteDataReader result)
+    {
+        Account balance = new Account();
+        balance.SetCode((String)result[StringTable.hn(173582751)]);
+        balance.Name = (String)result[StringTable.hn(173572761)];
+        balance.SetKind((string)result[StringTable.hn(173583217)]);
+        balance.Amount = Math.Round((Double)result[StringTable.hn(173585671)], 2);
+
+        if (result[StringTable.hn(173572742)] is System.DBNull)
+        {
+            balance.Description = string.Empty;
+        }
+        else
+        {
+            balance.Description = (String)result[StringTable.hn(173572742)];
+        }
+        balance.SetPosition((Int32)result[StringTable.hn(173572788)]);
+
+        return balance;
+    }
+
+    /// <summary>
+    /// 清除静态类的缓存
+    /// </summary>
     static public void ResetCache()
     {
-        all = null;
+        allBalances = null;
     }
 }

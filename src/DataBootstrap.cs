@@ -102,10 +102,10 @@ public sealed class DataBootstrap
     public static void InitializeModules()
     {
         Transaction.ResetCache();
-        Account3.ResetCache();
         Account.ResetCache();
-        Category2.ClearCache();
-        Category.ResetCache();
+        Borrower.ResetCache();
+        Category.ClearCache();
+        Member.ResetCache();
     }
 
     /// <summary>
@@ -117,7 +117,7 @@ public sealed class DataBootstrap
         Database.BeginTransaction();
 
         #region 创建账户
-        Account3 account = new Account3();
+        Account account = new Account();
         account.SetCode("!?????");
         account.Name = "????";
         account.SetKind("0?0?");
@@ -125,7 +125,7 @@ public sealed class DataBootstrap
         account.Description = "????";
         account.Save();
 
-        account = new Account3();
+        account = new Account();
         account.Name = "??";
         account.SetCode("!>!01");
         account.SetKind("18 ");
@@ -135,11 +135,11 @@ public sealed class DataBootstrap
         #endregion
 
         #region 创建分类
-        Account book = new Account();
-        book.SetCode("!?????");
-        book.Name = "?????";
-        book.Description = "?????";
-        book.Insert();
+        Borrower borrower = new Borrower();
+        borrower.SetCode("!?????");
+        borrower.Name = "?????";
+        borrower.Description = "?????";
+        borrower.Insert();
 
         // Every entry in names needs a matching key in children, because CreateCategories looks
         // each one up with the indexer and throws KeyNotFoundException otherwise.
@@ -183,17 +183,17 @@ public sealed class DataBootstrap
 
         CreateCategories("!<?????", ref sequence, ref childSequence, names, children);
 
-        Category category = new Category();
-        category.SetCode("!?????");
-        category.Name = "?????15";
-        category.Description = "?????15";
-        category.Insert();
+        Member member = new Member();
+        member.SetCode("!?????");
+        member.Name = "?????15";
+        member.Description = "?????15";
+        member.Insert();
 
-        category = new Category();
-        category.SetCode("!>!01");
-        category.Name = "?????";
-        category.Description = "?????";
-        category.Insert();
+        member = new Member();
+        member.SetCode("!>!01");
+        member.Name = "?????";
+        member.Description = "?????";
+        member.Insert();
         #endregion
 
         #region 创建 SQL 语句
@@ -222,12 +222,12 @@ public sealed class DataBootstrap
     /// </summary>
     private static void CreateCategories(string rootCode, ref int sequence, ref int childSequence, List<string> names, Dictionary<string, List<string>> children)
     {
-        Category2 category;
-        Category2 child;
+        Category category;
+        Category child;
 
         foreach (string name in names)
         {
-            category = new Category2();
+            category = new Category();
 
             if (sequence < 10)
             {
@@ -251,7 +251,7 @@ public sealed class DataBootstrap
 
             foreach (string childName in childNames)
             {
-                child = new Category2();
+                child = new Category();
 
                 if (childSequence < 10)
                 {

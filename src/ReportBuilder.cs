@@ -10,15 +10,15 @@ public sealed class ReportBuilder
     private static string otherYearPatternFilter;
 
     /// <summary>
-    /// The filters are built once, when the type is first used, from Account2's values at that
+    /// The filters are built once, when the type is first used, from Utility's values at that
     /// moment; they are not rebuilt later in the same run.
     /// </summary>
     static ReportBuilder()
     {
-        yearFilter = "'" + Account2.CurrentYearMonth() + "'";
-        otherYearFilter = "'" + Account2.PreviousYearMonth() + "'";
-        yearPatternFilter = "'" + Account2.CurrentYear() + "??" + Account2.CurrentYear() + "%'";
-        otherYearPatternFilter = "'" + Account2.PreviousYear() + "??" + Account2.PreviousYear() + "%'";
+        yearFilter = "'" + Utility.CurrentYearMonth() + "'";
+        otherYearFilter = "'" + Utility.PreviousYearMonth() + "'";
+        yearPatternFilter = "'" + Utility.CurrentYear() + "??" + Utility.CurrentYear() + "%'";
+        otherYearPatternFilter = "'" + Utility.PreviousYear() + "??" + Utility.PreviousYear() + "%'";
     }
 
     public ReportBuilder()
@@ -64,19 +64,19 @@ public sealed class ReportBuilder
         {
             case "!>?????":
             case "!<?????":
-                rows = CreateItemRows(Category2.FilterByCode(kind).ToArray(), kind, filter);
+                rows = CreateItemRows(Category.FilterByCode(kind).ToArray(), kind, filter);
                 break;
 
             case "??":
-                rows = CreateItemRows(Account3.GetAll().ToArray(), kind, filter);
+                rows = CreateItemRows(Account.GetAll().ToArray(), kind, filter);
                 break;
 
             case "???":
-                rows = CreateItemRows(Category.GetAll().ToArray(), kind, filter);
+                rows = CreateItemRows(Member.GetAll().ToArray(), kind, filter);
                 break;
 
             case "?????":
-                rows = CreateItemRows(Account.GetAll().ToArray(), kind, filter);
+                rows = CreateItemRows(Borrower.GetAll().ToArray(), kind, filter);
                 break;
 
             case "??????":
@@ -84,11 +84,11 @@ public sealed class ReportBuilder
                 // * 100 + the month count.
                 if (period == 0)
                 {
-                    rows = CreatePeriodRows((Account2.CurrentYearMonth() * 100) + 1, (Account2.CurrentYearMonth() * 100) + Account2.CurrentMonthDays(), kind, filter);
+                    rows = CreatePeriodRows((Utility.CurrentYearMonth() * 100) + 1, (Utility.CurrentYearMonth() * 100) + Utility.CurrentMonthDays(), kind, filter);
                 }
                 else
                 {
-                    rows = CreatePeriodRows((Account2.PreviousYearMonth() * 100) + 1, (Account2.PreviousYearMonth() * 100) + Account2.PreviousMonthDays(), kind, filter);
+                    rows = CreatePeriodRows((Utility.PreviousYearMonth() * 100) + 1, (Utility.PreviousYearMonth() * 100) + Utility.PreviousMonthDays(), kind, filter);
                 }
                 break;
 

@@ -309,7 +309,7 @@ public sealed class SyncJob
         expost.GetFormData().Add(StringTable.GetString(173585704), token.GetBranchCode());
         expost.GetFormData().Add(StringTable.GetString(173574665), UploadData);
         expost.GetFormData().Add(StringTable.GetString(173574710), StringTable.GetString(173574694));
-        expost.GetFormData().Add(StringTable.GetString(173574741), Account2.FormatTimestamp(DateTime.UtcNow));
+        expost.GetFormData().Add(StringTable.GetString(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
         expost.GetFormData().Add(StringTable.GetString(173574731), string.Join(StringTable.GetString(173574777), tables.ToArray()));
         expost.SendPost(LoanLookup.Url_Domain() + StringTable.GetString(173574753));
         return true;

@@ -19,37 +19,37 @@ public sealed class Transaction
     private string recurrenceText;
 
     // 周期缓存
-    private Category2 recurrence;
+    private Category recurrence;
 
     // 计划
     private string scheduleText;
 
     // 计划缓存
-    private Category2 schedule;
+    private Category schedule;
 
     // 付款账户
     private string payerText;
 
     // 付款账户缓存
-    private Account3 payer;
+    private Account payer;
 
     // 收款账户
     private string payeeText;
 
     // 收款账户缓存
-    private Account3 payee;
+    private Account payee;
 
     // 分类
     private string categoryText;
 
     // 分类缓存
-    private Category category;
+    private Member category;
 
     // 标签
     private string labelText;
 
     // 标签缓存
-    private Account label;
+    private Borrower label;
 
     // 账单类型
     private TransactionKind type;
@@ -155,7 +155,7 @@ public sealed class Transaction
         this.recurrenceText = text;
     }
 
-    public Category2 GetRecurrence()
+    public Category GetRecurrence()
     {
         if (String.IsNullOrEmpty(this.recurrenceText))
         {
@@ -164,13 +164,13 @@ public sealed class Transaction
 
         if (this.recurrence == null)
         {
-            this.recurrence = Category2.FindByCode(this.recurrenceText);
+            this.recurrence = Category.FindByCode(this.recurrenceText);
         }
 
         return this.recurrence;
     }
 
-    public void SetRecurrence(Category2 recurrence)
+    public void SetRecurrence(Category recurrence)
     {
         this.recurrence = recurrence;
         this.recurrenceText = recurrence == null ? null : recurrence.GetCode();
@@ -188,7 +188,7 @@ public sealed class Transaction
         this.scheduleText = text;
     }
 
-    public Category2 GetSchedule()
+    public Category GetSchedule()
     {
         if (String.IsNullOrEmpty(this.scheduleText))
         {
@@ -197,13 +197,13 @@ public sealed class Transaction
 
         if (this.schedule == null)
         {
-            this.schedule = Category2.FindByName(this.scheduleText);
+            this.schedule = Category.FindByName(this.scheduleText);
         }
 
         return this.schedule;
     }
 
-    public void SetSchedule(Category2 schedule)
+    public void SetSchedule(Category schedule)
     {
         this.schedule = schedule;
         this.scheduleText = schedule == null ? null : schedule.GetCode();
@@ -221,7 +221,7 @@ public sealed class Transaction
         this.payerText = text;
     }
 
-    public Account3 GetPayer()
+    public Account GetPayer()
     {
         if (String.IsNullOrEmpty(this.payerText))
         {
@@ -230,13 +230,13 @@ public sealed class Transaction
 
         if (this.payer == null)
         {
-            this.payer = Account3.FindByName(this.payerText);
+            this.payer = Account.FindByName(this.payerText);
         }
 
         return this.payer;
     }
 
-    public void SetPayer(Account3 account)
+    public void SetPayer(Account account)
     {
         this.payer = account;
         this.payerText = account == null ? null : account.GetCode();
@@ -254,7 +254,7 @@ public sealed class Transaction
         this.payeeText = text;
     }
 
-    public Account3 GetPayee()
+    public Account GetPayee()
     {
         if (String.IsNullOrEmpty(this.payeeText))
         {
@@ -263,13 +263,13 @@ public sealed class Transaction
 
         if (this.payee == null)
         {
-            this.payee = Account3.FindByName(this.payeeText);
+            this.payee = Account.FindByName(this.payeeText);
         }
 
         return this.payee;
     }
 
-    public void SetPayee(Account3 account)
+    public void SetPayee(Account account)
     {
         this.payee = account;
         this.payeeText = account == null ? null : account.GetCode();
@@ -287,7 +287,7 @@ public sealed class Transaction
         this.categoryText = text;
     }
 
-    public Category GetCategory()
+    public Member GetCategory()
     {
         if (String.IsNullOrEmpty(this.categoryText))
         {
@@ -296,13 +296,13 @@ public sealed class Transaction
 
         if (this.category == null)
         {
-            this.category = Category.FindById(this.categoryText);
+            this.category = Member.FindById(this.categoryText);
         }
 
         return this.category;
     }
 
-    public void SetCategory(Category category)
+    public void SetCategory(Member category)
     {
         this.category = category;
         this.categoryText = category == null ? null : category.GetCode();
@@ -320,7 +320,7 @@ public sealed class Transaction
         this.labelText = text;
     }
 
-    public Account GetLabel()
+    public Borrower GetLabel()
     {
         if (String.IsNullOrEmpty(this.labelText))
         {
@@ -329,13 +329,13 @@ public sealed class Transaction
 
         if (this.label == null)
         {
-            this.label = Account.Find(this.labelText);
+            this.label = Borrower.Find(this.labelText);
         }
 
         return this.label;
     }
 
-    public void SetLabel(Account label)
+    public void SetLabel(Borrower label)
     {
         this.label = label;
         this.labelText = label == null ? null : label.GetCode();

@@ -26,9 +26,9 @@ public sealed class StoreCollection : ICollectionFixture<StoreFixture>
 [Collection("store")]
 public class CategoryTreeTests
 {
-    private static Category2 Insert(string code, string parent, string group, string name)
+    private static Category Insert(string code, string parent, string group, string name)
     {
-        Category2 category = new Category2();
+        Category category = new Category();
         category.SetCode(code);
         category.SetParentCode(parent);
         category.SetCode2(group);
@@ -51,16 +51,16 @@ public class CategoryTreeTests
         Insert("c1", "r1", "g1", "bread");
         Insert("c2", "r1", "g1", "milk");
 
-        Assert.Equal(new[] { "food", "rent" }, Category2.FilterByCode("g1").Select(c => c.Name));
-        Category2 food = Category2.FindByCode("r1");
+        Assert.Equal(new[] { "food", "rent" }, Category.FilterByCode("g1").Select(c => c.Name));
+        Category food = Category.FindByCode("r1");
         Assert.Equal(new[] { "bread", "milk" }, food.Children.Select(c => c.Name));
         Assert.Equal("it's food", food.Description);
-        Assert.Same(food, Category2.FindByName("c2").GetParent());
+        Assert.Same(food, Category.FindByName("c2").GetParent());
         Transaction bill = new Transaction();
         bill.SetScheduleText("c1");
         Assert.Equal("bread", bill.GetSchedule().Name);
-        Assert.Equal("rent", Category2.FindByCode("r2").Name);
-        Assert.Null(Category2.FindByCode("c1"));
+        Assert.Equal("rent", Category.FindByCode("r2").Name);
+        Assert.Null(Category.FindByCode("c1"));
     }
 
     [Fact]
@@ -71,21 +71,21 @@ public class CategoryTreeTests
         Insert("c3", "r3", "g3", "fuel");
         Bill("t3", "r3", "c3");
 
-        Category2 fuel = Category2.FindByName("c3");
+        Category fuel = Category.FindByName("c3");
         fuel.SetParentCode("r4");
         fuel.Name = "petrol";
         fuel.Update();
 
         Assert.Equal("r4", Database.ExecuteScalar3("SELECT Recurrence FROM Bill WHERE Id = 't3'"));
-        Assert.Empty(Category2.FindByCode("r3").Children);
-        Assert.Equal("petrol", Category2.FindByCode("r4").Children.Single().Name);
+        Assert.Empty(Category.FindByCode("r3").Children);
+        Assert.Equal("petrol", Category.FindByCode("r4").Children.Single().Name);
     }
 
     [Fact]
     public void HasChildrenFollowsTheBillsAndDeleteRemovesTheRow()
     {
-        Category2 root = Insert("r5", null, "g5", "fun");
-        Category2 child = Insert("c5", "r5", "g5", "films");
+        Category root = Insert("r5", null, "g5", "fun");
+        Category child = Insert("c5", "r5", "g5", "films");
         Assert.False(root.HasChildren());
         Assert.False(child.HasChildren());
 
@@ -95,9 +95,9 @@ public class CategoryTreeTests
 
         Database.ExecuteNonQuery2("DELETE FROM Bill WHERE Id = 't5'");
         child.Delete();
-        Assert.Null(Category2.FindByName("c5"));
+        Assert.Null(Category.FindByName("c5"));
         root.Delete();
-        Assert.Null(Category2.FindByCode("r5"));
+        Assert.Null(Category.FindByCode("r5"));
     }
 }
 
@@ -152,18 +152,18 @@ public class AccountSumTests
     [Fact]
     public void AWeekStartsOnTheMondayBeforeASunday()
     {
-        Assert.Equal(new DateTime(2026, 12, 7), Account2.StartOfWeek(new DateTime(2026, 12, 13)));
-        Assert.Equal(new DateTime(2026, 12, 14), Account2.NextWeekStart(new DateTime(2026, 12, 13)));
-        Assert.Equal(new DateTime(2026, 12, 14), Account2.StartOfWeek(new DateTime(2026, 12, 14)));
+        Assert.Equal(new DateTime(2026, 12, 7), Utility.StartOfWeek(new DateTime(2026, 12, 13)));
+        Assert.Equal(new DateTime(2026, 12, 14), Utility.NextWeekStart(new DateTime(2026, 12, 13)));
+        Assert.Equal(new DateTime(2026, 12, 14), Utility.StartOfWeek(new DateTime(2026, 12, 14)));
     }
 
     [Fact]
     public void TheSummaryShowsTheRepayAndRefundSumsEachAfterItsOwnLabel()
     {
-        Account3 account = new Account3();
+        Account account = new Account();
         account.SetRepaySum(5);
         Assert.Equal("1735723945", account.Summary);
-        account = new Account3();
+        account = new Account();
         account.SetRefundSum(7);
         Assert.Equal("1735724417", account.Summary);
     }

@@ -64,7 +64,7 @@ public class StartTests
     {
         string[] screens = Phone.Run(Phone.Seeded(), "tap search");
         Assert.Contains("message: SQL logic error", screens[1]);
-        Assert.Contains("at Account3.GetAll()", screens[1]);
+        Assert.Contains("at Account.GetAll()", screens[1]);
         Assert.Contains("== HomePage", screens[1]);
     }
 }

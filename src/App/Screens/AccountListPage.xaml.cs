@@ -14,7 +14,7 @@ namespace App.Screens
 
         private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
         {
-            AccountList.ItemsSource = Account.GetAll();
+            AccountList.ItemsSource = Borrower.GetAll();
         }
 
         private void GoToCreate(object sender, EventArgs e)
@@ -26,7 +26,7 @@ namespace App.Screens
         {
             if (AccountList.SelectedItems.Count > 0)
             {
-                Account favoriteSeries = (Account)AccountList.SelectedItems[0];
+                Borrower favoriteSeries = (Borrower)AccountList.SelectedItems[0];
 
                 // The ADD_NEW_SERIES entry is a placeholder row, so selecting it does not
                 // navigate.
@@ -43,7 +43,7 @@ namespace App.Screens
         void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Account item = (menuItem as FrameworkElement).DataContext as Account;
+            Borrower item = (menuItem as FrameworkElement).DataContext as Borrower;
             if (item.IsUsed())
             {
                 ToastNotifier.ShowToast(Result.ERROR_SERIES_TYPE_USING);
@@ -52,13 +52,13 @@ namespace App.Screens
 
             item.Delete();
             // After a delete the list is rebound from GetAll, as on load.
-            AccountList.ItemsSource = Account.GetAll();
+            AccountList.ItemsSource = Borrower.GetAll();
         }
 
         void MenuItem_Click_Play(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Account item = (menuItem as FrameworkElement).DataContext as Account;
+            Borrower item = (menuItem as FrameworkElement).DataContext as Borrower;
             NavigationService.Navigate(new Uri("/PageArticleType.xaml?Edit=" + item.GetCode(), UriKind.Relative));
         }
 
@@ -67,7 +67,7 @@ namespace App.Screens
         /// </summary>
         private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account;
+            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Borrower;
 
             if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
             {

@@ -47,13 +47,13 @@ namespace App.Screens
         /// Every getter builds a new list and puts a blank item with an empty code at index 0;
         /// SearchButton_Click treats an empty code as "no filter" for that picker.
         /// </summary>
-        public List<Category2> CategoryList
+        public List<Category> CategoryList
         {
             get
             {
-                var ltryListx = new List<Category2>(Category2.GetRootItems());
+                var ltryListx = new List<Category>(Category.GetRootItems());
 
-                var itemBlank = new Category2();
+                var itemBlank = new Category();
                 itemBlank.SetCode(string.Empty);
                 itemBlank.Name = StringTable.Get(173580517);
                 ltryListx.Insert(0, itemBlank);
@@ -65,56 +65,56 @@ namespace App.Screens
         /// Holds only the blank item until a category is chosen; CategoryPicker_SelectionChanged
         /// replaces the source afterwards.
         /// </summary>
-        public List<Category2> SubCategoryList
+        public List<Category> SubCategoryList
         {
             get
             {
-                var itemBlank = new Category2();
+                var itemBlank = new Category();
                 itemBlank.SetCode(string.Empty);
                 itemBlank.Name = StringTable.Get(173580517);
 
-                var thatCategoryList = new List<Category2>();
+                var thatCategoryList = new List<Category>();
                 thatCategoryList.Add(itemBlank);
 
                 return thatCategoryList;
             }
         }
 
-        public List<Account3> AccountList
-        {
-            get
-            {
-                var ltryListx = new List<Account3>(Account3.GetAll());
-
-                var itemBlank = new Account3();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
-            }
-        }
-
-        public List<Category> MemberList
-        {
-            get
-            {
-                var ltryListx = new List<Category>(Category.GetAll());
-
-                var itemBlank = new Category();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
-            }
-        }
-
-        public List<Account> BorrowerList
+        public List<Account> AccountList
         {
             get
             {
                 var ltryListx = new List<Account>(Account.GetAll());
 
                 var itemBlank = new Account();
+                itemBlank.SetCode(string.Empty);
+                itemBlank.Name = StringTable.Get(173580517);
+                ltryListx.Insert(0, itemBlank);
+                return ltryListx;
+            }
+        }
+
+        public List<Member> MemberList
+        {
+            get
+            {
+                var ltryListx = new List<Member>(Member.GetAll());
+
+                var itemBlank = new Member();
+                itemBlank.SetCode(string.Empty);
+                itemBlank.Name = StringTable.Get(173580517);
+                ltryListx.Insert(0, itemBlank);
+                return ltryListx;
+            }
+        }
+
+        public List<Borrower> BorrowerList
+        {
+            get
+            {
+                var ltryListx = new List<Borrower>(Borrower.GetAll());
+
+                var itemBlank = new Borrower();
                 itemBlank.SetCode(string.Empty);
                 itemBlank.Name = StringTable.Get(173580517);
                 ltryListx.Insert(0, itemBlank);
@@ -154,12 +154,12 @@ namespace App.Screens
         /// </summary>
         private void CategoryPicker_SelectionChanged(object e, SelectionChangedEventArgs a)
         {
-            Category2 item = (Category2)this.CategoryPicker.SelectedItem;
+            Category item = (Category)this.CategoryPicker.SelectedItem;
             if (item == null) { return; }
             if (item.GetCode() == string.Empty)
             {
-                List<Category2> ltryListx = new List<Category2>();
-                var itemBlank = new Category2();
+                List<Category> ltryListx = new List<Category>();
+                var itemBlank = new Category();
                 itemBlank.SetCode(string.Empty);
                 itemBlank.Name = StringTable.Get(173580517);
                 ltryListx.Add(itemBlank);
@@ -230,7 +230,7 @@ namespace App.Screens
                 totalField.Add(StringTable.Get(173581223) + maxAmount.ToString(CultureInfo.InvariantCulture));
             }
 
-            var accoutId = ((Account3)this.AccountPicker.SelectedItem).GetCode();
+            var accoutId = ((Account)this.AccountPicker.SelectedItem).GetCode();
             if (accoutId.Length > 0)
             {
                 // The account code goes into two places in this fragment.

@@ -14,7 +14,7 @@ namespace App.Screens
 
         private void PhoneApplicationPage_Loaded_1(object sender, RoutedEventArgs e)
         {
-            CategoryList.ItemsSource = Account3.GetBalances();
+            CategoryList.ItemsSource = Account.GetBalances();
         }
 
         private void GoToCreate(object sender, EventArgs e)
@@ -26,7 +26,7 @@ namespace App.Screens
         {
             if (CategoryList.SelectedItems.Count > 0)
             {
-                Account3 favoriteSeries = (Account3)CategoryList.SelectedItems[0];
+                Account favoriteSeries = (Account)CategoryList.SelectedItems[0];
 
                 // The ADD_NEW_SERIES placeholder row is not navigable.
                 if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
@@ -39,7 +39,7 @@ namespace App.Screens
         void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Account3 item = (menuItem as FrameworkElement).DataContext as Account3;
+            Account item = (menuItem as FrameworkElement).DataContext as Account;
             // A category with transactions is refused with a toast and left in place.
             if (item.HasTransactions())
             {
@@ -48,13 +48,13 @@ namespace App.Screens
             }
 
             item.Delete();
-            CategoryList.ItemsSource = Account3.GetBalances();
+            CategoryList.ItemsSource = Account.GetBalances();
         }
 
         void MenuItem_Click_Play(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Account3 item = (menuItem as FrameworkElement).DataContext as Account3;
+            Account item = (menuItem as FrameworkElement).DataContext as Account;
             NavigationService.Navigate(new Uri("/PageBudgetItem.xaml?Edit=" + item.GetCode(), UriKind.Relative));
         }
 
@@ -63,7 +63,7 @@ namespace App.Screens
         /// </summary>
         private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account3;
+            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account;
 
             if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
             {

@@ -41,21 +41,21 @@ namespace App.Screens
                     isFirstLoad = false;
                     itemCode = NavigationContext.QueryString[StringTable.Get(173582751)];
 
-                    Category2 item;
+                    Category item;
                     if (this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173581540)))
                     {
                         // While editing, only the pivot for the item's own type stays, so
                         // SelectedIndex cannot switch the type being saved.
                         if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(0); }
-                        item = Category2.FindByName(itemCode);
+                        item = Category.FindByName(itemCode);
                         groupCode = item.GetCode2();
-                        this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+                        this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
 
                         foreach (var item1 in this.OwnerPicker.Items)
                         {
                             // Preselects the parent by comparing the candidate's code with the
                             // subcategory's parent code.
-                            if (((Category2)item1).GetCode() == item.GetParentCode())
+                            if (((Category)item1).GetCode() == item.GetParentCode())
                             {
                                 this.OwnerPicker.SelectedItem = item1;
                                 break;
@@ -68,11 +68,11 @@ namespace App.Screens
                     else
                     {
                         if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(1); }
-                        item = Category2.FindByCode(itemCode);
+                        item = Category.FindByCode(itemCode);
                         groupCode = item.GetCode2();
                         this.NameBox.Text = item.Name;
                         this.DescriptionBox.Text = item.Description;
-                        this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+                        this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
                     }
 
                     isEdit = true;
@@ -85,7 +85,7 @@ namespace App.Screens
                 // Loaded only, so the parent chosen in the picker's full-screen list stays.
                 isFirstLoad = false;
                 groupCode = this.NavigationContext.QueryString[StringTable.Get(173583217)];
-                this.OwnerPicker.ItemsSource = Category2.FilterByCode(groupCode);
+                this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
                 if (this.ApplicationBar.Buttons.Count > 1) { this.ApplicationBar.Buttons.RemoveAt(1); }
             }
         }
@@ -99,18 +99,18 @@ namespace App.Screens
                 this.isChild = (this.ModePivot.SelectedIndex == 1);
             }
 
-            Category2 item;
+            Category item;
             if (!this.isChild)
             {
                 if (NameBox.Text.Length == 0) { ToastNotifier.ShowToast(StringTable.Get(173582726)); return; }
 
                 if (isEdit)
                 {
-                    item = Category2.FindByCode(itemCode);
+                    item = Category.FindByCode(itemCode);
                 }
                 else
                 {
-                    item = new Category2();
+                    item = new Category();
                 }
                 item.SetCode2(groupCode);
                 item.Name = this.NameBox.Text;
@@ -122,13 +122,13 @@ namespace App.Screens
 
                 if (isEdit)
                 {
-                    item = Category2.FindByName(itemCode);
+                    item = Category.FindByName(itemCode);
                 }
                 else
                 {
-                    item = new Category2();
+                    item = new Category();
                 }
-                var itemP = OwnerPicker.SelectedItem as Category2;
+                var itemP = OwnerPicker.SelectedItem as Category;
                 // A subcategory takes its group from the parent it is given, not from the page's
                 // groupCode.
                 item.SetCode2(itemP.GetCode2());
@@ -155,14 +155,14 @@ namespace App.Screens
             {
                 // Deleting is refused while the category still has children, checked through both
                 // the stored relation and the loaded Children list.
-                if (Category2.FindByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
-                if (Category2.FindByCode(itemCode).Children.Count > 0) { ToastNotifier.ShowToast(StringTable.Get(173582139)); return; }
-                Category2.FindByCode(itemCode).Delete();
+                if (Category.FindByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                if (Category.FindByCode(itemCode).Children.Count > 0) { ToastNotifier.ShowToast(StringTable.Get(173582139)); return; }
+                Category.FindByCode(itemCode).Delete();
             }
             else
             {
-                if (Category2.FindByName(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
-                Category2.FindByName(itemCode).Delete();
+                if (Category.FindByName(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                Category.FindByName(itemCode).Delete();
             }
 
             this.NavigationService.GoBack();

@@ -22,8 +22,8 @@ namespace App.Screens
         /// </summary>
         private void LoadCategories()
         {
-            ((System.Windows.Controls.ItemsControl)(this.PrimaryItemsList)).ItemsSource = Category2.FilterByCode(StringTable.hn(173582993));
-            ((System.Windows.Controls.ItemsControl)(this.SecondaryItemsList)).ItemsSource = Category2.FilterByCode(StringTable.hn(173583018));
+            ((System.Windows.Controls.ItemsControl)(this.PrimaryItemsList)).ItemsSource = Category.FilterByCode(StringTable.hn(173582993));
+            ((System.Windows.Controls.ItemsControl)(this.SecondaryItemsList)).ItemsSource = Category.FilterByCode(StringTable.hn(173583018));
         }
         /// <summary>
         /// Reloads on every Loaded event, so returning from an edit or add page shows the current
@@ -56,7 +56,7 @@ namespace App.Screens
         /// </summary>
         private void ii1i1i1IIlll(object sender, System.Windows.RoutedEventArgs args)
         {
-            Category2 category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category2);
+            Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             // Each check returns before Delete, so a refused category is never removed and the
             // list is not reloaded.
             if (category.HasChildren())
@@ -78,12 +78,12 @@ namespace App.Screens
         /// </summary>
         private void I1iIil1Il1II(object sender, System.Windows.RoutedEventArgs args)
         {
-            Category2 category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category2);
+            Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581840) + category.GetCode()), System.UriKind.Relative));
         }
         private void IiIIIiIi11lI(object sender, System.Windows.Input.GestureEventArgs args)
         {
-            Category2 category = ((sender as System.Windows.Controls.StackPanel).DataContext as Category2);
+            Category category = ((sender as System.Windows.Controls.StackPanel).DataContext as Category);
             base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581840) + category.GetCode()), System.UriKind.Relative));
         }
         /// <summary>
@@ -91,7 +91,7 @@ namespace App.Screens
         /// </summary>
         private void l11iIIlIi1iI1(object sender, System.Windows.RoutedEventArgs args)
         {
-            Category2 category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category2);
+            Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             if (category.HasChildren())
             {
                 ToastNotifier.ShowToast(StringTable.hn(173582098));
@@ -102,7 +102,7 @@ namespace App.Screens
         }
         private void l1IllliilI1li(object sender, System.Windows.RoutedEventArgs args)
         {
-            Category2 category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category2);
+            Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581873) + category.GetCode()), System.UriKind.Relative));
         }
         /// <summary>
@@ -112,7 +112,7 @@ namespace App.Screens
         private void IllliIiiilli(object sender, System.Windows.Input.GestureEventArgs args)
         {
             System.Windows.FrameworkElement element = (sender as System.Windows.FrameworkElement);
-            Category2 category = (element.DataContext as Category2);
+            Category category = (element.DataContext as Category);
             base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581873) + category.GetCode()), System.UriKind.Relative));
         }
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]

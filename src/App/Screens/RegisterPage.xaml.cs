@@ -37,7 +37,7 @@ namespace App.Screens
                 ToastNotifier.ShowToast(Result.ERROR_MOBILE_NOT_INPUT);
                 return;
             }
-            else if (!Account2.IsEmail(email))
+            else if (!Utility.IsEmail(email))
             {
                 ToastNotifier.ShowToast(Result.ERROR_MOBILE_PATTERN);
                 return;

@@ -29,7 +29,7 @@ namespace App.Screens
 			base.OnNavigatedTo(e);
 			if (this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173583217)))
 			{
-				this.CategoryList.ItemsSource = Category2.FilterByCode(this.NavigationContext.QueryString[StringTable.Get(173583217)]);
+				this.CategoryList.ItemsSource = Category.FilterByCode(this.NavigationContext.QueryString[StringTable.Get(173583217)]);
 			}
 		}
 
@@ -52,7 +52,7 @@ namespace App.Screens
 
 		private void OnCategoryTap(object sender, global::System.Windows.Input.GestureEventArgs args)
 		{
-			Category2 category = (sender as global::System.Windows.Controls.TextBlock).DataContext as Category2;
+			Category category = (sender as global::System.Windows.Controls.TextBlock).DataContext as Category;
 			// The chosen category is handed back through application state; the edit page reads
 			// and removes it when it loads again after GoBack.
 			global::Microsoft.Phone.Shell.PhoneApplicationService.Current.State[StringTable.Get(173584355)] = category;
@@ -120,7 +120,7 @@ namespace App.Screens
 				this.memberId = this.NavigationContext.QueryString[StringTable.Get(173582751)];
 				if (!string.IsNullOrEmpty(this.memberId))
 				{
-					Category member = Category.FindById(this.memberId);
+					Member member = Member.FindById(this.memberId);
 					if (member != null)
 					{
 						this.NameBox.Text = member.Name;
@@ -141,14 +141,14 @@ namespace App.Screens
 				ToastNotifier.ShowToast(StringTable.Get(173582726));
 				return;
 			}
-			Category member;
+			Member member;
 			if (this.isEditing)
 			{
-				member = Category.FindById(this.memberId);
+				member = Member.FindById(this.memberId);
 			}
 			else
 			{
-				member = new Category();
+				member = new Member();
 			}
 			member.Name = this.NameBox.Text;
 			member.Description = this.DescriptionBox.Text;
@@ -167,12 +167,12 @@ namespace App.Screens
 		{
 			// A member that is still in use is not deleted; a toast is shown and the page stays
 			// open.
-			if (Category.FindById(this.memberId).IsInUse())
+			if (Member.FindById(this.memberId).IsInUse())
 			{
 				ToastNotifier.ShowToast(StringTable.Get(173575682));
 				return;
 			}
-			Category.FindById(this.memberId).Delete();
+			Member.FindById(this.memberId).Delete();
 			this.NavigationService.GoBack();
 		}
 
@@ -464,16 +464,16 @@ namespace App.Screens
 			this.InitializeComponent();
 		}
 
-		public Category2 ExpenseCategory
+		public Category ExpenseCategory
 		{
 			get
 			{
 				// The default category is the first child of the first group for this code, or
 				// null when there is no group or the group has no children.
-				global::System.Collections.Generic.List<Category2> categories = Category2.FilterByCode(StringTable.Get(173582993));
+				global::System.Collections.Generic.List<Category> categories = Category.FilterByCode(StringTable.Get(173582993));
 				if (categories.Count > 0)
 				{
-					Category2 first = categories.First();
+					Category first = categories.First();
 					if (first.Children.Count > 0)
 					{
 						return first.Children.First();
@@ -483,14 +483,14 @@ namespace App.Screens
 			}
 		}
 
-		public Category2 IncomeCategory
+		public Category IncomeCategory
 		{
 			get
 			{
-				global::System.Collections.Generic.List<Category2> categories = Category2.FilterByCode(StringTable.Get(173583018));
+				global::System.Collections.Generic.List<Category> categories = Category.FilterByCode(StringTable.Get(173583018));
 				if (categories.Count > 0)
 				{
-					Category2 first = categories.First();
+					Category first = categories.First();
 					if (first.Children.Count > 0)
 					{
 						return first.Children.First();
@@ -500,28 +500,28 @@ namespace App.Screens
 			}
 		}
 
-		public global::System.Collections.Generic.List<Account3> AccountList
+		public global::System.Collections.Generic.List<Account> AccountList
 		{
 			get
 			{
 				// Each read queries the store again and returns a new list.
-				return Account3.GetAll();
-			}
-		}
-
-		public global::System.Collections.Generic.List<Category> MemberList
-		{
-			get
-			{
-				return Category.GetAll();
-			}
-		}
-
-		public global::System.Collections.Generic.List<Account> BorrowerList
-		{
-			get
-			{
 				return Account.GetAll();
+			}
+		}
+
+		public global::System.Collections.Generic.List<Member> MemberList
+		{
+			get
+			{
+				return Member.GetAll();
+			}
+		}
+
+		public global::System.Collections.Generic.List<Borrower> BorrowerList
+		{
+			get
+			{
+				return Borrower.GetAll();
 			}
 		}
 
@@ -642,27 +642,27 @@ namespace App.Screens
 			if (memo.Trim() == StringTable.Get(173582812)) { memo = string.Empty; }
 			if (description.Trim() == StringTable.Get(173582812)) { description = string.Empty; }
 			// The payer and the date come from the pickers of the selected pivot.
-			transaction.SetPayer(this.PayerPicker.SelectedItem as Account3);
+			transaction.SetPayer(this.PayerPicker.SelectedItem as Account);
 			transaction.Date = this.PivotDatePicker.Value.Value;
 			transaction.Amount = amount;
 			transaction.SetMemo(memo);
 			transaction.Description = description;
 			// All optional links are cleared first so that an edited transaction that changes kind
 			// keeps no category, member, payee or borrower from its old kind.
-			transaction.SetRecurrence(null as Category2);
-			transaction.SetSchedule(null as Category2);
-			transaction.SetCategory(null as Category);
-			transaction.SetPayee(null as Account3);
-			transaction.SetLabel(null as Account);
+			transaction.SetRecurrence(null as Category);
+			transaction.SetSchedule(null as Category);
+			transaction.SetCategory(null as Member);
+			transaction.SetPayee(null as Account);
+			transaction.SetLabel(null as Borrower);
 			if ((kind == (StringTable.Get(173582993))) || (kind == (StringTable.Get(173583018))))
 			{
 				if (this.TypePivot.SelectedIndex == 0)
 				{
-					transaction.SetSchedule(this.ExpenseCategoryBox.Tag as Category2);
+					transaction.SetSchedule(this.ExpenseCategoryBox.Tag as Category);
 				}
 				else
 				{
-					transaction.SetSchedule(this.IncomeCategoryBox.Tag as Category2);
+					transaction.SetSchedule(this.IncomeCategoryBox.Tag as Category);
 				}
 				if (transaction.GetSchedule() != null)
 				{
@@ -673,21 +673,21 @@ namespace App.Screens
 				global::Microsoft.Phone.Controls.ListPicker memberPicker = this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker;
 				if (memberPicker.SelectedItem != null)
 				{
-					transaction.SetCategory(memberPicker.SelectedItem as Category);
+					transaction.SetCategory(memberPicker.SelectedItem as Member);
 				}
 			}
 			else if (kind == (StringTable.Get(173584310)))
 			{
 				if (this.TransferAccountPicker.SelectedItem != null)
 				{
-					transaction.SetPayee(this.TransferAccountPicker.SelectedItem as Account3);
+					transaction.SetPayee(this.TransferAccountPicker.SelectedItem as Account);
 				}
 			}
 			else
 			{
 				if (this.BorrowerPicker.SelectedItem != null)
 				{
-					transaction.SetLabel(this.BorrowerPicker.SelectedItem as Account);
+					transaction.SetLabel(this.BorrowerPicker.SelectedItem as Borrower);
 				}
 				if (this.LoanKindPicker.SelectedItem != null)
 				{
@@ -730,7 +730,7 @@ namespace App.Screens
 		private void OnPageLoaded(object sender, global::System.Windows.RoutedEventArgs args)
 		{
 			Transaction transaction;
-			Category2 selectedCategory;
+			Category selectedCategory;
 			string kind;
 			if (this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173582751)))
 			{
@@ -773,7 +773,7 @@ namespace App.Screens
 							else if (transaction.GetType() == TransactionKind.Transfer)
 							{
 								this.TypePivot.SelectedIndex = 2;
-								this.TransferAccountPicker.ItemsSource = Account3.GetAll();
+								this.TransferAccountPicker.ItemsSource = Account.GetAll();
 								if (transaction.GetPayee() != null)
 								{
 									this.TransferAccountPicker.SelectedItem = transaction.GetPayee();
@@ -828,7 +828,7 @@ namespace App.Screens
 				// user must not switch pivots while picking; on the transfer or loan pivot it is
 				// dropped.
 				kind = (this.TypePivot.SelectedItem as global::Microsoft.Phone.Controls.PivotItem).Tag.ToString();
-				selectedCategory = global::Microsoft.Phone.Shell.PhoneApplicationService.Current.State[StringTable.Get(173584355)] as Category2;
+				selectedCategory = global::Microsoft.Phone.Shell.PhoneApplicationService.Current.State[StringTable.Get(173584355)] as Category;
 				if (kind == StringTable.Get(173582993))
 				{
 					this.ExpenseCategoryBox.Text = selectedCategory.Name;

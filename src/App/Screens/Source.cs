@@ -454,11 +454,11 @@ namespace App.Screens
                 this.editId = base.NavigationContext.QueryString["Edit"];
                 if (!string.IsNullOrEmpty(this.editId))
                 {
-                    Account account = Account.Find(this.editId);
-                    if (account != null)
+                    Borrower borrower = Borrower.Find(this.editId);
+                    if (borrower != null)
                     {
-                        this.NameBox.Text = account.Name;
-                        this.DescriptionBox.Text = account.Description;
+                        this.NameBox.Text = borrower.Name;
+                        this.DescriptionBox.Text = borrower.Description;
                         this.isEditing = true;
                     }
                 }
@@ -477,23 +477,23 @@ namespace App.Screens
             // An empty name is rejected with a toast and nothing is saved.
             if (this.NameBox.Text.Length == 0) { ToastNotifier.ShowToast(StringTable.Get(173582726)); } else
             {
-                Account account;
+                Borrower borrower;
                 if (this.isEditing)
                 {
                     // In edit mode the record is fetched again by id at save time, and that
                     // fetched instance is the one updated.
-                    account = Account.Find(this.editId);
-                } else account = new Account();
+                    borrower = Borrower.Find(this.editId);
+                } else borrower = new Borrower();
 
-                account.Name = this.NameBox.Text;
-                account.Description = this.DescriptionBox.Text;
+                borrower.Name = this.NameBox.Text;
+                borrower.Description = this.DescriptionBox.Text;
                 if (this.isEditing)
                 {
-                    account.Update();
+                    borrower.Update();
                 }
                 else
                 {
-                    account.Insert();
+                    borrower.Insert();
                 }
                 base.NavigationService.GoBack();
             }
@@ -501,15 +501,15 @@ namespace App.Screens
 
         private void OnDelete(object sender, EventArgs e)
         {
-            // An account that is still in use is not deleted; the user gets a toast instead.
-            if (Account.Find(this.editId).IsUsed())
+            // A borrower that is still in use is not deleted; the user gets a toast instead.
+            if (Borrower.Find(this.editId).IsUsed())
             {
                 ToastNotifier.ShowToast(StringTable.Get(173581364));
 
             }
             else
             {
-                Account.Find(this.editId).Delete();
+                Borrower.Find(this.editId).Delete();
                 base.NavigationService.GoBack();
             }
         }
@@ -592,7 +592,7 @@ namespace App.Screens
             string phone =SubjectBox.Text.Trim();
 
             string message =this.BodyBox.Text;
-            if (!Account2.IsValidPhone(phone))
+            if (!Utility.IsValidPhone(phone))
             {
                ToastNotifier.ShowToast(StringTable.Get(173586631)); 
                 return ;
@@ -728,7 +728,7 @@ namespace App.Screens
                     this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
                     if (!string.IsNullOrEmpty(this.editId))
                     {
-                        Account3 account = Account3.FindByName(this.editId);
+                        Account account = Account.FindByName(this.editId);
                         if (account != null)
                         {
                             this.NameBox.Text = account.Name;
@@ -770,14 +770,14 @@ namespace App.Screens
             }
             else
             {
-                Account3 item;
+                Account item;
                 if (this.isEditing)
                 {
-                    item = Account3.FindByName(this.editId);
+                    item = Account.FindByName(this.editId);
                 }
                 else
                 {
-                    item = new Account3();
+                    item = new Account();
                 }
                 item.Name = this.NameBox.Text;
                 // SelectedItem must not be null here; the cast to KeyValuePair throws if no
@@ -804,9 +804,9 @@ namespace App.Screens
         private void OnDelete(object sender, EventArgs e)
         {
             // A budget item that still has transactions cannot be deleted.
-            if (Account3.FindByName(this.editId).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582779)); } else
+            if (Account.FindByName(this.editId).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582779)); } else
             {
-                Account3.FindByName(this.editId).Delete();
+                Account.FindByName(this.editId).Delete();
                 base.NavigationService.GoBack();
             }
         }
@@ -1052,8 +1052,8 @@ namespace App.Screens
             // AddDays(-1) gives the previous calendar day, formatted the same way as the entry
             // above it.
             list.Add(MenuFactory.GetOne(StringTable.Get(173576088), StringTable.Get(173576040) + DateTime.Today.AddDays(-1.0).ToString(StringTable.Get(173581153)) + StringTable.Get(173581200)));
-            list.Add(MenuFactory.GetOne("支出类型过滤", string.Concat(StringTable.Get(173586969), Account2.SpendCount(), StringTable.Get(173586953))));
-            list.Add(MenuFactory.GetOne("收入类型过滤", string.Concat(StringTable.Get(173586969), Account2.IncomeCount(), StringTable.Get(173586953))));
+            list.Add(MenuFactory.GetOne("支出类型过滤", string.Concat(StringTable.Get(173586969), Utility.SpendCount(), StringTable.Get(173586953))));
+            list.Add(MenuFactory.GetOne("收入类型过滤", string.Concat(StringTable.Get(173586969), Utility.IncomeCount(), StringTable.Get(173586953))));
             list.Add(MenuFactory.GetOne(StringTable.Get(173582984), string.Concat(new object[] { StringTable.Get(173576069), DateTime.Today.Year, StringTable.Get(173586977), DateTime.Today.Year, StringTable.Get(173576116) })));
 
             this.MenuList.ItemsSource = list;

@@ -14,7 +14,7 @@ namespace App.Screens
 
         private void PhoneApplicationPage_Loaded(object sender, RoutedEventArgs e)
         {
-            TagList.ItemsSource = Category.GetAll();
+            TagList.ItemsSource = Member.GetAll();
         }
 
         private void GoToCreate(object sender, EventArgs e)
@@ -29,7 +29,7 @@ namespace App.Screens
         {
             if (TagList.SelectedItems.Count > 0)
             {
-                Category Filter = (Category)TagList.SelectedItems[0];
+                Member Filter = (Member)TagList.SelectedItems[0];
                 NavigationService.Navigate(new Uri("/CreateFilterPage.xaml?id=" + Filter.GetCode(), UriKind.Relative));
             }
         }
@@ -37,7 +37,7 @@ namespace App.Screens
         void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Category item = (menuItem as FrameworkElement).DataContext as Category;
+            Member item = (menuItem as FrameworkElement).DataContext as Member;
             // A tag still in use cannot be deleted; the list is rebound only after a real delete.
             if (item.IsInUse())
             {
@@ -47,13 +47,13 @@ namespace App.Screens
 
             item.Delete();
 
-            TagList.ItemsSource = Category.GetAll();
+            TagList.ItemsSource = Member.GetAll();
         }
 
         private void MenuItem_Click_Edit(object sender, RoutedEventArgs e)
         {
             var menuItem = sender as MenuItem;
-            Category item = (menuItem as FrameworkElement).DataContext as Category;
+            Member item = (menuItem as FrameworkElement).DataContext as Member;
             NavigationService.Navigate(new Uri("/CreateFilterPage.xaml?id=" + item.GetCode(), UriKind.Relative));
         }
     }

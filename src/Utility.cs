@@ -1,9 +1,9 @@
 using System;
 using System.Text;
 
-public sealed class Account2
+public sealed class Utility
 {
-    public Account2()
+    public Utility()
     {
     }
 
@@ -48,7 +48,7 @@ public sealed class Account2
     /// </summary>
     public static int SpendCount()
     {
-        return Category2.FilterByCode(StringTable.hn(173582993)).Count;
+        return Category.FilterByCode(StringTable.hn(173582993)).Count;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public sealed class Account2
     /// </summary>
     public static int IncomeCount()
     {
-        return Category2.FilterByCode(StringTable.hn(173583018)).Count;
+        return Category.FilterByCode(StringTable.hn(173583018)).Count;
     }
 
     public static int CurrentYearMonth()
