@@ -419,10 +419,10 @@ public sealed class Account : ReportItem
         return balanceList;
     }
 
-    static public Account FindByName(string name)
+    static public Account FindByCode(string code)
     {
         List<Account> balances = GetAll();
-        IEnumerable<Account> found = from a in balances where a.GetCode() == name select a;
+        IEnumerable<Account> found = from a in balances where a.GetCode() == code select a;
         if (found.Count() > 0)
         {
             return found.First();

@@ -190,13 +190,13 @@ public sealed class Category : ReportItem
     /// <summary>
     /// 按代码查询子分类
     /// </summary>
-    /// <param name="name">分类代码</param>
+    /// <param name="code">分类代码</param>
     /// <returns>对象</returns>
-    public static Category FindByName(string name)
+    public static Category FindChildByCode(string code)
     {
-        // Callers pass a row's code; the flat list holds the child rows, so only a child is found.
+        // The flat list holds the child rows, so only a child is found.
         List<Category> list = GetAllItems();
-        var query = list.Where(o => o.GetCode() == name);
+        var query = list.Where(o => o.GetCode() == code);
         if (query.Count() > 0)
         {
             return query.First();

@@ -15,17 +15,17 @@ public sealed class Transaction
     // 金额
     private double amount;
 
-    // 周期
-    private string recurrenceText;
+    // 分类
+    private string categoryText;
 
-    // 周期缓存
-    private Category recurrence;
+    // 分类缓存
+    private Category category;
 
-    // 计划
-    private string scheduleText;
+    // 子分类
+    private string subcategoryText;
 
-    // 计划缓存
-    private Category schedule;
+    // 子分类缓存
+    private Category subcategory;
 
     // 付款账户
     private string payerText;
@@ -39,17 +39,17 @@ public sealed class Transaction
     // 收款账户缓存
     private Account payee;
 
-    // 分类
-    private string categoryText;
+    // 成员
+    private string memberText;
 
-    // 分类缓存
-    private Member category;
+    // 成员缓存
+    private Member member;
 
-    // 标签
-    private string labelText;
+    // 借款人
+    private string borrowerText;
 
-    // 标签缓存
-    private Borrower label;
+    // 借款人缓存
+    private Borrower borrower;
 
     // 账单类型
     private TransactionKind type;
@@ -143,70 +143,70 @@ public sealed class Transaction
         return this.sortOrder;
     }
 
-    public string GetRecurrenceText()
+    public string GetCategoryText()
     {
-        return recurrenceText;
+        return categoryText;
     }
 
-    public void SetRecurrenceText(string text)
+    public void SetCategoryText(string text)
     {
         // 被修改的时候，清空对象，等待重新获取
-        this.recurrence = null;
-        this.recurrenceText = text;
+        this.category = null;
+        this.categoryText = text;
     }
 
-    public Category GetRecurrence()
+    public Category GetCategory()
     {
-        if (String.IsNullOrEmpty(this.recurrenceText))
+        if (String.IsNullOrEmpty(this.categoryText))
         {
             return null;
         }
 
-        if (this.recurrence == null)
+        if (this.category == null)
         {
-            this.recurrence = Category.FindByCode(this.recurrenceText);
+            this.category = Category.FindByCode(this.categoryText);
         }
 
-        return this.recurrence;
+        return this.category;
     }
 
-    public void SetRecurrence(Category recurrence)
+    public void SetCategory(Category category)
     {
-        this.recurrence = recurrence;
-        this.recurrenceText = recurrence == null ? null : recurrence.GetCode();
+        this.category = category;
+        this.categoryText = category == null ? null : category.GetCode();
     }
 
-    public string GetScheduleText()
+    public string GetSubcategoryText()
     {
-        return scheduleText;
+        return subcategoryText;
     }
 
-    public void SetScheduleText(string text)
+    public void SetSubcategoryText(string text)
     {
         // 被修改的时候，清空对象，等待重新获取
-        this.schedule = null;
-        this.scheduleText = text;
+        this.subcategory = null;
+        this.subcategoryText = text;
     }
 
-    public Category GetSchedule()
+    public Category GetSubcategory()
     {
-        if (String.IsNullOrEmpty(this.scheduleText))
+        if (String.IsNullOrEmpty(this.subcategoryText))
         {
             return null;
         }
 
-        if (this.schedule == null)
+        if (this.subcategory == null)
         {
-            this.schedule = Category.FindByName(this.scheduleText);
+            this.subcategory = Category.FindChildByCode(this.subcategoryText);
         }
 
-        return this.schedule;
+        return this.subcategory;
     }
 
-    public void SetSchedule(Category schedule)
+    public void SetSubcategory(Category subcategory)
     {
-        this.schedule = schedule;
-        this.scheduleText = schedule == null ? null : schedule.GetCode();
+        this.subcategory = subcategory;
+        this.subcategoryText = subcategory == null ? null : subcategory.GetCode();
     }
 
     public string GetPayerText()
@@ -230,7 +230,7 @@ public sealed class Transaction
 
         if (this.payer == null)
         {
-            this.payer = Account.FindByName(this.payerText);
+            this.payer = Account.FindByCode(this.payerText);
         }
 
         return this.payer;
@@ -263,7 +263,7 @@ public sealed class Transaction
 
         if (this.payee == null)
         {
-            this.payee = Account.FindByName(this.payeeText);
+            this.payee = Account.FindByCode(this.payeeText);
         }
 
         return this.payee;
@@ -275,70 +275,70 @@ public sealed class Transaction
         this.payeeText = account == null ? null : account.GetCode();
     }
 
-    public string GetCategoryText()
+    public string GetMemberText()
     {
-        return categoryText;
+        return memberText;
     }
 
-    public void SetCategoryText(string text)
+    public void SetMemberText(string text)
     {
         // 分类被修改的时候，清空对象，等待重新获取
-        this.category = null;
-        this.categoryText = text;
+        this.member = null;
+        this.memberText = text;
     }
 
-    public Member GetCategory()
+    public Member GetMember()
     {
-        if (String.IsNullOrEmpty(this.categoryText))
+        if (String.IsNullOrEmpty(this.memberText))
         {
             return null;
         }
 
-        if (this.category == null)
+        if (this.member == null)
         {
-            this.category = Member.FindById(this.categoryText);
+            this.member = Member.FindById(this.memberText);
         }
 
-        return this.category;
+        return this.member;
     }
 
-    public void SetCategory(Member category)
+    public void SetMember(Member member)
     {
-        this.category = category;
-        this.categoryText = category == null ? null : category.GetCode();
+        this.member = member;
+        this.memberText = member == null ? null : member.GetCode();
     }
 
-    public string GetLabelText()
+    public string GetBorrowerText()
     {
-        return labelText;
+        return borrowerText;
     }
 
-    public void SetLabelText(string text)
+    public void SetBorrowerText(string text)
     {
         // 标签被修改的时候，清空对象，等待重新获取
-        this.label = null;
-        this.labelText = text;
+        this.borrower = null;
+        this.borrowerText = text;
     }
 
-    public Borrower GetLabel()
+    public Borrower GetBorrower()
     {
-        if (String.IsNullOrEmpty(this.labelText))
+        if (String.IsNullOrEmpty(this.borrowerText))
         {
             return null;
         }
 
-        if (this.label == null)
+        if (this.borrower == null)
         {
-            this.label = Borrower.Find(this.labelText);
+            this.borrower = Borrower.Find(this.borrowerText);
         }
 
-        return this.label;
+        return this.borrower;
     }
 
-    public void SetLabel(Borrower label)
+    public void SetBorrower(Borrower borrower)
     {
-        this.label = label;
-        this.labelText = label == null ? null : label.GetCode();
+        this.borrower = borrower;
+        this.borrowerText = borrower == null ? null : borrower.GetCode();
     }
 
     public new TransactionKind GetType()
@@ -373,12 +373,12 @@ public sealed class Transaction
             Guid.NewGuid().ToString(), StringTable.hn(173572633),
             this.Amount, StringTable.hn(173572608),
             memo, StringTable.hn(173575536),
-            this.recurrenceText, StringTable.hn(173575536),
-            this.scheduleText, StringTable.hn(173575536),
+            this.categoryText, StringTable.hn(173575536),
+            this.subcategoryText, StringTable.hn(173575536),
             this.payerText, StringTable.hn(173575536),
             this.payeeText, StringTable.hn(173575536),
-            this.GetLabelText(), StringTable.hn(173575536),
-            this.GetCategoryText(), StringTable.hn(173575536),
+            this.GetBorrowerText(), StringTable.hn(173575536),
+            this.GetMemberText(), StringTable.hn(173575536),
             description, StringTable.hn(173575536),
             this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173572633),
             month, StringTable.hn(173572608),
@@ -405,7 +405,7 @@ public sealed class Transaction
         int month = this.Date.Year * 100 + this.Date.Month;
 
         object[] objects = new object[]{
-            StringTable.hn(173573478), this.Amount, StringTable.hn(173573508), memo, StringTable.hn(173573563), this.recurrenceText, StringTable.hn(173573549), this.scheduleText, StringTable.hn(173573579), this.payerText, StringTable.hn(173573630), this.payeeText, StringTable.hn(173573142), description, StringTable.hn(173573135), this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173573176), month, StringTable.hn(173573161), this.type.ToString().ToLower(), StringTable.hn(173573211), this.GetLabelText(), StringTable.hn(173573197), this.GetCategoryText(), StringTable.hn(173573217), this.id, StringTable.hn(173581130)
+            StringTable.hn(173573478), this.Amount, StringTable.hn(173573508), memo, StringTable.hn(173573563), this.categoryText, StringTable.hn(173573549), this.subcategoryText, StringTable.hn(173573579), this.payerText, StringTable.hn(173573630), this.payeeText, StringTable.hn(173573142), description, StringTable.hn(173573135), this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173573176), month, StringTable.hn(173573161), this.type.ToString().ToLower(), StringTable.hn(173573211), this.GetBorrowerText(), StringTable.hn(173573197), this.GetMemberText(), StringTable.hn(173573217), this.id, StringTable.hn(173581130)
         };
 
         string sql = String.Concat(objects);
@@ -602,12 +602,12 @@ public sealed class Transaction
         {
             bill.Date = DateTime.MaxValue;
         }
-        bill.SetRecurrenceText((String)reader[StringTable.hn(173587934)]);
-        bill.SetScheduleText((String)reader[StringTable.hn(173573760)]);
+        bill.SetCategoryText((String)reader[StringTable.hn(173587934)]);
+        bill.SetSubcategoryText((String)reader[StringTable.hn(173573760)]);
         bill.SetPayerText((String)reader[StringTable.hn(173587916)]);
         bill.SetPayeeText((String)reader[StringTable.hn(173572963)]);
-        bill.SetLabelText((String)reader[StringTable.hn(173587475)]);
-        bill.SetCategoryText((String)reader[StringTable.hn(173587939)]);
+        bill.SetBorrowerText((String)reader[StringTable.hn(173587475)]);
+        bill.SetMemberText((String)reader[StringTable.hn(173587939)]);
 
         String init = (String)reader[StringTable.hn(173583217)];
         if (init == StringTable.hn(173582993))

@@ -3,7 +3,7 @@ namespace PrideMex
     /// <summary>
     /// The store's connection string, Category's SQL pieces and the text they are joined with.
     /// Root categories live in CategoryRoot, their children in CategoryChild; a bill carries its
-    /// root category as Recurrence and its child category as Schedule.
+    /// root category in its Recurrence column and its child category in its Schedule column.
     /// </summary>
     public static class StringResources
     {

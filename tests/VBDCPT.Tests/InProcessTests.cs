@@ -55,10 +55,10 @@ public class CategoryTreeTests
         Category food = Category.FindByCode("r1");
         Assert.Equal(new[] { "bread", "milk" }, food.Children.Select(c => c.Name));
         Assert.Equal("it's food", food.Description);
-        Assert.Same(food, Category.FindByName("c2").GetParent());
+        Assert.Same(food, Category.FindChildByCode("c2").GetParent());
         Transaction bill = new Transaction();
-        bill.SetScheduleText("c1");
-        Assert.Equal("bread", bill.GetSchedule().Name);
+        bill.SetSubcategoryText("c1");
+        Assert.Equal("bread", bill.GetSubcategory().Name);
         Assert.Equal("rent", Category.FindByCode("r2").Name);
         Assert.Null(Category.FindByCode("c1"));
     }
@@ -71,7 +71,7 @@ public class CategoryTreeTests
         Insert("c3", "r3", "g3", "fuel");
         Bill("t3", "r3", "c3");
 
-        Category fuel = Category.FindByName("c3");
+        Category fuel = Category.FindChildByCode("c3");
         fuel.SetParentCode("r4");
         fuel.Name = "petrol";
         fuel.Update();
@@ -95,7 +95,7 @@ public class CategoryTreeTests
 
         Database.ExecuteNonQuery2("DELETE FROM Bill WHERE Id = 't5'");
         child.Delete();
-        Assert.Null(Category.FindByName("c5"));
+        Assert.Null(Category.FindChildByCode("c5"));
         root.Delete();
         Assert.Null(Category.FindByCode("r5"));
     }

@@ -28,7 +28,7 @@ namespace App.Screens
 
         private void Page_Loaded(object e, RoutedEventArgs a)
         {
-            // For a subcategory the item key is matched through FindByName, and for a category
+            // For a subcategory the item key is matched through FindChildByCode, and for a category
             // through FindByCode.
             this.isChild = this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173581540));
 
@@ -47,7 +47,7 @@ namespace App.Screens
                         // While editing, only the pivot for the item's own type stays, so
                         // SelectedIndex cannot switch the type being saved.
                         if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(0); }
-                        item = Category.FindByName(itemCode);
+                        item = Category.FindChildByCode(itemCode);
                         groupCode = item.GetCode2();
                         this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
 
@@ -122,7 +122,7 @@ namespace App.Screens
 
                 if (isEdit)
                 {
-                    item = Category.FindByName(itemCode);
+                    item = Category.FindChildByCode(itemCode);
                 }
                 else
                 {
@@ -161,8 +161,8 @@ namespace App.Screens
             }
             else
             {
-                if (Category.FindByName(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
-                Category.FindByName(itemCode).Delete();
+                if (Category.FindChildByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                Category.FindChildByCode(itemCode).Delete();
             }
 
             this.NavigationService.GoBack();

@@ -649,31 +649,31 @@ namespace App.Screens
 			transaction.Description = description;
 			// All optional links are cleared first so that an edited transaction that changes kind
 			// keeps no category, member, payee or borrower from its old kind.
-			transaction.SetRecurrence(null as Category);
-			transaction.SetSchedule(null as Category);
-			transaction.SetCategory(null as Member);
-			transaction.SetPayee(null as Account);
-			transaction.SetLabel(null as Borrower);
+			transaction.SetCategory(null);
+			transaction.SetSubcategory(null);
+			transaction.SetMember(null);
+			transaction.SetPayee(null);
+			transaction.SetBorrower(null);
 			if ((kind == (StringTable.Get(173582993))) || (kind == (StringTable.Get(173583018))))
 			{
 				if (this.TypePivot.SelectedIndex == 0)
 				{
-					transaction.SetSchedule(this.ExpenseCategoryBox.Tag as Category);
+					transaction.SetSubcategory(this.ExpenseCategoryBox.Tag as Category);
 				}
 				else
 				{
-					transaction.SetSchedule(this.IncomeCategoryBox.Tag as Category);
+					transaction.SetSubcategory(this.IncomeCategoryBox.Tag as Category);
 				}
-				if (transaction.GetSchedule() != null)
+				if (transaction.GetSubcategory() != null)
 				{
-					// The recurrence is derived as the parent of the chosen schedule category, so
+					// The category is derived as the parent of the chosen subcategory, so
 					// both are set together or both stay null.
-					transaction.SetRecurrence(transaction.GetSchedule().GetParent());
+					transaction.SetCategory(transaction.GetSubcategory().GetParent());
 				}
 				global::Microsoft.Phone.Controls.ListPicker memberPicker = this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker;
 				if (memberPicker.SelectedItem != null)
 				{
-					transaction.SetCategory(memberPicker.SelectedItem as Member);
+					transaction.SetMember(memberPicker.SelectedItem as Member);
 				}
 			}
 			else if (kind == (StringTable.Get(173584310)))
@@ -687,7 +687,7 @@ namespace App.Screens
 			{
 				if (this.BorrowerPicker.SelectedItem != null)
 				{
-					transaction.SetLabel(this.BorrowerPicker.SelectedItem as Borrower);
+					transaction.SetBorrower(this.BorrowerPicker.SelectedItem as Borrower);
 				}
 				if (this.LoanKindPicker.SelectedItem != null)
 				{
@@ -750,24 +750,24 @@ namespace App.Screens
 								if (transaction.GetType() == TransactionKind.Expense)
 								{
 									this.TypePivot.SelectedIndex = 0;
-									this.ExpenseCategoryBox.Tag = transaction.GetSchedule();
-									if (transaction.GetSchedule() != null)
+									this.ExpenseCategoryBox.Tag = transaction.GetSubcategory();
+									if (transaction.GetSubcategory() != null)
 									{
-										this.ExpenseCategoryBox.Text = transaction.GetSchedule().Name;
+										this.ExpenseCategoryBox.Text = transaction.GetSubcategory().Name;
 									}
 								}
 								else
 								{
 									this.TypePivot.SelectedIndex = 1;
-									this.IncomeCategoryBox.Tag = transaction.GetSchedule();
-									if (transaction.GetSchedule() != null)
+									this.IncomeCategoryBox.Tag = transaction.GetSubcategory();
+									if (transaction.GetSubcategory() != null)
 									{
-										this.IncomeCategoryBox.Text = transaction.GetSchedule().Name;
+										this.IncomeCategoryBox.Text = transaction.GetSubcategory().Name;
 									}
 								}
-								if (transaction.GetCategory() != null)
+								if (transaction.GetMember() != null)
 								{
-									(this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker).SelectedItem = transaction.GetCategory();
+									(this.TypePivot.SelectedIndex == 0 ? this.ExpenseMemberPicker : this.IncomeMemberPicker).SelectedItem = transaction.GetMember();
 								}
 							}
 							else if (transaction.GetType() == TransactionKind.Transfer)
@@ -795,9 +795,9 @@ namespace App.Screens
 										break;
 									}
 								}
-								if (transaction.GetLabel() != null)
+								if (transaction.GetBorrower() != null)
 								{
-									this.BorrowerPicker.SelectedItem = transaction.GetLabel();
+									this.BorrowerPicker.SelectedItem = transaction.GetBorrower();
 								}
 							}
 							// The stored values go to the boxes of the pivot the kind selected.

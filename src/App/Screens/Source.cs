@@ -728,7 +728,7 @@ namespace App.Screens
                     this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
                     if (!string.IsNullOrEmpty(this.editId))
                     {
-                        Account account = Account.FindByName(this.editId);
+                        Account account = Account.FindByCode(this.editId);
                         if (account != null)
                         {
                             this.NameBox.Text = account.Name;
@@ -773,7 +773,7 @@ namespace App.Screens
                 Account item;
                 if (this.isEditing)
                 {
-                    item = Account.FindByName(this.editId);
+                    item = Account.FindByCode(this.editId);
                 }
                 else
                 {
@@ -804,9 +804,9 @@ namespace App.Screens
         private void OnDelete(object sender, EventArgs e)
         {
             // A budget item that still has transactions cannot be deleted.
-            if (Account.FindByName(this.editId).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582779)); } else
+            if (Account.FindByCode(this.editId).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582779)); } else
             {
-                Account.FindByName(this.editId).Delete();
+                Account.FindByCode(this.editId).Delete();
                 base.NavigationService.GoBack();
             }
         }
@@ -934,21 +934,21 @@ namespace App.Screens
             Transaction data = value as Transaction;
             if (data != null)
             {
-                // For spending and income the title reads schedule, separator, recurrence, with a
+                // For spending and income the title reads subcategory, separator, category, with a
                 // fixed placeholder string used for whichever part is null.
                 if ((data.GetType() == TransactionKind.Expense) || (data.GetType() == TransactionKind.Income))
                 {
-                    if (data.GetRecurrence() != null)
+                    if (data.GetCategory() != null)
                     {
-                        str = data.GetRecurrence().Name;
+                        str = data.GetCategory().Name;
                     }
                     else
                     {
                         str = StringTable.Get(173584196);
                     }
-                    if (data.GetSchedule() != null)
+                    if (data.GetSubcategory() != null)
                     {
-                        str = data.GetSchedule().Name + StringTable.Get(173581797) + str;
+                        str = data.GetSubcategory().Name + StringTable.Get(173581797) + str;
                     }
                     else
                     {
@@ -980,9 +980,9 @@ namespace App.Screens
                     {
                         str = string.Empty;
                     }
-                    if (data.GetLabel() != null)
+                    if (data.GetBorrower() != null)
                     {
-                        str = str + StringTable.Get(173581797) + data.GetLabel().Name;
+                        str = str + StringTable.Get(173581797) + data.GetBorrower().Name;
                     }
                     else
                     {
