@@ -21,10 +21,10 @@ public sealed class Account : ReportItem
     private double outAmount;
 
     // 期间转出
-    private double refundOutAmount;
+    private double transferOutAmount;
 
     // 期间转入
-    private double refundInAmount;
+    private double transferInAmount;
 
     // 期间借入
     private double borrowAmount;
@@ -70,7 +70,7 @@ public sealed class Account : ReportItem
 
     public double Balance
     {
-        get { return Math.Round(this.amount + this.inAmount + this.outAmount + this.refundOutAmount + this.refundInAmount + this.borrowAmount + this.lendAmount + this.refundAmount + this.repayAmount, 2); }
+        get { return Math.Round(this.amount + this.inAmount + this.outAmount + this.transferOutAmount + this.transferInAmount + this.borrowAmount + this.lendAmount + this.refundAmount + this.repayAmount, 2); }
         set { this.balanceAmount = value; }
     }
 
@@ -96,22 +96,22 @@ public sealed class Account : ReportItem
 
     public double GetTransferOut()
     {
-        return Math.Round(this.refundOutAmount, 2);
+        return Math.Round(this.transferOutAmount, 2);
     }
 
     public void SetTransferOut(double amount)
     {
-        this.refundOutAmount = amount;
+        this.transferOutAmount = amount;
     }
 
     public double GetTransferIn()
     {
-        return Math.Round(this.refundInAmount, 2);
+        return Math.Round(this.transferInAmount, 2);
     }
 
     public void SetTransferIn(double amount)
     {
-        this.refundInAmount = amount;
+        this.transferInAmount = amount;
     }
 
     public double GetBorrowSum()

@@ -15,37 +15,37 @@ public sealed class Category : ReportItem
     /// <summary>
     /// Cached tree-shaped list; null means it must be reloaded from the database.
     /// </summary>
-    private static List<Category> _fundList;
+    private static List<Category> _rootList;
 
     /// <summary>
     /// Cached flat list of all rows carrying parent codes; ReadTree builds children from it.
     /// </summary>
-    private static List<Category> _fundIdxList;
+    private static List<Category> _childList;
 
     #region 属性
     /// <summary>
     /// 分类代码
     /// </summary>
     /// <returns></returns>
-    public string GetCode2()
+    public string GetGroupCode()
     {
-        return this._code;
+        return this._groupCode;
     }
-    public void SetCode2(string value)
+    public void SetGroupCode(string value)
     {
-        this._code = value;
+        this._groupCode = value;
     }
-    private string _code;
+    private string _groupCode;
 
     public int GetSequence()
     {
-        return this._netValue;
+        return this._sequence;
     }
     public void SetSequence(int value)
     {
-        this._netValue = value;
+        this._sequence = value;
     }
-    private int _netValue;
+    private int _sequence;
 
     public double Amount
     {
@@ -78,26 +78,26 @@ public sealed class Category : ReportItem
     /// <returns></returns>
     public string GetParentCode()
     {
-        return this._category;
+        return this._parentCode;
     }
     public void SetParentCode(string value)
     {
-        this._category = value;
+        this._parentCode = value;
     }
-    private string _category;
+    private string _parentCode;
     /// <summary>
     /// 上一级分类
     /// </summary>
     /// <returns></returns>
     public Category GetParent()
     {
-        return this._Parent;
+        return this._parent;
     }
     public void SetParent(Category value)
     {
-        this._Parent = value;
+        this._parent = value;
     }
-    private Category _Parent;
+    private Category _parent;
     /// <summary>
     /// 下一级分类
     /// </summary>
@@ -106,14 +106,14 @@ public sealed class Category : ReportItem
     {
         get
         {
-            return this._Child;
+            return this._children;
         }
         set
         {
-            this._Child = value;
+            this._children = value;
         }
     }
-    private List<Category> _Child;
+    private List<Category> _children;
     /// <summary>
     /// 描述
     /// </summary>
@@ -133,33 +133,33 @@ public sealed class Category : ReportItem
 
     public int GetRank()
     {
-        return this._Priority;
+        return this._rank;
     }
     public void SetRank(int value)
     {
-        this._Priority = value;
+        this._rank = value;
     }
-    private int _Priority;
+    private int _rank;
     #endregion
 
     #region 方法
 
     /// <summary>
-    /// 是否有子根目录
+    /// 是否已经有账单
     /// </summary>
     /// <returns></returns>
-    public bool HasChildren()
+    public bool HasTransactions()
     {
         String strSQL;
         if (this.GetParentCode() == null)
         {
             // Root and child rows use different count queries, chosen by whether a parent code is
             // set.
-            strSQL = StringResources.FUNDGETROOTCHILDCOUNT + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.ROOTBILLCOUNT + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
         else
         {
-            strSQL = StringResources.FUNDGETCHILDCOUNT + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.CHILDBILLCOUNT + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
         // Assumes the scalar is never null; a null result throws here.
         int count = int.Parse(Database.ExecuteScalar3(strSQL).ToString());
@@ -214,21 +214,21 @@ public sealed class Category : ReportItem
     public static List<Category> GetRootItems()
     {
         //如果缓存对象为空，则将属性存入缓存
-        if (_fundList == null)
+        if (_rootList == null)
         {
             List<Category> list = new List<Category>();
             //查询数据库钟的属性信息
-            SQLiteDataReader reader = Database.ExecuteReader(StringResources.FUNDLIST);
+            SQLiteDataReader reader = Database.ExecuteReader(StringResources.ROOTLIST);
             while (reader.Read())
             {
                 list.Add(ReadTree(reader));
             }
             reader.Close();
 
-            _fundList = list;
+            _rootList = list;
         }
 
-        return _fundList;
+        return _rootList;
     }
 
     /// <summary>
@@ -238,31 +238,31 @@ public sealed class Category : ReportItem
     public static List<Category> GetAllItems()
     {
         //如果缓存对象为空，则将属性存入缓存
-        if (_fundIdxList == null)
+        if (_childList == null)
         {
             List<Category> list = new List<Category>();
             //查询数据库钟的属性信息
-            SQLiteDataReader reader = Database.ExecuteReader(StringResources.FUNDIDXLIST);
+            SQLiteDataReader reader = Database.ExecuteReader(StringResources.CHILDLIST);
             while (reader.Read())
             {
                 list.Add(ReadFlat(reader));
             }
             reader.Close();
 
-            _fundIdxList = list;
+            _childList = list;
         }
 
-        return _fundIdxList;
+        return _childList;
     }
 
     /// <summary>
     /// 按代码筛选列表
     /// </summary>
     /// <returns>代码匹配的列表</returns>
-    public static List<Category> FilterByCode(string strcategory)
+    public static List<Category> FilterByCode(string groupCode)
     {
-        List<Category> Fundlist = GetRootItems();
-        List<Category> query = Fundlist.Where(o => o.GetCode2() == strcategory).ToList();
+        List<Category> rootList = GetRootItems();
+        List<Category> query = rootList.Where(o => o.GetGroupCode() == groupCode).ToList();
         return query;
     }
     /// <summary>
@@ -279,15 +279,15 @@ public sealed class Category : ReportItem
         }
         // Name and description are escaped by text replacement and spliced into the SQL string,
         // not bound as parameters.
-        string name = this.Name.Replace(StringResources.PAGEOFFESTONE, StringResources.SQLESCAPE);
-        string description = this.Description.Replace(StringResources.PAGEOFFESTONE, StringResources.SQLESCAPE);
+        string name = this.Name.Replace(StringResources.QUOTE, StringResources.SQLESCAPE);
+        string description = this.Description.Replace(StringResources.QUOTE, StringResources.SQLESCAPE);
         if (this.GetParentCode() == null)
         {
-            strSQL = StringResources.FUNDINSERT1 + EscapeLiteral(idx) + StringResources.SPLIT + name + StringResources.SPLIT + EscapeLiteral(this.GetCode2()) + StringResources.SPLIT + description + StringResources.FULLSTOP;
+            strSQL = StringResources.ROOTINSERT + EscapeLiteral(idx) + StringResources.SPLIT + name + StringResources.SPLIT + EscapeLiteral(this.GetGroupCode()) + StringResources.SPLIT + description + StringResources.VALUESEND;
         }
         else
         {
-            strSQL = StringResources.FUNDINSERT2 + EscapeLiteral(idx) + StringResources.SPLIT + EscapeLiteral(this.GetParentCode()) + StringResources.SPLIT + name + StringResources.SPLIT + EscapeLiteral(this.GetCode2()) + StringResources.SPLIT + description + StringResources.FULLSTOP;
+            strSQL = StringResources.CHILDINSERT + EscapeLiteral(idx) + StringResources.SPLIT + EscapeLiteral(this.GetParentCode()) + StringResources.SPLIT + name + StringResources.SPLIT + EscapeLiteral(this.GetGroupCode()) + StringResources.SPLIT + description + StringResources.VALUESEND;
         }
         Database.ExecuteNonQuery2(strSQL);
         // Cache is cleared after every write so the next read reloads both lists.
@@ -300,24 +300,24 @@ public sealed class Category : ReportItem
     public void Update()
     {
         String strSQL;
-        string name = this.Name.Replace(StringResources.PAGEOFFESTONE, StringResources.SQLESCAPE);
-        string description = this.Description.Replace(StringResources.PAGEOFFESTONE, StringResources.SQLESCAPE);
+        string name = this.Name.Replace(StringResources.QUOTE, StringResources.SQLESCAPE);
+        string description = this.Description.Replace(StringResources.QUOTE, StringResources.SQLESCAPE);
         if (this.GetParentCode() == null)
         {
-            strSQL = StringResources.FUNDUPDATE1 + name + StringResources.FUNDUPDATECODE + EscapeLiteral(this.GetCode2()) + StringResources.FUNDUPDATEDESC + description + StringResources.FUNDUPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.ROOTUPDATE + name + StringResources.UPDATECODE + EscapeLiteral(this.GetGroupCode()) + StringResources.UPDATEDESC + description + StringResources.UPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
             Database.ExecuteNonQuery2(strSQL);
         }
         else
         {
-            strSQL = StringResources.FUNDUPDATE2 + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDUPDATENAME + name + StringResources.FUNDUPDATECODE + EscapeLiteral(this.GetCode2()) + StringResources.FUNDUPDATEDESC + description + StringResources.FUNDUPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.CHILDUPDATE + EscapeLiteral(this.GetParentCode()) + StringResources.UPDATENAME + name + StringResources.UPDATECODE + EscapeLiteral(this.GetGroupCode()) + StringResources.UPDATEDESC + description + StringResources.UPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
             Database.ExecuteNonQuery2(strSQL);
 
             // After re-parenting, a matching row means dependent rows must be moved to the new
             // parent as well.
-            strSQL = StringResources.FUNDCHECKPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDCHECKPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.BILLOTHERPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.BILLOTHERPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
             if (Database.RowExists(strSQL))
             {
-                strSQL = StringResources.FUNDMOVEPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.FUNDMOVEPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+                strSQL = StringResources.BILLMOVEPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.BILLMOVEPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
                 Database.ExecuteNonQuery2(strSQL);
                 // Moved rows change what the transaction cache holds, so it is reset too.
                 Transaction.ResetCache();
@@ -337,11 +337,11 @@ public sealed class Category : ReportItem
         {
             // Root and child rows use different delete statements; the shown code deletes no
             // descendants.
-            strSQL = StringResources.FUNDREMOVE + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.ROOTREMOVE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
         else
         {
-            strSQL = StringResources.FUNDREMOVECHILD + EscapeLiteral(this.GetCode()) + StringResources.PAGEOFFESTONE;
+            strSQL = StringResources.CHILDREMOVE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
         Database.ExecuteNonQuery2(strSQL);
         ClearCache();
@@ -358,12 +358,12 @@ public sealed class Category : ReportItem
         Category category = new Category();
 
         category.SetCode((string)reader[StringResources.KEYIDENTIFICATION]);
-        category.SetCode2((string)reader[StringResources.CODEIDENTIFICATION]);
+        category.SetGroupCode((string)reader[StringResources.CODEIDENTIFICATION]);
         category.Name = (string)reader[StringResources.NAMEIDENTIFICATION];
         category.Description = (reader[StringResources.DESCIDENTIFICATION] is DBNull) ? string.Empty : (string)reader[StringResources.DESCIDENTIFICATION];
 
         // The rank column holds a nullable integer; DBNull maps to 0.
-        category.SetRank((reader[StringResources.NETVALUEIDENTIFICATION] is DBNull) ? 0 : (int)reader[StringResources.NETVALUEIDENTIFICATION]);
+        category.SetRank((reader[StringResources.RANKIDENTIFICATION] is DBNull) ? 0 : (int)reader[StringResources.RANKIDENTIFICATION]);
         // Calls GetAllItems, so the flat cache is filled before the tree while the tree loads.
         category.Children = GetAllItems().Where(o => o.GetParentCode() == category.GetCode()).ToList();
         foreach (Category o in category.Children)
@@ -383,12 +383,12 @@ public sealed class Category : ReportItem
         Category category = new Category();
 
         category.SetCode((string)reader[StringResources.KEYIDENTIFICATION]);
-        category.SetCode2((string)reader[StringResources.CODEIDENTIFICATION]);
+        category.SetGroupCode((string)reader[StringResources.CODEIDENTIFICATION]);
         category.Name = (string)reader[StringResources.NAMEIDENTIFICATION];
         category.Description = (reader[StringResources.DESCIDENTIFICATION] is DBNull) ? string.Empty : (string)reader[StringResources.DESCIDENTIFICATION];
-        category.SetRank((reader[StringResources.NETVALUEIDENTIFICATION] is DBNull) ? 0 : (int)reader[StringResources.NETVALUEIDENTIFICATION]);
+        category.SetRank((reader[StringResources.RANKIDENTIFICATION] is DBNull) ? 0 : (int)reader[StringResources.RANKIDENTIFICATION]);
         // A DBNull parent column maps to null, which marks a root entry elsewhere in this class.
-        category.SetParentCode((reader[StringResources.CATEGORYIDENTIFICATION] is DBNull) ? null : (string)reader[StringResources.CATEGORYIDENTIFICATION]);
+        category.SetParentCode((reader[StringResources.PARENTIDENTIFICATION] is DBNull) ? null : (string)reader[StringResources.PARENTIDENTIFICATION]);
         return category;
     }
 
@@ -398,14 +398,14 @@ public sealed class Category : ReportItem
     /// </summary>
     public static void ClearCache()
     {
-        _fundList = null;
-        _fundIdxList = null;
+        _rootList = null;
+        _childList = null;
     }
 
     private static string EscapeLiteral(string value)
     {
         // Null passes through as null, so string concatenation leaves that spot empty.
-        return value == null ? null : value.Replace(StringResources.PAGEOFFESTONE, StringResources.SQLESCAPE);
+        return value == null ? null : value.Replace(StringResources.QUOTE, StringResources.SQLESCAPE);
     }
     #endregion
 }

@@ -239,7 +239,7 @@ public sealed class DataBootstrap
             }
 
             category.Name = name;
-            category.SetCode2(rootCode);
+            category.SetGroupCode(rootCode);
             category.Description = name;
             category.Insert();
 
@@ -264,7 +264,7 @@ public sealed class DataBootstrap
 
                 child.SetParentCode(parentCode);
                 child.Name = childName;
-                child.SetCode2(rootCode);
+                child.SetGroupCode(rootCode);
                 child.Description = childName;
                 child.Insert();
 

@@ -9,43 +9,43 @@ namespace PrideMex
     {
         public const string CONNECTIONSTRING = "Data Source=Resources/DLL/algorithms.base.dll";
 
-        public const string PAGEOFFESTONE = "'";
+        public const string QUOTE = "'";
         public const string SQLESCAPE = "''";
         public const string SPLIT = "', '";
-        public const string FULLSTOP = "')";
+        public const string VALUESEND = "')";
 
         /// <summary>The Password keypad's mask, one character for each digit typed.</summary>
-        public const string CONNECTLINE = "*";
+        public const string PASSWORDMASK = "*";
 
         public const string KEYIDENTIFICATION = "Id";
         public const string CODEIDENTIFICATION = "Code";
         public const string NAMEIDENTIFICATION = "Name";
         public const string DESCIDENTIFICATION = "Description";
-        public const string NETVALUEIDENTIFICATION = "Rank";
-        public const string CATEGORYIDENTIFICATION = "ParentId";
+        public const string RANKIDENTIFICATION = "Rank";
+        public const string PARENTIDENTIFICATION = "ParentId";
 
-        public const string FUNDLIST = "SELECT Id, Code, Name, Description, Rank FROM CategoryRoot ORDER BY Rank, Id";
-        public const string FUNDIDXLIST = "SELECT Id, ParentId, Code, Name, Description, Rank FROM CategoryChild ORDER BY Rank, Id";
+        public const string ROOTLIST = "SELECT Id, Code, Name, Description, Rank FROM CategoryRoot ORDER BY Rank, Id";
+        public const string CHILDLIST = "SELECT Id, ParentId, Code, Name, Description, Rank FROM CategoryChild ORDER BY Rank, Id";
 
-        public const string FUNDGETROOTCHILDCOUNT = "SELECT COUNT(*) FROM Bill WHERE Recurrence = '";
-        public const string FUNDGETCHILDCOUNT = "SELECT COUNT(*) FROM Bill WHERE Schedule = '";
+        public const string ROOTBILLCOUNT = "SELECT COUNT(*) FROM Bill WHERE Recurrence = '";
+        public const string CHILDBILLCOUNT = "SELECT COUNT(*) FROM Bill WHERE Schedule = '";
 
-        public const string FUNDINSERT1 = "INSERT INTO CategoryRoot (Id, Name, Code, Description) VALUES ('";
-        public const string FUNDINSERT2 = "INSERT INTO CategoryChild (Id, ParentId, Name, Code, Description) VALUES ('";
+        public const string ROOTINSERT = "INSERT INTO CategoryRoot (Id, Name, Code, Description) VALUES ('";
+        public const string CHILDINSERT = "INSERT INTO CategoryChild (Id, ParentId, Name, Code, Description) VALUES ('";
 
-        public const string FUNDUPDATE1 = "UPDATE CategoryRoot SET Name = '";
-        public const string FUNDUPDATE2 = "UPDATE CategoryChild SET ParentId = '";
-        public const string FUNDUPDATENAME = "', Name = '";
-        public const string FUNDUPDATECODE = "', Code = '";
-        public const string FUNDUPDATEDESC = "', Description = '";
-        public const string FUNDUPDATEWHERE = "' WHERE Id = '";
+        public const string ROOTUPDATE = "UPDATE CategoryRoot SET Name = '";
+        public const string CHILDUPDATE = "UPDATE CategoryChild SET ParentId = '";
+        public const string UPDATENAME = "', Name = '";
+        public const string UPDATECODE = "', Code = '";
+        public const string UPDATEDESC = "', Description = '";
+        public const string UPDATEWHERE = "' WHERE Id = '";
 
-        public const string FUNDCHECKPARENT = "SELECT Id FROM Bill WHERE Recurrence <> '";
-        public const string FUNDCHECKPARENTWHERE = "' AND Schedule = '";
-        public const string FUNDMOVEPARENT = "UPDATE Bill SET Recurrence = '";
-        public const string FUNDMOVEPARENTWHERE = "' WHERE Schedule = '";
+        public const string BILLOTHERPARENT = "SELECT Id FROM Bill WHERE Recurrence <> '";
+        public const string BILLOTHERPARENTWHERE = "' AND Schedule = '";
+        public const string BILLMOVEPARENT = "UPDATE Bill SET Recurrence = '";
+        public const string BILLMOVEPARENTWHERE = "' WHERE Schedule = '";
 
-        public const string FUNDREMOVE = "DELETE FROM CategoryRoot WHERE Id = '";
-        public const string FUNDREMOVECHILD = "DELETE FROM CategoryChild WHERE Id = '";
+        public const string ROOTREMOVE = "DELETE FROM CategoryRoot WHERE Id = '";
+        public const string CHILDREMOVE = "DELETE FROM CategoryChild WHERE Id = '";
     }
 }

@@ -31,7 +31,7 @@ public class CategoryTreeTests
         Category category = new Category();
         category.SetCode(code);
         category.SetParentCode(parent);
-        category.SetCode2(group);
+        category.SetGroupCode(group);
         category.Name = name;
         category.Description = "it's " + name;
         category.Insert();
@@ -82,16 +82,16 @@ public class CategoryTreeTests
     }
 
     [Fact]
-    public void HasChildrenFollowsTheBillsAndDeleteRemovesTheRow()
+    public void HasTransactionsFollowsTheBillsAndDeleteRemovesTheRow()
     {
         Category root = Insert("r5", null, "g5", "fun");
         Category child = Insert("c5", "r5", "g5", "films");
-        Assert.False(root.HasChildren());
-        Assert.False(child.HasChildren());
+        Assert.False(root.HasTransactions());
+        Assert.False(child.HasTransactions());
 
         Bill("t5", "r5", "c5");
-        Assert.True(root.HasChildren());
-        Assert.True(child.HasChildren());
+        Assert.True(root.HasTransactions());
+        Assert.True(child.HasTransactions());
 
         Database.ExecuteNonQuery2("DELETE FROM Bill WHERE Id = 't5'");
         child.Delete();

@@ -48,7 +48,7 @@ namespace App.Screens
                         // SelectedIndex cannot switch the type being saved.
                         if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(0); }
                         item = Category.FindChildByCode(itemCode);
-                        groupCode = item.GetCode2();
+                        groupCode = item.GetGroupCode();
                         this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
 
                         foreach (var item1 in this.OwnerPicker.Items)
@@ -69,7 +69,7 @@ namespace App.Screens
                     {
                         if (this.ModePivot.Items.Count > 1) { this.ModePivot.Items.RemoveAt(1); }
                         item = Category.FindByCode(itemCode);
-                        groupCode = item.GetCode2();
+                        groupCode = item.GetGroupCode();
                         this.NameBox.Text = item.Name;
                         this.DescriptionBox.Text = item.Description;
                         this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
@@ -112,7 +112,7 @@ namespace App.Screens
                 {
                     item = new Category();
                 }
-                item.SetCode2(groupCode);
+                item.SetGroupCode(groupCode);
                 item.Name = this.NameBox.Text;
                 item.Description = this.DescriptionBox.Text;
             }
@@ -131,7 +131,7 @@ namespace App.Screens
                 var itemP = OwnerPicker.SelectedItem as Category;
                 // A subcategory takes its group from the parent it is given, not from the page's
                 // groupCode.
-                item.SetCode2(itemP.GetCode2());
+                item.SetGroupCode(itemP.GetGroupCode());
                 item.SetParentCode(itemP.GetCode());
                 item.Name = this.MemberNameBox.Text;
                 item.Description = this.MemberDescriptionBox.Text;
@@ -155,13 +155,13 @@ namespace App.Screens
             {
                 // Deleting is refused while the category still has children, checked through both
                 // the stored relation and the loaded Children list.
-                if (Category.FindByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                if (Category.FindByCode(itemCode).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
                 if (Category.FindByCode(itemCode).Children.Count > 0) { ToastNotifier.ShowToast(StringTable.Get(173582139)); return; }
                 Category.FindByCode(itemCode).Delete();
             }
             else
             {
-                if (Category.FindChildByCode(itemCode).HasChildren()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
+                if (Category.FindChildByCode(itemCode).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
                 Category.FindChildByCode(itemCode).Delete();
             }
 

@@ -59,7 +59,7 @@ namespace App.Screens
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             // Each check returns before Delete, so a refused category is never removed and the
             // list is not reloaded.
-            if (category.HasChildren())
+            if (category.HasTransactions())
             {
                 ToastNotifier.ShowToast(StringTable.hn(173582098));
                 return;
@@ -92,7 +92,7 @@ namespace App.Screens
         private void l11iIIlIi1iI1(object sender, System.Windows.RoutedEventArgs args)
         {
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
-            if (category.HasChildren())
+            if (category.HasTransactions())
             {
                 ToastNotifier.ShowToast(StringTable.hn(173582098));
                 return;

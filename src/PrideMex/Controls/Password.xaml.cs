@@ -69,7 +69,7 @@ namespace PrideMex.Controls
         private void Num_Click(object sender, RoutedEventArgs e)
         {
             // One mask character is appended per key so Text and Tag stay the same length.
-            tbPassword.Text += StringResources.CONNECTLINE;
+            tbPassword.Text += StringResources.PASSWORDMASK;
             if (this.tbPassword.Tag == null)
             {
                 this.tbPassword.Tag = string.Empty;
