@@ -188,42 +188,42 @@ public sealed class Account : ReportItem
 
             if (this.GetExpenseSum() != 0)
             {
-                result = result + StringTable.hn(173575878) + this.GetExpenseSum();
+                result = result + StringTable.Get(173575878) + this.GetExpenseSum();
             }
 
             if (this.GetIncomeSum() != 0)
             {
-                result = result + StringTable.hn(173575927) + this.GetIncomeSum();
+                result = result + StringTable.Get(173575927) + this.GetIncomeSum();
             }
 
             if (this.GetTransferOut() != 0)
             {
-                result = result + StringTable.hn(173575910) + this.GetTransferOut();
+                result = result + StringTable.Get(173575910) + this.GetTransferOut();
             }
 
             if (this.GetTransferIn() != 0)
             {
-                result = result + StringTable.hn(173572373) + this.GetTransferIn();
+                result = result + StringTable.Get(173572373) + this.GetTransferIn();
             }
 
             if (this.GetLendSum() != 0)
             {
-                result = result + StringTable.hn(173572356) + this.GetLendSum();
+                result = result + StringTable.Get(173572356) + this.GetLendSum();
             }
 
             if (this.GetBorrowSum() != 0)
             {
-                result = result + StringTable.hn(173572411) + this.GetBorrowSum();
+                result = result + StringTable.Get(173572411) + this.GetBorrowSum();
             }
 
             if (this.GetRepaySum() != 0)
             {
-                result = result + StringTable.hn(173572394) + this.GetRepaySum();
+                result = result + StringTable.Get(173572394) + this.GetRepaySum();
             }
 
             if (this.GetRefundSum() != 0)
             {
-                result = result + StringTable.hn(173572441) + this.GetRefundSum();
+                result = result + StringTable.Get(173572441) + this.GetRefundSum();
             }
 
             return result.Trim();
@@ -236,9 +236,9 @@ public sealed class Account : ReportItem
     /// <returns>布尔值</returns>
     public bool HasTransactions()
     {
-        string sql = StringTable.hn(173572424) + this.GetCode() + StringTable.hn(173581130);
+        string sql = StringTable.Get(173572424) + this.GetCode() + StringTable.Get(173581130);
 
-        int count = int.Parse(Database.ExecuteScalar3(sql).ToString());
+        int count = int.Parse(Database.ExecuteScalar(sql).ToString());
         return count > 0;
     }
 
@@ -252,10 +252,10 @@ public sealed class Account : ReportItem
         {
             this.SetPosition(position);
             object[] objects = new object[]{
-                StringTable.hn(173572481), this.GetPosition(), StringTable.hn(173572516), this.GetCode(), StringTable.hn(173581130)
+                StringTable.Get(173572481), this.GetPosition(), StringTable.Get(173572516), this.GetCode(), StringTable.Get(173581130)
             };
             string sql = String.Concat(objects);
-            Database.ExecuteNonQuery2(sql);
+            Database.ExecuteNonQuery(sql);
             allBalances = null;
         }
     }
@@ -276,7 +276,7 @@ public sealed class Account : ReportItem
         // 缓存不存在
         if (allBalances == null)
         {
-            List<Account> result = LoadWhere(StringTable.hn(173572570));
+            List<Account> result = LoadWhere(StringTable.Get(173572570));
 
             allBalances = result;
         }
@@ -288,7 +288,7 @@ public sealed class Account : ReportItem
     {
         List<Account> balanceList = new List<Account>(GetAll());
 
-        string sql = StringTable.hn(173572172);
+        string sql = StringTable.Get(173572172);
         SQLiteDataReader reader = Database.ExecuteReader(sql);
 
         foreach (Account balance in balanceList)
@@ -304,36 +304,36 @@ public sealed class Account : ReportItem
             string code = string.Empty;
             if (!reader.IsDBNull(0))
             {
-                code = (string)reader[StringTable.hn(173587916)];
+                code = (string)reader[StringTable.Get(173587916)];
             }
-            string init = (string)reader[StringTable.hn(173583217)];
-            double sum = (double)reader[StringTable.hn(173585671)];
+            string init = (string)reader[StringTable.Get(173583217)];
+            double sum = (double)reader[StringTable.Get(173585671)];
 
             foreach (Account balance in balanceList)
             {
                 if (balance.GetCode() == code)
                 {
-                    if (init == StringTable.hn(173583018))
+                    if (init == StringTable.Get(173583018))
                     {
                         balance.SetIncomeSum(sum);
                     }
-                    else if (init == StringTable.hn(173582993))
+                    else if (init == StringTable.Get(173582993))
                     {
                         balance.SetExpenseSum(sum);
                     }
-                    else if (init == StringTable.hn(173584345))
+                    else if (init == StringTable.Get(173584345))
                     {
                         balance.SetBorrowSum(sum);
                     }
-                    else if (init == StringTable.hn(173584300))
+                    else if (init == StringTable.Get(173584300))
                     {
                         balance.SetLendSum(sum);
                     }
-                    else if (init == StringTable.hn(173584324))
+                    else if (init == StringTable.Get(173584324))
                     {
                         balance.SetRefundSum(sum);
                     }
-                    else if (init == StringTable.hn(173584375))
+                    else if (init == StringTable.Get(173584375))
                     {
                         balance.SetRepaySum(sum);
                     }
@@ -344,7 +344,7 @@ public sealed class Account : ReportItem
         reader.Close();
 
         // 统计各账户的转账
-        sql = StringTable.hn(173572876);
+        sql = StringTable.Get(173572876);
         reader = Database.ExecuteReader(sql);
         while (reader.Read())
         {
@@ -356,7 +356,7 @@ public sealed class Account : ReportItem
             }
             else
             {
-                fromCode = (string)reader[StringTable.hn(173587916)];
+                fromCode = (string)reader[StringTable.Get(173587916)];
             }
 
             if (reader.IsDBNull(1))
@@ -365,10 +365,10 @@ public sealed class Account : ReportItem
             }
             else
             {
-                toCode = (string)reader[StringTable.hn(173572963)];
+                toCode = (string)reader[StringTable.Get(173572963)];
             }
 
-            double sum = (double)reader[StringTable.hn(173585671)];
+            double sum = (double)reader[StringTable.Get(173585671)];
 
             foreach (Account balance in balanceList)
             {
@@ -387,8 +387,8 @@ public sealed class Account : ReportItem
         reader.Close();
 
         Account total = new Account();
-        total.Name = StringTable.hn(173573015);
-        total.SetCode(StringTable.hn(173582569));
+        total.Name = StringTable.Get(173573015);
+        total.SetCode(StringTable.Get(173582569));
         total.Amount = 0;
         total.SetIncomeSum(0);
         total.SetExpenseSum(0);
@@ -432,8 +432,8 @@ public sealed class Account : ReportItem
 
     static public void DeleteById(string id)
     {
-        string sql = StringTable.hn(173573020) + id + StringTable.hn(173581130);
-        Database.ExecuteNonQuery2(sql);
+        string sql = StringTable.Get(173573020) + id + StringTable.Get(173581130);
+        Database.ExecuteNonQuery(sql);
         allBalances = null;
     }
 
@@ -449,32 +449,32 @@ public sealed class Account : ReportItem
         {
             id = Guid.NewGuid().ToString();
         }
-        string name = this.Name.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
-        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string name = this.Name.Replace(StringTable.Get(173581130), StringTable.Get(173573035));
+        string description = this.Description.Replace(StringTable.Get(173581130), StringTable.Get(173573035));
 
         object[] objects = new object[]{
-            StringTable.hn(173573074),
-            id, StringTable.hn(173575536),
-            name, StringTable.hn(173575536),
-            this.GetKind(), StringTable.hn(173572633),
-            this.amount, StringTable.hn(173572608),
+            StringTable.Get(173573074),
+            id, StringTable.Get(173575536),
+            name, StringTable.Get(173575536),
+            this.GetKind(), StringTable.Get(173572633),
+            this.amount, StringTable.Get(173572608),
             description,
-            StringTable.hn(173575550)
+            StringTable.Get(173575550)
         };
         string sql = String.Concat(objects);
-        Database.ExecuteNonQuery2(sql);
+        Database.ExecuteNonQuery(sql);
         allBalances = null;
     }
 
     public void Update()
     {
-        string name = this.Name.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
-        string description = (this.Description ?? string.Empty).Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string name = this.Name.Replace(StringTable.Get(173581130), StringTable.Get(173573035));
+        string description = (this.Description ?? string.Empty).Replace(StringTable.Get(173581130), StringTable.Get(173573035));
         object[] objects = new object[]{
-            StringTable.hn(173572623), name, StringTable.hn(173572689), this.GetKind(), StringTable.hn(173572674), this.amount, StringTable.hn(173572722), description, StringTable.hn(173572709), this.GetCode(), StringTable.hn(173581130)
+            StringTable.Get(173572623), name, StringTable.Get(173572689), this.GetKind(), StringTable.Get(173572674), this.amount, StringTable.Get(173572722), description, StringTable.Get(173572709), this.GetCode(), StringTable.Get(173581130)
         };
         string sql = String.Concat(objects);
-        Database.ExecuteNonQuery2(sql);
+        Database.ExecuteNonQuery(sql);
         allBalances = null;
     }
 
@@ -495,20 +495,20 @@ public sealed class Account : ReportItem
     static public Account FromReader(SQLiteDataReader result)
     {
         Account balance = new Account();
-        balance.SetCode((String)result[StringTable.hn(173582751)]);
-        balance.Name = (String)result[StringTable.hn(173572761)];
-        balance.SetKind((string)result[StringTable.hn(173583217)]);
-        balance.Amount = Math.Round((Double)result[StringTable.hn(173585671)], 2);
+        balance.SetCode((String)result[StringTable.Get(173582751)]);
+        balance.Name = (String)result[StringTable.Get(173572761)];
+        balance.SetKind((string)result[StringTable.Get(173583217)]);
+        balance.Amount = Math.Round((Double)result[StringTable.Get(173585671)], 2);
 
-        if (result[StringTable.hn(173572742)] is System.DBNull)
+        if (result[StringTable.Get(173572742)] is System.DBNull)
         {
             balance.Description = string.Empty;
         }
         else
         {
-            balance.Description = (String)result[StringTable.hn(173572742)];
+            balance.Description = (String)result[StringTable.Get(173572742)];
         }
-        balance.SetPosition((Int32)result[StringTable.hn(173572788)]);
+        balance.SetPosition((Int32)result[StringTable.Get(173572788)]);
 
         return balance;
     }

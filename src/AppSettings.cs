@@ -126,12 +126,12 @@ public sealed class AppSettings
     public static AppSettings Load()
     {
         var config = new AppSettings();
-        config.SetLoggedIn(GetValue<bool>(StringTable.GetString(173588305), false));
-        config.SetUserAccount(GetValue<string>(StringTable.GetString(173588298), string.Empty));
-        config.SetBranchCode(GetValue<string>(StringTable.GetString(173588351), string.Empty));
-        config.SetSessionId(GetValue<string>(StringTable.GetString(173588332), string.Empty));
-        config.SetLastSyncDate(GetValue<string>(StringTable.GetString(173588383), string.Empty));
-        config.SetLastBackupDate(GetValue<string>(StringTable.GetString(173588360), string.Empty));
+        config.SetLoggedIn(GetValue<bool>(StringTable.Get(173588305), false));
+        config.SetUserAccount(GetValue<string>(StringTable.Get(173588298), string.Empty));
+        config.SetBranchCode(GetValue<string>(StringTable.Get(173588351), string.Empty));
+        config.SetSessionId(GetValue<string>(StringTable.Get(173588332), string.Empty));
+        config.SetLastSyncDate(GetValue<string>(StringTable.Get(173588383), string.Empty));
+        config.SetLastBackupDate(GetValue<string>(StringTable.Get(173588360), string.Empty));
         config.SetCurPwd(GetValue<string>("LockPassword", string.Empty));
         config.Phone(GetValue<string>("Phone", string.Empty));
         return config;
@@ -150,12 +150,12 @@ public sealed class AppSettings
     public void Save()
     {
         var config = IsolatedStorageSettings.ApplicationSettings;
-        config[StringTable.GetString(173588305)] = this.IsLoggedIn();
-        config[StringTable.GetString(173588298)] = this.GetUserAccount();
-        config[StringTable.GetString(173588351)] = this.GetBranchCode();
-        config[StringTable.GetString(173588332)] = this.GetSessionId();
-        config[StringTable.GetString(173588383)] = this.GetLastSyncDate();
-        config[StringTable.GetString(173588360)] = this.GetLastBackupDate();
+        config[StringTable.Get(173588305)] = this.IsLoggedIn();
+        config[StringTable.Get(173588298)] = this.GetUserAccount();
+        config[StringTable.Get(173588351)] = this.GetBranchCode();
+        config[StringTable.Get(173588332)] = this.GetSessionId();
+        config[StringTable.Get(173588383)] = this.GetLastSyncDate();
+        config[StringTable.Get(173588360)] = this.GetLastBackupDate();
         config["LockPassword"] = this.GetCurPwd();
         config["Phone"] = this.Phone();
         config.Save();

@@ -48,25 +48,25 @@ public sealed class Borrower : ReportItem
     /// </summary>
     public bool IsUsed()
     {
-        return Convert.ToInt32(Database.ExecuteScalar3("SELECT COUNT(*) FROM Bill WHERE Label = @p0", this.GetCode())) > 0;
+        return Convert.ToInt32(Database.ExecuteScalar("SELECT COUNT(*) FROM Bill WHERE Label = @p0", this.GetCode())) > 0;
     }
 
     public void Insert()
     {
         string id = string.IsNullOrEmpty(this.GetCode()) ? Guid.NewGuid().ToString() : this.GetCode();
-        Database.ExecuteNonQuery2("INSERT INTO Borrower (Id, Name, Description) VALUES (@p0, @p1, @p2)", id, this.Name, this.Description);
+        Database.ExecuteNonQuery("INSERT INTO Borrower (Id, Name, Description) VALUES (@p0, @p1, @p2)", id, this.Name, this.Description);
         all = null;
     }
 
     public void Update()
     {
-        Database.ExecuteNonQuery2("UPDATE Borrower SET Name = @p0, Description = @p1 WHERE Id = @p2", this.Name, this.Description, this.GetCode());
+        Database.ExecuteNonQuery("UPDATE Borrower SET Name = @p0, Description = @p1 WHERE Id = @p2", this.Name, this.Description, this.GetCode());
         all = null;
     }
 
     public void Delete()
     {
-        Database.ExecuteNonQuery2("DELETE FROM Borrower WHERE Id = @p0", this.GetCode());
+        Database.ExecuteNonQuery("DELETE FROM Borrower WHERE Id = @p0", this.GetCode());
         all = null;
     }
 

@@ -162,7 +162,7 @@ public sealed class Category : ReportItem
             strSQL = StringResources.CHILDBILLCOUNT + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
         // Assumes the scalar is never null; a null result throws here.
-        int count = int.Parse(Database.ExecuteScalar3(strSQL).ToString());
+        int count = int.Parse(Database.ExecuteScalar(strSQL).ToString());
         return count > 0;
     }
 
@@ -289,7 +289,7 @@ public sealed class Category : ReportItem
         {
             strSQL = StringResources.CHILDINSERT + EscapeLiteral(idx) + StringResources.SPLIT + EscapeLiteral(this.GetParentCode()) + StringResources.SPLIT + name + StringResources.SPLIT + EscapeLiteral(this.GetGroupCode()) + StringResources.SPLIT + description + StringResources.VALUESEND;
         }
-        Database.ExecuteNonQuery2(strSQL);
+        Database.ExecuteNonQuery(strSQL);
         // Cache is cleared after every write so the next read reloads both lists.
         ClearCache();
     }
@@ -305,12 +305,12 @@ public sealed class Category : ReportItem
         if (this.GetParentCode() == null)
         {
             strSQL = StringResources.ROOTUPDATE + name + StringResources.UPDATECODE + EscapeLiteral(this.GetGroupCode()) + StringResources.UPDATEDESC + description + StringResources.UPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
-            Database.ExecuteNonQuery2(strSQL);
+            Database.ExecuteNonQuery(strSQL);
         }
         else
         {
             strSQL = StringResources.CHILDUPDATE + EscapeLiteral(this.GetParentCode()) + StringResources.UPDATENAME + name + StringResources.UPDATECODE + EscapeLiteral(this.GetGroupCode()) + StringResources.UPDATEDESC + description + StringResources.UPDATEWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
-            Database.ExecuteNonQuery2(strSQL);
+            Database.ExecuteNonQuery(strSQL);
 
             // After re-parenting, a matching row means dependent rows must be moved to the new
             // parent as well.
@@ -318,7 +318,7 @@ public sealed class Category : ReportItem
             if (Database.RowExists(strSQL))
             {
                 strSQL = StringResources.BILLMOVEPARENT + EscapeLiteral(this.GetParentCode()) + StringResources.BILLMOVEPARENTWHERE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
-                Database.ExecuteNonQuery2(strSQL);
+                Database.ExecuteNonQuery(strSQL);
                 // Moved rows change what the transaction cache holds, so it is reset too.
                 Transaction.ResetCache();
             }
@@ -343,7 +343,7 @@ public sealed class Category : ReportItem
         {
             strSQL = StringResources.CHILDREMOVE + EscapeLiteral(this.GetCode()) + StringResources.QUOTE;
         }
-        Database.ExecuteNonQuery2(strSQL);
+        Database.ExecuteNonQuery(strSQL);
         ClearCache();
     }
 

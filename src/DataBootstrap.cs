@@ -197,21 +197,21 @@ public sealed class DataBootstrap
         #endregion
 
         #region 创建 SQL 语句
-        Database.ExecuteNonQuery2("CREATE a (aID, aParentID, aName,aDescription, aSortIndex);");
+        Database.ExecuteNonQuery("CREATE a (aID, aParentID, aName,aDescription, aSortIndex);");
 
 
-        Database.ExecuteNonQuery2("CREATE a (aID, aParentID, aName, aDescription, aSortIndex);");
+        Database.ExecuteNonQuery("CREATE a (aID, aParentID, aName, aDescription, aSortIndex);");
 
 
-        Database.ExecuteNonQuery2("CREATE y (yID, yType, yName, yDescription);");
+        Database.ExecuteNonQuery("CREATE y (yID, yType, yName, yDescription);");
 
 
         // These triggers make SQLite abort a DELETE while rows that refer to the record still
         // exist.
-        Database.ExecuteNonQuery2("CREATE TRIGGER CHK_ADELETE BEFORE DELETE ON x BEGIN SELECT CASE WHEN EXISTS (SELECT 1 FROM y WHERE ab') THEN RAISE(ABORT, 'Can''t delete') END; END;");
+        Database.ExecuteNonQuery("CREATE TRIGGER CHK_ADELETE BEFORE DELETE ON x BEGIN SELECT CASE WHEN EXISTS (SELECT 1 FROM y WHERE ab') THEN RAISE(ABORT, 'Can''t delete') END; END;");
 
 
-        Database.ExecuteNonQuery2("CREATE TRIGGER CHK_YDELETE BEFORE DELETE ON h BEGIN SELECT CASE WHEN EXISTS (SELECT 1 FROM t WHe') THEN RAISE(ABORT, 'Can''t delete') END; END;");
+        Database.ExecuteNonQuery("CREATE TRIGGER CHK_YDELETE BEFORE DELETE ON h BEGIN SELECT CASE WHEN EXISTS (SELECT 1 FROM t WHe') THEN RAISE(ABORT, 'Can''t delete') END; END;");
         Database.CommitTransaction();
         #endregion
     }

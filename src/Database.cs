@@ -54,12 +54,12 @@ public static class Database
         _transaction.Commit();
     }
 
-    public static int ExecuteNonQuery2(string strSQL, params object[] values)
+    public static int ExecuteNonQuery(string strSQL, params object[] values)
     {
-        return ExecuteNonQuery3(_connection, strSQL, values);
+        return ExecuteNonQuery(_connection, strSQL, values);
     }
 
-    public static int ExecuteNonQuery3(SQLiteConnection connection, string strSQL, params object[] values)
+    public static int ExecuteNonQuery(SQLiteConnection connection, string strSQL, params object[] values)
     {
         using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
         {
@@ -95,12 +95,12 @@ public static class Database
         return exists;
     }
 
-    public static object ExecuteScalar3(string strSQL, params object[] values)
+    public static object ExecuteScalar(string strSQL, params object[] values)
     {
-        return ExecuteScalar2(_connection, strSQL, values);
+        return ExecuteScalar(_connection, strSQL, values);
     }
 
-    public static object ExecuteScalar2(SQLiteConnection connection, string strSQL, params object[] values)
+    public static object ExecuteScalar(SQLiteConnection connection, string strSQL, params object[] values)
     {
         using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
         {

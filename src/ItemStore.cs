@@ -14,7 +14,7 @@ public sealed class ItemStore
     {
         using (IsolatedStorageFile mFile = IsolatedStorageFile.GetUserStoreForApplication())
         {
-            mFile.DeleteFile(StringTable.GetString(173587645) + AFileName);
+            mFile.DeleteFile(StringTable.Get(173587645) + AFileName);
         }
     }
 
@@ -22,7 +22,7 @@ public sealed class ItemStore
     {
         using (IsolatedStorageFile mFile = IsolatedStorageFile.GetUserStoreForApplication())
         {
-            mFile.CopyFile(StringTable.GetString(173587645) + AFileName, StringTable.GetString(173587631), true);
+            mFile.CopyFile(StringTable.Get(173587645) + AFileName, StringTable.Get(173587631), true);
         }
         DataBootstrap.InitializeModules();
     }
@@ -31,14 +31,14 @@ public sealed class ItemStore
     {
         using (IsolatedStorageFile mFile = IsolatedStorageFile.GetUserStoreForApplication())
         {
-            if (!mFile.DirectoryExists(StringTable.GetString(173587678)))
+            if (!mFile.DirectoryExists(StringTable.Get(173587678)))
             {
-                mFile.CreateDirectory(StringTable.GetString(173587678));
+                mFile.CreateDirectory(StringTable.Get(173587678));
             }
 
-            string mDate = DateTime.Now.ToString(StringTable.GetString(173587657));
+            string mDate = DateTime.Now.ToString(StringTable.Get(173587657));
 
-            mFile.CopyFile(StringTable.GetString(173587631), StringTable.GetString(173587708) + mDate + StringTable.GetString(173588246), true);
+            mFile.CopyFile(StringTable.Get(173587631), StringTable.Get(173587708) + mDate + StringTable.Get(173588246), true);
         }
     }
 
@@ -51,18 +51,18 @@ public sealed class ItemStore
         ObservableCollection<StoredItem> mList = new ObservableCollection<StoredItem>();
         using (IsolatedStorageFile mFile = IsolatedStorageFile.GetUserStoreForApplication())
         {
-            if (mFile.DirectoryExists(StringTable.GetString(173587678)))
+            if (mFile.DirectoryExists(StringTable.Get(173587678)))
             {
-                string[] names = mFile.GetFileNames(StringTable.GetString(173588252));
+                string[] names = mFile.GetFileNames(StringTable.Get(173588252));
                 StoredItem bi = null;
                 foreach (string path in names)
                 {
                     bi = new StoredItem();
-                    var time = mFile.GetCreationTime(StringTable.GetString(173587645) + path);
+                    var time = mFile.GetCreationTime(StringTable.Get(173587645) + path);
                     bi.SetFileName(path);
                     bi.SetCreatedAt(time.DateTime);
-                    bi.Description = StringTable.GetString(173588237) + time.DateTime.ToString(StringTable.GetString(173588284));
-                    bi.BackName = StringTable.GetString(173588260) + path.Substring(8, 14);
+                    bi.Description = StringTable.Get(173588237) + time.DateTime.ToString(StringTable.Get(173588284));
+                    bi.BackName = StringTable.Get(173588260) + path.Substring(8, 14);
                     mList.Add(bi);
                 }
             }

@@ -5,28 +5,28 @@ static partial class LoanLookup
 {
     static LoanLookup()
     {
-        ExpenseKinds.Add(StringTable.GetString(173582075), StringTable.GetString(173582048));
-        ExpenseKinds.Add(StringTable.GetString(173582061), StringTable.GetString(173586714));
-        ExpenseKinds.Add(StringTable.GetString(173586693), StringTable.GetString(173586736));
-        ExpenseKinds.Add(StringTable.GetString(173586723), StringTable.GetString(173586735));
-        ExpenseKinds.Add(StringTable.GetString(173586772), StringTable.GetString(173586753));
-        ExpenseKinds.Add(StringTable.GetString(173586766), StringTable.GetString(173586810));
+        ExpenseKinds.Add(StringTable.Get(173582075), StringTable.Get(173582048));
+        ExpenseKinds.Add(StringTable.Get(173582061), StringTable.Get(173586714));
+        ExpenseKinds.Add(StringTable.Get(173586693), StringTable.Get(173586736));
+        ExpenseKinds.Add(StringTable.Get(173586723), StringTable.Get(173586735));
+        ExpenseKinds.Add(StringTable.Get(173586772), StringTable.Get(173586753));
+        ExpenseKinds.Add(StringTable.Get(173586766), StringTable.Get(173586810));
 
-        IncomeKinds.Add(StringTable.GetString(173583018), StringTable.GetString(173586791));
-        IncomeKinds.Add(StringTable.GetString(173582993), StringTable.GetString(173586796));
+        IncomeKinds.Add(StringTable.Get(173583018), StringTable.Get(173586791));
+        IncomeKinds.Add(StringTable.Get(173582993), StringTable.Get(173586796));
 
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173582993), StringTable.GetString(173586796)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173583018), StringTable.GetString(173586791)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584310), StringTable.GetString(173581331)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584300), StringTable.GetString(173586841)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584345), StringTable.GetString(173586822)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584324), StringTable.GetString(173586867)));
-        BillKind.Add(new KeyValuePair<string, string>(StringTable.GetString(173584375), StringTable.GetString(173586872)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173582993), StringTable.Get(173586796)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173583018), StringTable.Get(173586791)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173584310), StringTable.Get(173581331)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173584300), StringTable.Get(173586841)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173584345), StringTable.Get(173586822)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173584324), StringTable.Get(173586867)));
+        BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173584375), StringTable.Get(173586872)));
 
-        LoanKinds.Add(StringTable.GetString(173584300), StringTable.GetString(173586841));
-        LoanKinds.Add(StringTable.GetString(173584345), StringTable.GetString(173586822));
-        LoanKinds.Add(StringTable.GetString(173584324), StringTable.GetString(173586867));
-        LoanKinds.Add(StringTable.GetString(173584375), StringTable.GetString(173586872));
+        LoanKinds.Add(StringTable.Get(173584300), StringTable.Get(173586841));
+        LoanKinds.Add(StringTable.Get(173584345), StringTable.Get(173586822));
+        LoanKinds.Add(StringTable.Get(173584324), StringTable.Get(173586867));
+        LoanKinds.Add(StringTable.Get(173584375), StringTable.Get(173586872));
     }
 
     private static Dictionary<string, string> ExpenseKinds = new Dictionary<string, string>();

@@ -352,7 +352,7 @@ public sealed class ReportBuilder
     /// </summary>
     private static int GetFirstYear()
     {
-        object value = Database.ExecuteScalar3("SELECT MIN(TJ) FROM x");
+        object value = Database.ExecuteScalar("SELECT MIN(TJ) FROM x");
 
         if (value == null)
         {

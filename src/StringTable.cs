@@ -7,14 +7,4 @@ public static class StringTable
     {
         return id.ToString();
     }
-
-    public static string GetString(int id)
-    {
-        return Get(id);
-    }
-
-    public static string hn(int id)
-    {
-        return Get(id);
-    }
 }

@@ -131,18 +131,18 @@ public sealed class SyncJob
     private static List<string> SyncTableNames()
     {
         var tables = new List<string>();
-        tables.Add(StringTable.GetString(173575086));
-        tables.Add(StringTable.GetString(173583046));
-        tables.Add(StringTable.GetString(173583619));
-        tables.Add(StringTable.GetString(173575131));
-        tables.Add(StringTable.GetString(173575108));
-        tables.Add(StringTable.GetString(173583073));
+        tables.Add(StringTable.Get(173575086));
+        tables.Add(StringTable.Get(173583046));
+        tables.Add(StringTable.Get(173583619));
+        tables.Add(StringTable.Get(173575131));
+        tables.Add(StringTable.Get(173575108));
+        tables.Add(StringTable.Get(173583073));
         return tables;
     }
 
     private static List<string> GetTableColumns(string table)
     {
-        var reader = Database.ExecuteReader(StringTable.GetString(173574372) + table + StringTable.GetString(173574915));
+        var reader = Database.ExecuteReader(StringTable.Get(173574372) + table + StringTable.Get(173574915));
         var columns = new List<string>();
         for (var i = 0; i < reader.FieldCount; i++)
         {
@@ -175,14 +175,14 @@ public sealed class SyncJob
         expost.AddCompleted(new EventHandler<MessageEventArgs>(ExPostSuccess));
         expost.AddCompleted(new EventHandler<EventArgs>(ExPostFailed));
 
-        expost.GetFormData().Add(StringTable.GetString(173585727), AppSettings.Instance().GetUserAccount());
-        expost.GetFormData().Add(StringTable.GetString(173585704), AppSettings.Instance().GetBranchCode());
-        expost.SendPost(LoanLookup.Url_Domain() + StringTable.GetString(173585753));
+        expost.GetFormData().Add(StringTable.Get(173585727), AppSettings.Instance().GetUserAccount());
+        expost.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetBranchCode());
+        expost.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173585753));
     }
 
     private void ExPostFailed(object sender, EventArgs e)
     {
-        OnSyncError(400, StringTable.GetString(173585779));
+        OnSyncError(400, StringTable.Get(173585779));
     }
 
     private void ExPostSuccess(object sender, MessageEventArgs e)
@@ -197,7 +197,7 @@ public sealed class SyncJob
         }
         if (data == null)
         {
-            OnSyncError(555, StringTable.GetString(173574807));
+            OnSyncError(555, StringTable.Get(173574807));
             return;
         }
         if (string.IsNullOrEmpty(data.Id))
@@ -211,7 +211,7 @@ public sealed class SyncJob
         Database.BeginTransaction();
         foreach (var statement in DeviceStatements)
         {
-            Database.ExecuteNonQuery2(StringTable.GetString(statement[0]) + devicenumber + StringTable.GetString(statement[1]));
+            Database.ExecuteNonQuery(StringTable.Get(statement[0]) + devicenumber + StringTable.Get(statement[1]));
         }
         Database.CommitTransaction();
 
@@ -226,9 +226,9 @@ public sealed class SyncJob
         SyncData.TableName = table;
         int i;
         var excluded = new List<string>();
-        excluded.Add(StringTable.GetString(173574394));
+        excluded.Add(StringTable.Get(173574394));
 
-        var sql = StringTable.GetString(173574372) + table + StringTable.GetString(173574915);
+        var sql = StringTable.Get(173574372) + table + StringTable.Get(173574915);
         SQLiteDataReader dbdr1 = Database.ExecuteReader(sql);
         var fields = new List<string>();
         for (i = 0; i < dbdr1.FieldCount; i++)
@@ -256,7 +256,7 @@ public sealed class SyncJob
                 {
                     value = dbdr1[field].ToString();
                 }
-                value = value.Replace(StringTable.GetString(173574976), StringTable.GetString(173574984));
+                value = value.Replace(StringTable.Get(173574976), StringTable.Get(173574984));
                 data.Add(value);
             }
             UpdateData.Add(data);
@@ -264,11 +264,11 @@ public sealed class SyncJob
         SyncData.UpdateData = UpdateData;
         dbdr1.Close();
 
-        sql = StringTable.GetString(173574372) + table + StringTable.GetString(173575031);
+        sql = StringTable.Get(173574372) + table + StringTable.Get(173575031);
         dbdr1 = Database.ExecuteReader(sql);
         var deleteColumns = new List<string>();
-        deleteColumns.Add(StringTable.GetString(173582751));
-        deleteColumns.Add(StringTable.GetString(173575100));
+        deleteColumns.Add(StringTable.Get(173582751));
+        deleteColumns.Add(StringTable.Get(173575100));
         SyncData.DeleteColumns = deleteColumns;
         var DeleteData = new List<List<string>>();
         while (dbdr1.Read())
@@ -297,21 +297,21 @@ public sealed class SyncJob
         }
 
         var UploadData = JsonConvert.SerializeObject(SyncData);
-        Database.ExecuteScalar3(StringTable.GetString(173575161));
+        Database.ExecuteScalar(StringTable.Get(173575161));
 
         var expost = new WebRequestClient();
         expost.AddCompleted(new EventHandler<MessageEventArgs>(ExPostSuccess2));
         expost.AddCompleted(new EventHandler<EventArgs>(ExPostFailed));
         var token = AppSettings.Instance();
         Version myassembly = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
-        expost.GetFormData().Add(StringTable.GetString(173575100), myassembly.Revision.ToString());
-        expost.GetFormData().Add(StringTable.GetString(173585727), token.GetUserAccount());
-        expost.GetFormData().Add(StringTable.GetString(173585704), token.GetBranchCode());
-        expost.GetFormData().Add(StringTable.GetString(173574665), UploadData);
-        expost.GetFormData().Add(StringTable.GetString(173574710), StringTable.GetString(173574694));
-        expost.GetFormData().Add(StringTable.GetString(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
-        expost.GetFormData().Add(StringTable.GetString(173574731), string.Join(StringTable.GetString(173574777), tables.ToArray()));
-        expost.SendPost(LoanLookup.Url_Domain() + StringTable.GetString(173574753));
+        expost.GetFormData().Add(StringTable.Get(173575100), myassembly.Revision.ToString());
+        expost.GetFormData().Add(StringTable.Get(173585727), token.GetUserAccount());
+        expost.GetFormData().Add(StringTable.Get(173585704), token.GetBranchCode());
+        expost.GetFormData().Add(StringTable.Get(173574665), UploadData);
+        expost.GetFormData().Add(StringTable.Get(173574710), StringTable.Get(173574694));
+        expost.GetFormData().Add(StringTable.Get(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
+        expost.GetFormData().Add(StringTable.Get(173574731), string.Join(StringTable.Get(173574777), tables.ToArray()));
+        expost.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173574753));
         return true;
     }
 
@@ -320,7 +320,7 @@ public sealed class SyncJob
         string response = e.GetMessage();
         if (response.Length == 0)
         {
-            OnSyncError(555, StringTable.GetString(173574807));
+            OnSyncError(555, StringTable.Get(173574807));
             return;
         }
 
@@ -339,7 +339,7 @@ public sealed class SyncJob
             }
             catch
             {
-                OnSyncError(555, StringTable.GetString(173574807));
+                OnSyncError(555, StringTable.Get(173574807));
                 return;
             }
         }
@@ -359,42 +359,42 @@ public sealed class SyncJob
             {
                 continue;
             }
-            var nameIndex = columns.IndexOf(StringTable.GetString(173582751));
-            var updateIndex = columns.IndexOf(StringTable.GetString(173575100));
+            var nameIndex = columns.IndexOf(StringTable.Get(173582751));
+            var updateIndex = columns.IndexOf(StringTable.Get(173575100));
             foreach (var row in item.UpdateData)
             {
                 var name = EscapeSql(row[nameIndex]);
                 var version = EscapeSql(row[updateIndex]);
-                var select = StringTable.GetString(173574818) + table + StringTable.GetString(173574873) + name + StringTable.GetString(173581130);
+                var select = StringTable.Get(173574818) + table + StringTable.Get(173574873) + name + StringTable.Get(173581130);
                 if (!Database.RowExists(select))
                 {
-                    var query = StringTable.GetString(173574863) + table + StringTable.GetString(173574885) + name
-                        + StringTable.GetString(173575427) + version + StringTable.GetString(173581130);
+                    var query = StringTable.Get(173574863) + table + StringTable.Get(173574885) + name
+                        + StringTable.Get(173575427) + version + StringTable.Get(173581130);
                     if (!Database.RowExists(query))
                     {
-                        var sql = StringTable.GetString(173575477) + item.TableName + StringTable.GetString(173575470)
-                            + string.Join(StringTable.GetString(173575508), columns.ToArray())
-                            + StringTable.GetString(173575490)
-                            + string.Join(StringTable.GetString(173575536), row.Select(value => EscapeSql(value)).ToArray())
-                            + StringTable.GetString(173575550);
-                        Database.ExecuteNonQuery2(sql);
-                        sql = StringTable.GetString(173575525) + item.TableName + StringTable.GetString(173574885) + name + StringTable.GetString(173581130);
-                        Database.ExecuteNonQuery2(sql);
+                        var sql = StringTable.Get(173575477) + item.TableName + StringTable.Get(173575470)
+                            + string.Join(StringTable.Get(173575508), columns.ToArray())
+                            + StringTable.Get(173575490)
+                            + string.Join(StringTable.Get(173575536), row.Select(value => EscapeSql(value)).ToArray())
+                            + StringTable.Get(173575550);
+                        Database.ExecuteNonQuery(sql);
+                        sql = StringTable.Get(173575525) + item.TableName + StringTable.Get(173574885) + name + StringTable.Get(173581130);
+                        Database.ExecuteNonQuery(sql);
                     }
                 }
                 else
                 {
-                    var sql = StringTable.GetString(173575582) + item.TableName + StringTable.GetString(173575564);
+                    var sql = StringTable.Get(173575582) + item.TableName + StringTable.Get(173575564);
                     for (var i = 1; i < item.UpdateColumns.Count; i++)
                     {
-                        sql = sql + StringTable.GetString(173575608) + item.UpdateColumns[i] + StringTable.GetString(173575584) + EscapeSql(row[i]) + StringTable.GetString(173581130);
+                        sql = sql + StringTable.Get(173575608) + item.UpdateColumns[i] + StringTable.Get(173575584) + EscapeSql(row[i]) + StringTable.Get(173581130);
                         if (i != item.UpdateColumns.Count - 1)
                         {
-                            sql = sql + StringTable.GetString(173574777);
+                            sql = sql + StringTable.Get(173574777);
                         }
                     }
-                    sql = sql + StringTable.GetString(173574873) + name + StringTable.GetString(173581130);
-                    Database.ExecuteNonQuery2(sql);
+                    sql = sql + StringTable.Get(173574873) + name + StringTable.Get(173581130);
+                    Database.ExecuteNonQuery(sql);
                 }
             }
 
@@ -402,38 +402,38 @@ public sealed class SyncJob
             {
                 var name = EscapeSql(row[0]);
                 var version = EscapeSql(row[1]);
-                var sql = StringTable.GetString(173575525) + table + StringTable.GetString(173575598) + name
-                    + StringTable.GetString(173575644) + version + StringTable.GetString(173581130);
-                Database.ExecuteNonQuery2(sql);
+                var sql = StringTable.Get(173575525) + table + StringTable.Get(173575598) + name
+                    + StringTable.Get(173575644) + version + StringTable.Get(173581130);
+                Database.ExecuteNonQuery(sql);
             }
         }
 
-        ResolveTable(StringTable.GetString(173583046));
-        ResolveTable(StringTable.GetString(173583619));
-        ResolveTable(StringTable.GetString(173575131));
-        ResolveTable(StringTable.GetString(173575108));
-        ResolveTable(StringTable.GetString(173583073));
+        ResolveTable(StringTable.Get(173583046));
+        ResolveTable(StringTable.Get(173583619));
+        ResolveTable(StringTable.Get(173575131));
+        ResolveTable(StringTable.Get(173575108));
+        ResolveTable(StringTable.Get(173583073));
         DataBootstrap.InitializeModules();
-        Database.ExecuteNonQuery2(StringTable.GetString(173575670));
+        Database.ExecuteNonQuery(StringTable.Get(173575670));
         Database.CommitTransaction();
         OnSyncCompleted();
     }
 
     private void ResolveTable(string table)
     {
-        var sql = StringTable.GetString(173574863) + table + StringTable.GetString(173575181) + table + StringTable.GetString(173575248);
+        var sql = StringTable.Get(173574863) + table + StringTable.Get(173575181) + table + StringTable.Get(173575248);
         SQLiteDataReader reader = Database.ExecuteReader(sql);
         while (reader.Read())
         {
-            string name = EscapeSql(reader[StringTable.GetString(173582751)].ToString());
-            sql = StringTable.GetString(173575247) + table + StringTable.GetString(173575264) + table
-                + StringTable.GetString(173575325) + name + StringTable.GetString(173581130);
-            Database.ExecuteNonQuery2(sql);
-            sql = StringTable.GetString(173575525) + table + StringTable.GetString(173575354) + name + StringTable.GetString(173581130);
-            Database.ExecuteNonQuery2(sql);
+            string name = EscapeSql(reader[StringTable.Get(173582751)].ToString());
+            sql = StringTable.Get(173575247) + table + StringTable.Get(173575264) + table
+                + StringTable.Get(173575325) + name + StringTable.Get(173581130);
+            Database.ExecuteNonQuery(sql);
+            sql = StringTable.Get(173575525) + table + StringTable.Get(173575354) + name + StringTable.Get(173581130);
+            Database.ExecuteNonQuery(sql);
         }
         reader.Close();
-        sql = StringTable.GetString(173575525) + table + StringTable.GetString(173575381) + table + StringTable.GetString(173575396);
-        Database.ExecuteNonQuery2(sql);
+        sql = StringTable.Get(173575525) + table + StringTable.Get(173575381) + table + StringTable.Get(173575396);
+        Database.ExecuteNonQuery(sql);
     }
 }

@@ -364,52 +364,52 @@ public sealed class Transaction
     /// </summary>
     public void Insert()
     {
-        string memo = this.GetMemo().Replace(StringTable.hn(173581130), StringTable.hn(173573035));
-        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string memo = this.GetMemo().Replace(StringTable.Get(173581130), StringTable.Get(173573035));
+        string description = this.Description.Replace(StringTable.Get(173581130), StringTable.Get(173573035));
         int month = this.Date.Year * 100 + this.Date.Month;
 
         object[] objects = new object[]{
-            StringTable.hn(173572769),
-            Guid.NewGuid().ToString(), StringTable.hn(173572633),
-            this.Amount, StringTable.hn(173572608),
-            memo, StringTable.hn(173575536),
-            this.categoryText, StringTable.hn(173575536),
-            this.subcategoryText, StringTable.hn(173575536),
-            this.payerText, StringTable.hn(173575536),
-            this.payeeText, StringTable.hn(173575536),
-            this.GetBorrowerText(), StringTable.hn(173575536),
-            this.GetMemberText(), StringTable.hn(173575536),
-            description, StringTable.hn(173575536),
-            this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173572633),
-            month, StringTable.hn(173572608),
+            StringTable.Get(173572769),
+            Guid.NewGuid().ToString(), StringTable.Get(173572633),
+            this.Amount, StringTable.Get(173572608),
+            memo, StringTable.Get(173575536),
+            this.categoryText, StringTable.Get(173575536),
+            this.subcategoryText, StringTable.Get(173575536),
+            this.payerText, StringTable.Get(173575536),
+            this.payeeText, StringTable.Get(173575536),
+            this.GetBorrowerText(), StringTable.Get(173575536),
+            this.GetMemberText(), StringTable.Get(173575536),
+            description, StringTable.Get(173575536),
+            this.Date.ToString(StringTable.Get(173581153)), StringTable.Get(173572633),
+            month, StringTable.Get(173572608),
             this.type.ToString().ToLower(),
-            StringTable.hn(173575550)
+            StringTable.Get(173575550)
         };
 
         string sql = String.Concat(objects);
-        Database.ExecuteNonQuery2(sql);
+        Database.ExecuteNonQuery(sql);
         all = null;
     }
 
     public void Delete()
     {
-        string sql = StringTable.hn(173573468) + this.id + StringTable.hn(173581130);
-        Database.ExecuteNonQuery2(sql);
+        string sql = StringTable.Get(173573468) + this.id + StringTable.Get(173581130);
+        Database.ExecuteNonQuery(sql);
         all = null;
     }
 
     public void Update()
     {
-        string memo = this.GetMemo().Replace(StringTable.hn(173581130), StringTable.hn(173573035));
-        string description = this.Description.Replace(StringTable.hn(173581130), StringTable.hn(173573035));
+        string memo = this.GetMemo().Replace(StringTable.Get(173581130), StringTable.Get(173573035));
+        string description = this.Description.Replace(StringTable.Get(173581130), StringTable.Get(173573035));
         int month = this.Date.Year * 100 + this.Date.Month;
 
         object[] objects = new object[]{
-            StringTable.hn(173573478), this.Amount, StringTable.hn(173573508), memo, StringTable.hn(173573563), this.categoryText, StringTable.hn(173573549), this.subcategoryText, StringTable.hn(173573579), this.payerText, StringTable.hn(173573630), this.payeeText, StringTable.hn(173573142), description, StringTable.hn(173573135), this.Date.ToString(StringTable.hn(173581153)), StringTable.hn(173573176), month, StringTable.hn(173573161), this.type.ToString().ToLower(), StringTable.hn(173573211), this.GetBorrowerText(), StringTable.hn(173573197), this.GetMemberText(), StringTable.hn(173573217), this.id, StringTable.hn(173581130)
+            StringTable.Get(173573478), this.Amount, StringTable.Get(173573508), memo, StringTable.Get(173573563), this.categoryText, StringTable.Get(173573549), this.subcategoryText, StringTable.Get(173573579), this.payerText, StringTable.Get(173573630), this.payeeText, StringTable.Get(173573142), description, StringTable.Get(173573135), this.Date.ToString(StringTable.Get(173581153)), StringTable.Get(173573176), month, StringTable.Get(173573161), this.type.ToString().ToLower(), StringTable.Get(173573211), this.GetBorrowerText(), StringTable.Get(173573197), this.GetMemberText(), StringTable.Get(173573217), this.id, StringTable.Get(173581130)
         };
 
         string sql = String.Concat(objects);
-        Database.ExecuteNonQuery2(sql);
+        Database.ExecuteNonQuery(sql);
         all = null;
     }
 
@@ -467,12 +467,12 @@ public sealed class Transaction
         {
             if (!string.IsNullOrEmpty(filter))
             {
-                filter = StringTable.hn(173587579) + filter;
+                filter = StringTable.Get(173587579) + filter;
             }
 
             List<Transaction> result = new List<Transaction>();
 
-            string sql = StringTable.hn(173573268) + filter + StringTable.hn(173573894);
+            string sql = StringTable.Get(173573268) + filter + StringTable.Get(173573894);
 
             SQLiteDataReader sqliteDataReader = Database.ExecuteReader(sql);
 
@@ -498,33 +498,33 @@ public sealed class Transaction
     {
         Dictionary<string, double> result = new Dictionary<string, double>();
 
-        result[StringTable.hn(173582993)] = 0;
-        result[StringTable.hn(173583018)] = 0;
-        result[StringTable.hn(173573970)] = 0;
-        result[StringTable.hn(173573953)] = 0;
-        result[StringTable.hn(173574007)] = 0;
-        result[StringTable.hn(173584345)] = 0;
-        result[StringTable.hn(173584300)] = 0;
-        result[StringTable.hn(173584324)] = 0;
-        result[StringTable.hn(173584375)] = 0;
+        result[StringTable.Get(173582993)] = 0;
+        result[StringTable.Get(173583018)] = 0;
+        result[StringTable.Get(173573970)] = 0;
+        result[StringTable.Get(173573953)] = 0;
+        result[StringTable.Get(173574007)] = 0;
+        result[StringTable.Get(173584345)] = 0;
+        result[StringTable.Get(173584300)] = 0;
+        result[StringTable.Get(173584324)] = 0;
+        result[StringTable.Get(173584375)] = 0;
 
         string where = string.Empty;
         if (!string.IsNullOrEmpty(filter))
         {
-            where = StringTable.hn(173573985) + filter;
+            where = StringTable.Get(173573985) + filter;
         }
 
         if (!string.IsNullOrEmpty(filterByType))
         {
-            where += StringTable.hn(173580940) + filterByType;
+            where += StringTable.Get(173580940) + filterByType;
         }
 
         if (where.Length > 0)
         {
-            where += StringTable.hn(173575396);
+            where += StringTable.Get(173575396);
         }
 
-        string sql = StringTable.hn(173574034) + where + StringTable.hn(173574054);
+        string sql = StringTable.Get(173574034) + where + StringTable.Get(173574054);
 
         SQLiteDataReader reader = Database.ExecuteReader(sql);
 
@@ -535,33 +535,33 @@ public sealed class Transaction
 
         reader.Close();
 
-        result[StringTable.hn(173574007)] = Math.Round(result[StringTable.hn(173582993)] + result[StringTable.hn(173583018)] + result[StringTable.hn(173584345)] + result[StringTable.hn(173584300)] + result[StringTable.hn(173584324)] + result[StringTable.hn(173584375)], 2);
+        result[StringTable.Get(173574007)] = Math.Round(result[StringTable.Get(173582993)] + result[StringTable.Get(173583018)] + result[StringTable.Get(173584345)] + result[StringTable.Get(173584300)] + result[StringTable.Get(173584324)] + result[StringTable.Get(173584375)], 2);
 
-        Regex regex = new Regex(StringTable.hn(173574105));
+        Regex regex = new Regex(StringTable.Get(173574105));
 
         if (regex.IsMatch(where))
         {
             string accountId = regex.Match(where).Groups[1].Value;
-            sql = StringTable.hn(173574128) + where + StringTable.hn(173573644);
+            sql = StringTable.Get(173574128) + where + StringTable.Get(173573644);
             reader = Database.ExecuteReader(sql);
             while (reader.Read())
             {
                 if (reader.GetString(0) == accountId)
                 {
-                    result[StringTable.hn(173573953)] += reader.GetDouble(2);
+                    result[StringTable.Get(173573953)] += reader.GetDouble(2);
                 }
                 else if (reader.GetString(1) == accountId)
                 {
-                    result[StringTable.hn(173573970)] += -reader.GetDouble(2);
+                    result[StringTable.Get(173573970)] += -reader.GetDouble(2);
                 }
             }
             reader.Close();
-            result[StringTable.hn(173574007)] += result[StringTable.hn(173573953)] + result[StringTable.hn(173573970)];
+            result[StringTable.Get(173574007)] += result[StringTable.Get(173573953)] + result[StringTable.Get(173573970)];
         }
         else
         {
-            result.Remove(StringTable.hn(173573970));
-            result.Remove(StringTable.hn(173573953));
+            result.Remove(StringTable.Get(173573970));
+            result.Remove(StringTable.Get(173573953));
         }
         return result;
     }
@@ -570,7 +570,7 @@ public sealed class Transaction
     {
         List<string> result = new List<string>();
 
-        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(StringTable.hn(173573678));
+        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(StringTable.Get(173573678));
 
         while (sqliteDataReader.Read())
         {
@@ -591,55 +591,55 @@ public sealed class Transaction
     static public Transaction FromReader(SQLiteDataReader reader)
     {
         Transaction bill = new Transaction();
-        bill.SetId((String)reader[StringTable.hn(173582751)]);
-        bill.SetMemo((String)reader[StringTable.hn(173573780)]);
-        bill.Description = (String)reader[StringTable.hn(173572742)];
+        bill.SetId((String)reader[StringTable.Get(173582751)]);
+        bill.SetMemo((String)reader[StringTable.Get(173573780)]);
+        bill.Description = (String)reader[StringTable.Get(173572742)];
         try
         {
-            bill.Date = (DateTime)reader[StringTable.hn(173587457)];
+            bill.Date = (DateTime)reader[StringTable.Get(173587457)];
         }
         catch
         {
             bill.Date = DateTime.MaxValue;
         }
-        bill.SetCategoryText((String)reader[StringTable.hn(173587934)]);
-        bill.SetSubcategoryText((String)reader[StringTable.hn(173573760)]);
-        bill.SetPayerText((String)reader[StringTable.hn(173587916)]);
-        bill.SetPayeeText((String)reader[StringTable.hn(173572963)]);
-        bill.SetBorrowerText((String)reader[StringTable.hn(173587475)]);
-        bill.SetMemberText((String)reader[StringTable.hn(173587939)]);
+        bill.SetCategoryText((String)reader[StringTable.Get(173587934)]);
+        bill.SetSubcategoryText((String)reader[StringTable.Get(173573760)]);
+        bill.SetPayerText((String)reader[StringTable.Get(173587916)]);
+        bill.SetPayeeText((String)reader[StringTable.Get(173572963)]);
+        bill.SetBorrowerText((String)reader[StringTable.Get(173587475)]);
+        bill.SetMemberText((String)reader[StringTable.Get(173587939)]);
 
-        String init = (String)reader[StringTable.hn(173583217)];
-        if (init == StringTable.hn(173582993))
+        String init = (String)reader[StringTable.Get(173583217)];
+        if (init == StringTable.Get(173582993))
         {
             bill.type = TransactionKind.Expense;
         }
-        else if (init == StringTable.hn(173583018))
+        else if (init == StringTable.Get(173583018))
         {
             bill.type = TransactionKind.Income;
         }
-        else if (init == StringTable.hn(173584310))
+        else if (init == StringTable.Get(173584310))
         {
             bill.type = TransactionKind.Transfer;
         }
-        else if (init == StringTable.hn(173584300))
+        else if (init == StringTable.Get(173584300))
         {
             bill.type = TransactionKind.Lend;
         }
-        else if (init == StringTable.hn(173584345))
+        else if (init == StringTable.Get(173584345))
         {
             bill.type = TransactionKind.Borrow;
         }
-        else if (init == StringTable.hn(173584375))
+        else if (init == StringTable.Get(173584375))
         {
             bill.type = TransactionKind.Repay;
         }
-        else if (init == StringTable.hn(173584324))
+        else if (init == StringTable.Get(173584324))
         {
             bill.type = TransactionKind.Refund;
         }
 
-        bill.Amount = (double)reader[StringTable.hn(173585671)];
+        bill.Amount = (double)reader[StringTable.Get(173585671)];
 
         return bill;
     }
@@ -648,7 +648,7 @@ public sealed class Transaction
     {
         List<int> result = new List<int>();
 
-        SQLiteDataReader reader = Database.ExecuteReader(StringTable.hn(173573818));
+        SQLiteDataReader reader = Database.ExecuteReader(StringTable.Get(173573818));
 
         while (reader.Read())
         {

@@ -6,27 +6,27 @@ public sealed class TreeLeaf
         set;
     }
 
-    private string Company;
+    private string groupKey;
 
-    private int Phone400;
+    private int mode;
 
     public string GetGroupKey()
     {
-        return Company;
+        return groupKey;
     }
 
     public void SetGroupKey(string value)
     {
-        Company = value;
+        groupKey = value;
     }
 
     public int GetMode()
     {
-        return Phone400;
+        return mode;
     }
 
     public void SetMode(int value)
     {
-        Phone400 = value;
+        mode = value;
     }
 }

@@ -9,28 +9,28 @@ public sealed class Utility
 
     public static string FormatTimestamp(DateTime input)
     {
-        string year = input.ToString(StringTable.GetString(173585245));
-        string month = input.ToString(StringTable.GetString(173585226));
-        string day = input.ToString(StringTable.GetString(173585265));
-        string hour = input.ToString(StringTable.GetString(173585272));
-        string minute = input.ToString(StringTable.GetString(173585255));
-        string second = input.ToString(StringTable.GetString(173585262));
-        return year + StringTable.GetString(173585301) + month + StringTable.GetString(173585301) + day
-            + StringTable.GetString(173586953) + hour + StringTable.GetString(173585309) + minute
-            + StringTable.GetString(173585309) + second;
+        string year = input.ToString(StringTable.Get(173585245));
+        string month = input.ToString(StringTable.Get(173585226));
+        string day = input.ToString(StringTable.Get(173585265));
+        string hour = input.ToString(StringTable.Get(173585272));
+        string minute = input.ToString(StringTable.Get(173585255));
+        string second = input.ToString(StringTable.Get(173585262));
+        return year + StringTable.Get(173585301) + month + StringTable.Get(173585301) + day
+            + StringTable.Get(173586953) + hour + StringTable.Get(173585309) + minute
+            + StringTable.Get(173585309) + second;
     }
 
     public static string FormatDate(DateTime input)
     {
-        string year = input.ToString(StringTable.GetString(173585245));
-        string month = input.ToString(StringTable.GetString(173585226));
-        string day = input.ToString(StringTable.GetString(173585265));
-        return year + StringTable.GetString(173585301) + month + StringTable.GetString(173585301) + day;
+        string year = input.ToString(StringTable.Get(173585245));
+        string month = input.ToString(StringTable.Get(173585226));
+        string day = input.ToString(StringTable.Get(173585265));
+        return year + StringTable.Get(173585301) + month + StringTable.Get(173585301) + day;
     }
 
     public static bool IsValidFormat(string date)
     {
-        return System.Text.RegularExpressions.Regex.IsMatch(date, StringTable.GetString(173585285), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        return System.Text.RegularExpressions.Regex.IsMatch(date, StringTable.Get(173585285), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
     }
 
     public static bool IsValidPhone(string phone)
@@ -48,7 +48,7 @@ public sealed class Utility
     /// </summary>
     public static int SpendCount()
     {
-        return Category.FilterByCode(StringTable.hn(173582993)).Count;
+        return Category.FilterByCode(StringTable.Get(173582993)).Count;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ public sealed class Utility
     /// </summary>
     public static int IncomeCount()
     {
-        return Category.FilterByCode(StringTable.hn(173583018)).Count;
+        return Category.FilterByCode(StringTable.Get(173583018)).Count;
     }
 
     public static int CurrentYearMonth()

@@ -40,7 +40,7 @@ public class CategoryTreeTests
 
     private static void Bill(string id, string root, string child)
     {
-        Database.ExecuteNonQuery2("INSERT INTO Bill (Id, Recurrence, Schedule) VALUES (@p0, @p1, @p2)", id, root, child);
+        Database.ExecuteNonQuery("INSERT INTO Bill (Id, Recurrence, Schedule) VALUES (@p0, @p1, @p2)", id, root, child);
     }
 
     [Fact]
@@ -76,7 +76,7 @@ public class CategoryTreeTests
         fuel.Name = "petrol";
         fuel.Update();
 
-        Assert.Equal("r4", Database.ExecuteScalar3("SELECT Recurrence FROM Bill WHERE Id = 't3'"));
+        Assert.Equal("r4", Database.ExecuteScalar("SELECT Recurrence FROM Bill WHERE Id = 't3'"));
         Assert.Empty(Category.FindByCode("r3").Children);
         Assert.Equal("petrol", Category.FindByCode("r4").Children.Single().Name);
     }
@@ -93,7 +93,7 @@ public class CategoryTreeTests
         Assert.True(root.HasTransactions());
         Assert.True(child.HasTransactions());
 
-        Database.ExecuteNonQuery2("DELETE FROM Bill WHERE Id = 't5'");
+        Database.ExecuteNonQuery("DELETE FROM Bill WHERE Id = 't5'");
         child.Delete();
         Assert.Null(Category.FindChildByCode("c5"));
         root.Delete();

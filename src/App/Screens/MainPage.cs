@@ -22,14 +22,14 @@ namespace App.Screens
         /// </summary>
         private void LoadCategories()
         {
-            ((System.Windows.Controls.ItemsControl)(this.PrimaryItemsList)).ItemsSource = Category.FilterByCode(StringTable.hn(173582993));
-            ((System.Windows.Controls.ItemsControl)(this.SecondaryItemsList)).ItemsSource = Category.FilterByCode(StringTable.hn(173583018));
+            this.PrimaryItemsList.ItemsSource = Category.FilterByCode(StringTable.Get(173582993));
+            this.SecondaryItemsList.ItemsSource = Category.FilterByCode(StringTable.Get(173583018));
         }
         /// <summary>
         /// Reloads on every Loaded event, so returning from an edit or add page shows the current
         /// list.
         /// </summary>
-        private void l1lilliIililI(object sender, System.Windows.RoutedEventArgs args)
+        private void OnLoaded(object sender, System.Windows.RoutedEventArgs args)
         {
             this.LoadCategories();
         }
@@ -37,36 +37,36 @@ namespace App.Screens
         /// The new category goes to the tab that is showing: index 0 is the first list's code, any
         /// other index the second's.
         /// </summary>
-        private void iilIIiiiliIl(object sender, System.EventArgs args)
+        private void OnAddClick(object sender, System.EventArgs args)
         {
             string code;
             if ((this.MainPivot.SelectedIndex == 0))
             {
-                code = StringTable.hn(173582993);
+                code = StringTable.Get(173582993);
             }
             else
             {
-                code = StringTable.hn(173583018);
+                code = StringTable.Get(173583018);
             }
-            base.NavigationService.Navigate(new System.Uri((StringTable.hn(173582321) + code), System.UriKind.Relative));
+            base.NavigationService.Navigate(new System.Uri((StringTable.Get(173582321) + code), System.UriKind.Relative));
         }
         /// <summary>
         /// Delete from the first list checks for use and then for subcategories, and shows a
         /// different notice for each; the second list's delete runs only the first check.
         /// </summary>
-        private void ii1i1i1IIlll(object sender, System.Windows.RoutedEventArgs args)
+        private void OnPrimaryDeleteClick(object sender, System.Windows.RoutedEventArgs args)
         {
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             // Each check returns before Delete, so a refused category is never removed and the
             // list is not reloaded.
             if (category.HasTransactions())
             {
-                ToastNotifier.ShowToast(StringTable.hn(173582098));
+                ToastNotifier.ShowToast(StringTable.Get(173582098));
                 return;
             }
             if ((category.Children.Count > 0))
             {
-                ToastNotifier.ShowToast(StringTable.hn(173582139));
+                ToastNotifier.ShowToast(StringTable.Get(173582139));
                 return;
             }
             category.Delete();
@@ -76,44 +76,44 @@ namespace App.Screens
         /// The menu item's DataContext is the bound category, so the edit target is the row whose
         /// menu was opened.
         /// </summary>
-        private void I1iIil1Il1II(object sender, System.Windows.RoutedEventArgs args)
+        private void OnPrimaryEditClick(object sender, System.Windows.RoutedEventArgs args)
         {
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
-            base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581840) + category.GetCode()), System.UriKind.Relative));
+            base.NavigationService.Navigate(new System.Uri((StringTable.Get(173581840) + category.GetCode()), System.UriKind.Relative));
         }
-        private void IiIIIiIi11lI(object sender, System.Windows.Input.GestureEventArgs args)
+        private void OnPrimaryItemTap(object sender, System.Windows.Input.GestureEventArgs args)
         {
             Category category = ((sender as System.Windows.Controls.StackPanel).DataContext as Category);
-            base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581840) + category.GetCode()), System.UriKind.Relative));
+            base.NavigationService.Navigate(new System.Uri((StringTable.Get(173581840) + category.GetCode()), System.UriKind.Relative));
         }
         /// <summary>
         /// Same refusal as the first list's delete, without the subcategory count check.
         /// </summary>
-        private void l11iIIlIi1iI1(object sender, System.Windows.RoutedEventArgs args)
+        private void OnSecondaryDeleteClick(object sender, System.Windows.RoutedEventArgs args)
         {
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
             if (category.HasTransactions())
             {
-                ToastNotifier.ShowToast(StringTable.hn(173582098));
+                ToastNotifier.ShowToast(StringTable.Get(173582098));
                 return;
             }
             category.Delete();
             this.LoadCategories();
         }
-        private void l1IllliilI1li(object sender, System.Windows.RoutedEventArgs args)
+        private void OnSecondaryEditClick(object sender, System.Windows.RoutedEventArgs args)
         {
             Category category = ((sender as Microsoft.Phone.Controls.MenuItem).DataContext as Category);
-            base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581873) + category.GetCode()), System.UriKind.Relative));
+            base.NavigationService.Navigate(new System.Uri((StringTable.Get(173581873) + category.GetCode()), System.UriKind.Relative));
         }
         /// <summary>
         /// Any FrameworkElement sender works here, unlike the first list's tap handler, which needs
         /// a StackPanel.
         /// </summary>
-        private void IllliIiiilli(object sender, System.Windows.Input.GestureEventArgs args)
+        private void OnSecondaryItemTap(object sender, System.Windows.Input.GestureEventArgs args)
         {
             System.Windows.FrameworkElement element = (sender as System.Windows.FrameworkElement);
             Category category = (element.DataContext as Category);
-            base.NavigationService.Navigate(new System.Uri((StringTable.hn(173581873) + category.GetCode()), System.UriKind.Relative));
+            base.NavigationService.Navigate(new System.Uri((StringTable.Get(173581873) + category.GetCode()), System.UriKind.Relative));
         }
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public void InitializeComponent()
@@ -123,11 +123,11 @@ namespace App.Screens
                 return;
             }
             this.contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new System.Uri(StringTable.hn(173581913), System.UriKind.Relative));
-            this.RootGrid = ((System.Windows.Controls.Grid)(this.FindName(StringTable.hn(173582352))));
-            this.MainPivot = ((Microsoft.Phone.Controls.Pivot)(this.FindName(StringTable.hn(173583315))));
-            this.PrimaryItemsList = ((System.Windows.Controls.ListBox)(this.FindName(StringTable.hn(173581926))));
-            this.SecondaryItemsList = ((System.Windows.Controls.ListBox)(this.FindName(StringTable.hn(173581954))));
+            System.Windows.Application.LoadComponent(this, new System.Uri(StringTable.Get(173581913), System.UriKind.Relative));
+            this.RootGrid = ((System.Windows.Controls.Grid)(this.FindName(StringTable.Get(173582352))));
+            this.MainPivot = ((Microsoft.Phone.Controls.Pivot)(this.FindName(StringTable.Get(173583315))));
+            this.PrimaryItemsList = ((System.Windows.Controls.ListBox)(this.FindName(StringTable.Get(173581926))));
+            this.SecondaryItemsList = ((System.Windows.Controls.ListBox)(this.FindName(StringTable.Get(173581954))));
         }
     }
 }
