@@ -3,24 +3,24 @@
 /// </summary>
 public static class Result
 {
-    public const string ADD_NEW_SERIES = "new";
-    public const string API_PASSWORD_MODIY = "/Register";
+    public const string ADD_NEW_ITEM = "new";
+    public const string API_REGISTER = "/Register";
     public const string HTTP_OK = "ok";
 
     public const string SP_LOCK_PASSWORD_CONFIRMED = "LockPasswordConfirmed";
     public const string SP_SYNC_REQUESTED = "SyncRequested";
 
-    public const string DIALOG_CONFIRM = "Delete this backup?";
-    public const string DIALOG_CONFIRM2 = "A deleted backup cannot be restored. Delete it?";
+    public const string DIALOG_CONFIRM_DELETE = "Delete this backup?";
+    public const string DIALOG_CONFIRM_DELETE_AGAIN = "A deleted backup cannot be restored. Delete it?";
     public const string DIALOG_DELETE_TITLE = "Delete";
-    public const string DIALOG_CONFIRM_CLEAR_AMOUNT = "Replace the current data with this backup?";
-    public const string DIALOG_CONFIRM_CLEAR_AMOUNT_TITLE = "Restore";
+    public const string DIALOG_CONFIRM_RESTORE = "Replace the current data with this backup?";
+    public const string DIALOG_RESTORE_TITLE = "Restore";
 
-    public const string ERROR_FILTER_USING = "A bill uses this member, so it cannot be deleted.";
-    public const string ERROR_SERIES_TYPE_USING = "A bill uses this borrower, so it cannot be deleted.";
-    public const string ERROR_SERIES_USING = "This account has bills, so it cannot be deleted.";
-    public const string ERROR_MOBILE_NOT_INPUT = "Please enter your e-mail address.";
-    public const string ERROR_MOBILE_PATTERN = "The e-mail address is not valid.";
+    public const string ERROR_MEMBER_USING = "A bill uses this member, so it cannot be deleted.";
+    public const string ERROR_BORROWER_USING = "A bill uses this borrower, so it cannot be deleted.";
+    public const string ERROR_ACCOUNT_USING = "This account has bills, so it cannot be deleted.";
+    public const string ERROR_EMAIL_NOT_INPUT = "Please enter your e-mail address.";
+    public const string ERROR_EMAIL_PATTERN = "The e-mail address is not valid.";
     public const string ERROR_NETWORK = "The network is not available.";
     public const string ERROR_NOT_EXISTS = "No lock password is set.";
     public const string ERROR_NOT_INPUT_USERNAME = "Please enter a user name.";
@@ -35,9 +35,9 @@ public static class Result
     public const string LOCK_RESET_PASSWORD_AGAIN = "Enter the new password once more.";
 
     public const string OK_CANCEL_LOCK_PASSWORD = "The lock password is cleared.";
-    public const string OK_CLEAR_FLOW = "The backup is restored.";
+    public const string OK_RESTORE = "The backup is restored.";
     public const string OK_DELETE = "Deleted.";
     public const string OK_OLD_PASSWORD_CONFIRM = "The lock password is right.";
-    public const string OK_PASSWORD_MODIFY = "You are registered.";
+    public const string OK_REGISTER = "You are registered.";
     public const string OK_RESET_PASSWORD = "The lock password is set.";
 }

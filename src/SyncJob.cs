@@ -170,22 +170,22 @@ public sealed class SyncJob
 
     public void RequestToken()
     {
-        WebRequestClient expost = new WebRequestClient();
+        WebRequestClient client = new WebRequestClient();
 
-        expost.AddCompleted(new EventHandler<MessageEventArgs>(ExPostSuccess));
-        expost.AddCompleted(new EventHandler<EventArgs>(ExPostFailed));
+        client.AddCompleted(new EventHandler<MessageEventArgs>(OnTokenReplied));
+        client.AddCompleted(new EventHandler<EventArgs>(OnRequestFailed));
 
-        expost.GetFormData().Add(StringTable.Get(173585727), AppSettings.Instance().GetUserAccount());
-        expost.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetBranchCode());
-        expost.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173585753));
+        client.GetFormData().Add(StringTable.Get(173585727), AppSettings.Instance().GetUserAccount());
+        client.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetBranchCode());
+        client.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173585753));
     }
 
-    private void ExPostFailed(object sender, EventArgs e)
+    private void OnRequestFailed(object sender, EventArgs e)
     {
         OnSyncError(400, StringTable.Get(173585779));
     }
 
-    private void ExPostSuccess(object sender, MessageEventArgs e)
+    private void OnTokenReplied(object sender, MessageEventArgs e)
     {
         TokenData data = null;
         try
@@ -206,12 +206,12 @@ public sealed class SyncJob
             return;
         }
         string id = data.Id;
-        var devicenumber = EscapeSql(id.Substring(0, id.Length - 2));
+        var deviceNumber = EscapeSql(id.Substring(0, id.Length - 2));
 
         Database.BeginTransaction();
         foreach (var statement in DeviceStatements)
         {
-            Database.ExecuteNonQuery(StringTable.Get(statement[0]) + devicenumber + StringTable.Get(statement[1]));
+            Database.ExecuteNonQuery(StringTable.Get(statement[0]) + deviceNumber + StringTable.Get(statement[1]));
         }
         Database.CommitTransaction();
 
@@ -229,11 +229,11 @@ public sealed class SyncJob
         excluded.Add(StringTable.Get(173574394));
 
         var sql = StringTable.Get(173574372) + table + StringTable.Get(173574915);
-        SQLiteDataReader dbdr1 = Database.ExecuteReader(sql);
+        SQLiteDataReader reader = Database.ExecuteReader(sql);
         var fields = new List<string>();
-        for (i = 0; i < dbdr1.FieldCount; i++)
+        for (i = 0; i < reader.FieldCount; i++)
         {
-            var fieldName = dbdr1.GetName(i);
+            var fieldName = reader.GetName(i);
             if (!excluded.Contains(fieldName))
             {
                 fields.Add(fieldName);
@@ -242,19 +242,19 @@ public sealed class SyncJob
 
         SyncData.UpdateColumns = fields;
         var UpdateData = new List<List<string>>();
-        while (dbdr1.Read())
+        while (reader.Read())
         {
             var data = new List<string>();
             foreach (var field in fields)
             {
                 string value;
-                if (dbdr1[field] is DBNull || dbdr1[field] == null)
+                if (reader[field] is DBNull || reader[field] == null)
                 {
                     value = string.Empty;
                 }
                 else
                 {
-                    value = dbdr1[field].ToString();
+                    value = reader[field].ToString();
                 }
                 value = value.Replace(StringTable.Get(173574976), StringTable.Get(173574984));
                 data.Add(value);
@@ -262,27 +262,27 @@ public sealed class SyncJob
             UpdateData.Add(data);
         }
         SyncData.UpdateData = UpdateData;
-        dbdr1.Close();
+        reader.Close();
 
         sql = StringTable.Get(173574372) + table + StringTable.Get(173575031);
-        dbdr1 = Database.ExecuteReader(sql);
+        reader = Database.ExecuteReader(sql);
         var deleteColumns = new List<string>();
         deleteColumns.Add(StringTable.Get(173582751));
         deleteColumns.Add(StringTable.Get(173575100));
         SyncData.DeleteColumns = deleteColumns;
         var DeleteData = new List<List<string>>();
-        while (dbdr1.Read())
+        while (reader.Read())
         {
             var data = new List<string>();
             foreach (var field in deleteColumns)
             {
-                var value = dbdr1[field].ToString();
+                var value = reader[field].ToString();
                 data.Add(value);
             }
             DeleteData.Add(data);
         }
         SyncData.DeleteData = DeleteData;
-        dbdr1.Close();
+        reader.Close();
         return SyncData;
     }
 
@@ -299,23 +299,23 @@ public sealed class SyncJob
         var UploadData = JsonConvert.SerializeObject(SyncData);
         Database.ExecuteScalar(StringTable.Get(173575161));
 
-        var expost = new WebRequestClient();
-        expost.AddCompleted(new EventHandler<MessageEventArgs>(ExPostSuccess2));
-        expost.AddCompleted(new EventHandler<EventArgs>(ExPostFailed));
-        var token = AppSettings.Instance();
-        Version myassembly = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
-        expost.GetFormData().Add(StringTable.Get(173575100), myassembly.Revision.ToString());
-        expost.GetFormData().Add(StringTable.Get(173585727), token.GetUserAccount());
-        expost.GetFormData().Add(StringTable.Get(173585704), token.GetBranchCode());
-        expost.GetFormData().Add(StringTable.Get(173574665), UploadData);
-        expost.GetFormData().Add(StringTable.Get(173574710), StringTable.Get(173574694));
-        expost.GetFormData().Add(StringTable.Get(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
-        expost.GetFormData().Add(StringTable.Get(173574731), string.Join(StringTable.Get(173574777), tables.ToArray()));
-        expost.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173574753));
+        var client = new WebRequestClient();
+        client.AddCompleted(new EventHandler<MessageEventArgs>(OnUploadReplied));
+        client.AddCompleted(new EventHandler<EventArgs>(OnRequestFailed));
+        var settings = AppSettings.Instance();
+        Version version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
+        client.GetFormData().Add(StringTable.Get(173575100), version.Revision.ToString());
+        client.GetFormData().Add(StringTable.Get(173585727), settings.GetUserAccount());
+        client.GetFormData().Add(StringTable.Get(173585704), settings.GetBranchCode());
+        client.GetFormData().Add(StringTable.Get(173574665), UploadData);
+        client.GetFormData().Add(StringTable.Get(173574710), StringTable.Get(173574694));
+        client.GetFormData().Add(StringTable.Get(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
+        client.GetFormData().Add(StringTable.Get(173574731), string.Join(StringTable.Get(173574777), tables.ToArray()));
+        client.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173574753));
         return true;
     }
 
-    private void ExPostSuccess2(object sender, MessageEventArgs e)
+    private void OnUploadReplied(object sender, MessageEventArgs e)
     {
         string response = e.GetMessage();
         if (response.Length == 0)

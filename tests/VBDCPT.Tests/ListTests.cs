@@ -26,7 +26,7 @@ public class ListTests
     {
         string store = Phone.Seeded("INSERT INTO Borrower (Id, Name) VALUES ('b1', 'Bob')", "INSERT INTO Bill (Id, Label) VALUES ('t1', 'b1')");
         string[] s = Phone.Run(store, "tap borrowers", "menu AccountList 0 delete", "pick AccountList 0", "appbar 1");
-        Assert.Contains("toast: " + Result.ERROR_SERIES_TYPE_USING, s[2]);
+        Assert.Contains("toast: " + Result.ERROR_BORROWER_USING, s[2]);
         Assert.Contains("#0 Bob\n", s[2]);
         Assert.Contains("toast: 173581364", s[4]);
         Assert.Contains("== ItemEditPage", s[4]);
@@ -40,7 +40,7 @@ public class ListTests
         string[] s = Phone.Run(store, "tap members", "menu TagList 0 delete", "menu TagList 1 delete");
         Assert.Contains("#0 Ann\n", s[1]);
         Assert.Contains("#1 Ben\n", s[1]);
-        Assert.Contains("toast: " + Result.ERROR_FILTER_USING, s[2]);
+        Assert.Contains("toast: " + Result.ERROR_MEMBER_USING, s[2]);
         Assert.Contains("#0 Ann\n", s[3]);
         Assert.DoesNotContain("Ben", s[3]);
     }

@@ -12,12 +12,12 @@ public class ServiceTests
                 "type EmailBox bob@", "appbar 0", "type EmailBox bob@example.com", "appbar 0", "type PasswordBox pw", "appbar 0",
                 "type ConfirmPasswordBox px", "appbar 0", "type ConfirmPasswordBox pw", "appbar 0", "tap login");
             Assert.Contains("toast: " + Result.ERROR_NOT_INPUT_USERNAME, s[2]);
-            Assert.Contains("toast: " + Result.ERROR_MOBILE_NOT_INPUT, s[4]);
-            Assert.Contains("toast: " + Result.ERROR_MOBILE_PATTERN, s[6]);
+            Assert.Contains("toast: " + Result.ERROR_EMAIL_NOT_INPUT, s[4]);
+            Assert.Contains("toast: " + Result.ERROR_EMAIL_PATTERN, s[6]);
             Assert.Contains("toast: " + Result.ERROR_NOT_INPUT_PASSWORD, s[8]);
             Assert.Contains("toast: " + Result.ERROR_NOT_INPUT_ENSURE_PASSWORD, s[10]);
             Assert.Contains("toast: " + Result.ERROR_PASSWORD_CONFIRM, s[12]);
-            Assert.Contains("message: " + Result.OK_PASSWORD_MODIFY, s[14]);
+            Assert.Contains("message: " + Result.OK_REGISTER, s[14]);
             Assert.Contains("== HomePage", s[14]);
             // The stored user now sends login to the start page.
             Assert.Contains("== HomePage", s[15]);

@@ -26,13 +26,13 @@ namespace App.Screens
         {
             if (AccountList.SelectedItems.Count > 0)
             {
-                Borrower favoriteSeries = (Borrower)AccountList.SelectedItems[0];
+                Borrower selected = (Borrower)AccountList.SelectedItems[0];
 
-                // The ADD_NEW_SERIES entry is a placeholder row, so selecting it does not
+                // The ADD_NEW_ITEM entry is a placeholder row, so selecting it does not
                 // navigate.
-                if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
+                if (selected.GetCode() != Result.ADD_NEW_ITEM)
                 {
-                    NavigationService.Navigate(new Uri("/PageArticleType.xaml?Edit=" + favoriteSeries.GetCode(), UriKind.Relative));
+                    NavigationService.Navigate(new Uri("/PageArticleType.xaml?Edit=" + selected.GetCode(), UriKind.Relative));
                 }
             }
         }
@@ -46,7 +46,7 @@ namespace App.Screens
             Borrower item = (menuItem as FrameworkElement).DataContext as Borrower;
             if (item.IsUsed())
             {
-                ToastNotifier.ShowToast(Result.ERROR_SERIES_TYPE_USING);
+                ToastNotifier.ShowToast(Result.ERROR_BORROWER_USING);
                 return;
             }
 
@@ -67,9 +67,9 @@ namespace App.Screens
         /// </summary>
         private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Borrower;
+            var item = (sender as FrameworkElement).DataContext as Borrower;
 
-            if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
+            if (item != null && item.GetCode() == Result.ADD_NEW_ITEM)
             {
                 e.Handled = true;
             }

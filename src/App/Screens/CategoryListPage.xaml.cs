@@ -26,12 +26,12 @@ namespace App.Screens
         {
             if (CategoryList.SelectedItems.Count > 0)
             {
-                Account favoriteSeries = (Account)CategoryList.SelectedItems[0];
+                Account selected = (Account)CategoryList.SelectedItems[0];
 
-                // The ADD_NEW_SERIES placeholder row is not navigable.
-                if (favoriteSeries.GetCode() != Result.ADD_NEW_SERIES)
+                // The ADD_NEW_ITEM placeholder row is not navigable.
+                if (selected.GetCode() != Result.ADD_NEW_ITEM)
                 {
-                    NavigationService.Navigate(new Uri("/PageBudgetItem.xaml?Edit=" + favoriteSeries.GetCode(), UriKind.Relative));
+                    NavigationService.Navigate(new Uri("/PageBudgetItem.xaml?Edit=" + selected.GetCode(), UriKind.Relative));
                 }
             }
         }
@@ -43,7 +43,7 @@ namespace App.Screens
             // A category with transactions is refused with a toast and left in place.
             if (item.HasTransactions())
             {
-                ToastNotifier.ShowToast(Result.ERROR_SERIES_USING);
+                ToastNotifier.ShowToast(Result.ERROR_ACCOUNT_USING);
                 return;
             }
 
@@ -63,9 +63,9 @@ namespace App.Screens
         /// </summary>
         private void ListBoxItem_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            var voteBindTypeMenuItem = (sender as FrameworkElement).DataContext as Account;
+            var item = (sender as FrameworkElement).DataContext as Account;
 
-            if (voteBindTypeMenuItem != null && voteBindTypeMenuItem.GetCode() == Result.ADD_NEW_SERIES)
+            if (item != null && item.GetCode() == Result.ADD_NEW_ITEM)
             {
                 e.Handled = true;
             }

@@ -30,12 +30,12 @@ namespace App.Screens
         private void MenuItem_Click_Delete(object sender, RoutedEventArgs e)
         {
             // Two separate confirmations must both be accepted before the item is deleted.
-            if (MessageBox.Show(Result.DIALOG_CONFIRM, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            if (MessageBox.Show(Result.DIALOG_CONFIRM_DELETE, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
             {
                 return;
             }
 
-            if (MessageBox.Show(Result.DIALOG_CONFIRM2, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            if (MessageBox.Show(Result.DIALOG_CONFIRM_DELETE_AGAIN, Result.DIALOG_DELETE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
             {
                 return;
             }
@@ -50,7 +50,7 @@ namespace App.Screens
 
         private void MenuItem_ClickClear(object sender, RoutedEventArgs e)
         {
-            if (MessageBox.Show(Result.DIALOG_CONFIRM_CLEAR_AMOUNT, Result.DIALOG_CONFIRM_CLEAR_AMOUNT_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
+            if (MessageBox.Show(Result.DIALOG_CONFIRM_RESTORE, Result.DIALOG_RESTORE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
             {
                 return;
             }
@@ -58,7 +58,7 @@ namespace App.Screens
             var menuItem = sender as FrameworkElement;
             StoredItem item = menuItem.DataContext as StoredItem;
             ItemStore.RestoreBackup(item.GetFileName());
-            ToastNotifier.ShowToast(Result.OK_CLEAR_FLOW);
+            ToastNotifier.ShowToast(Result.OK_RESTORE);
 
             LoadContent();
         }

@@ -20,7 +20,7 @@ namespace App.Screens
         /// Checks run in the order the fields appear and stop at the first failure, showing one
         /// toast at a time.
         /// </summary>
-        private void loadPasswordButton_Click(object sender, EventArgs e)
+        private void RegisterButton_Click(object sender, EventArgs e)
         {
             username = UserNameBox.Text.Trim();
             string email = EmailBox.Text.Trim();
@@ -34,12 +34,12 @@ namespace App.Screens
 
             if (email.Length == 0)
             {
-                ToastNotifier.ShowToast(Result.ERROR_MOBILE_NOT_INPUT);
+                ToastNotifier.ShowToast(Result.ERROR_EMAIL_NOT_INPUT);
                 return;
             }
             else if (!Utility.IsEmail(email))
             {
-                ToastNotifier.ShowToast(Result.ERROR_MOBILE_PATTERN);
+                ToastNotifier.ShowToast(Result.ERROR_EMAIL_PATTERN);
                 return;
             }
 
@@ -62,10 +62,10 @@ namespace App.Screens
             }
 
             WebRequestClient client = new WebRequestClient();
-            // Two handlers with the same name are registered: the MessageEventArgs one handles a
+            // Two handlers are registered: the MessageEventArgs one handles a
             // server reply, the EventArgs one a network failure.
-            client.AddCompleted(new EventHandler<MessageEventArgs>(loadPassword));
-            client.AddCompleted(new EventHandler<EventArgs>(loadPassword));
+            client.AddCompleted(new EventHandler<MessageEventArgs>(OnRegisterReplied));
+            client.AddCompleted(new EventHandler<EventArgs>(OnRegisterFailed));
 
             client.GetFormData().Add("username", username);
             client.GetFormData().Add("mobile", email);
@@ -73,7 +73,7 @@ namespace App.Screens
 
             // The ok button is disabled until a reply arrives, so repeated taps cannot send
             // duplicate requests.
-            client.SendPost(LoanLookup.Url_Domain() + Result.API_PASSWORD_MODIY);
+            client.SendPost(LoanLookup.Url_Domain() + Result.API_REGISTER);
             (ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = false;
             ProgressOverlay.Show();
         }
@@ -82,14 +82,14 @@ namespace App.Screens
         /// On network failure the overlay is hidden and the button re-enabled so the user can
         /// retry.
         /// </summary>
-        private void loadPassword(object sender, EventArgs e)
+        private void OnRegisterFailed(object sender, EventArgs e)
         {
             ProgressOverlay.Hide();
             ToastNotifier.ShowToast(Result.ERROR_NETWORK);
             (ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = true;
         }
 
-        private void loadPassword(object sender, MessageEventArgs e)
+        private void OnRegisterReplied(object sender, MessageEventArgs e)
         {
             ProgressOverlay.Hide();
 
@@ -101,7 +101,7 @@ namespace App.Screens
                 return;
             }
 
-            MessageBox.Show(Result.OK_PASSWORD_MODIFY);
+            MessageBox.Show(Result.OK_REGISTER);
             // Credentials are saved only after the server accepts them, using the fields kept from
             // the click.
             AppSettings.Instance().SetUserAccount(username);

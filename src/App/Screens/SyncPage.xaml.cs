@@ -15,25 +15,25 @@ namespace App.Screens
         /// <summary>
         /// Read once when the page is created, so a logged-in user syncs on the first visit only.
         /// </summary>
-        bool GoTolockPwdPage = AppSettings.Instance().IsLoggedIn();
+        bool syncOnVisit = AppSettings.Instance().IsLoggedIn();
         protected override void OnNavigatedTo(System.Windows.Navigation.NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
 
             // A sync also runs when another page set SP_SYNC_REQUESTED; the flag is removed so it
             // fires once.
-            if (GoTolockPwdPage ||
+            if (syncOnVisit ||
                 (PhoneApplicationService.Current.State.ContainsKey(Result.SP_SYNC_REQUESTED)
                 && (bool)PhoneApplicationService.Current.State[Result.SP_SYNC_REQUESTED]))
             {
-                GoTolockPwdPage = false;
+                syncOnVisit = false;
                 PhoneApplicationService.Current.State.Remove(Result.SP_SYNC_REQUESTED);
 
-                GreateNewResult();
+                StartSync();
             }
         }
 
-        private void CreateResultTypeTapHandler(object sender, System.Windows.Input.GestureEventArgs e)
+        private void SyncButton_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             // Without a token or password the user is sent to the login page instead of syncing.
             if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
@@ -42,10 +42,10 @@ namespace App.Screens
                 return;
             }
 
-            GreateNewResult();
+            StartSync();
         }
 
-        private void GreateNewResult()
+        private void StartSync()
         {
             // The same check is repeated because the automatic path in OnNavigatedTo reaches here
             // without it; without credentials it returns silently.
@@ -57,22 +57,22 @@ namespace App.Screens
             ProgressOverlay.Show();
 
             SyncJob job = new SyncJob();
-            // The EventHandler overload reports network failure and the ItemCallback overload
+            // OnNetworkError reports network failure and OnSyncFailed
             // shows the job's message; each hides the overlay.
-            job.AddFinished(new EventHandler(GreateNewResult));
-            job.AddFailed(new ItemCallback(GreateNewResult));
+            job.AddFinished(new EventHandler(OnNetworkError));
+            job.AddFailed(new ItemCallback(OnSyncFailed));
 
             job.StartSync();
         }
 
-        private void GreateNewResult(ItemInfo info)
+        private void OnSyncFailed(ItemInfo info)
         {
             ProgressOverlay.Hide();
 
             ToastNotifier.ShowToast(info.GetMessage());
         }
 
-        private void GreateNewResult(object sender, EventArgs e)
+        private void OnNetworkError(object sender, EventArgs e)
         {
             ProgressOverlay.Hide();
             ToastNotifier.ShowToast(Result.ERROR_NETWORK);

@@ -41,7 +41,7 @@ namespace App.Screens
             // A tag still in use cannot be deleted; the list is rebound only after a real delete.
             if (item.IsInUse())
             {
-                ToastNotifier.ShowToast(Result.ERROR_FILTER_USING);
+                ToastNotifier.ShowToast(Result.ERROR_MEMBER_USING);
                 return;
             }
 
