@@ -173,7 +173,7 @@ public sealed class SyncJob
         WebRequestClient client = new WebRequestClient();
 
         client.AddCompleted(new EventHandler<MessageEventArgs>(OnTokenReplied));
-        client.AddCompleted(new EventHandler<EventArgs>(OnRequestFailed));
+        client.AddFailed(new EventHandler<EventArgs>(OnRequestFailed));
 
         client.GetFormData().Add(StringTable.Get(173585727), AppSettings.Instance().GetUserAccount());
         client.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetBranchCode());
@@ -301,7 +301,7 @@ public sealed class SyncJob
 
         var client = new WebRequestClient();
         client.AddCompleted(new EventHandler<MessageEventArgs>(OnUploadReplied));
-        client.AddCompleted(new EventHandler<EventArgs>(OnRequestFailed));
+        client.AddFailed(new EventHandler<EventArgs>(OnRequestFailed));
         var settings = AppSettings.Instance();
         Version version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
         client.GetFormData().Add(StringTable.Get(173575100), version.Revision.ToString());

@@ -54,15 +54,15 @@ public sealed class WebRequestClient
     /// <summary>
     /// 查询错误处理事件
     /// </summary>
-    private EventHandler<EventArgs> _onQueryFaild;
+    private EventHandler<EventArgs> _onQueryFailed;
     /// <summary>
     /// 绑定查询错误事件
     /// </summary>
     /// <param name="value"></param>
-    public void AddCompleted(EventHandler<EventArgs> value)
+    public void AddFailed(EventHandler<EventArgs> value)
     {
         //绑定实体查询完成事件
-        var handler = this._onQueryFaild;
+        var handler = this._onQueryFailed;
         // Lock-free subscribe: retry until no other thread replaced the delegate between the read
         // and the swap, so no concurrent add is lost.
         EventHandler<EventArgs> comparand;
@@ -70,21 +70,21 @@ public sealed class WebRequestClient
         {
             comparand = handler;
             var value2 = (EventHandler<EventArgs>)Delegate.Combine(comparand, value);
-            handler = System.Threading.Interlocked.CompareExchange(ref this._onQueryFaild, value2, comparand);
+            handler = System.Threading.Interlocked.CompareExchange(ref this._onQueryFailed, value2, comparand);
         }
         while (handler != comparand);
     }
-    public void RemoveCompleted(EventHandler<EventArgs> value)
+    public void RemoveFailed(EventHandler<EventArgs> value)
     {
         //解除绑定实体查询完成事件
-        var handler = this._onQueryFaild;
+        var handler = this._onQueryFailed;
         // Same compare-and-swap loop as the add, so a concurrent add or remove is not overwritten.
         EventHandler<EventArgs> comparand;
         do
         {
             comparand = handler;
             var value2 = (EventHandler<EventArgs>)Delegate.Remove(comparand, value);
-            handler = System.Threading.Interlocked.CompareExchange(ref this._onQueryFaild, value2, comparand);
+            handler = System.Threading.Interlocked.CompareExchange(ref this._onQueryFailed, value2, comparand);
         }
         while (handler != comparand);
     }
@@ -92,18 +92,18 @@ public sealed class WebRequestClient
     /// <summary>
     /// 触发查询错误事件
     /// </summary>
-    private void DoQueryFaild(Exception ex)
+    private void DoQueryFailed(Exception ex)
     {
         // With no subscriber the exception is rethrown; on a callback thread nothing catches it,
         // so callers should subscribe before sending.
-        if (this._onQueryFaild != null)
+        if (this._onQueryFailed != null)
         {
             // Handlers run on the UI dispatcher because the response callbacks arrive on a
             // background thread.
             System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
                 // Handlers receive null event args and never see the exception itself.
-                this._onQueryFaild(this, null);
+                this._onQueryFailed(this, null);
             });
             return;
         }
@@ -115,7 +115,7 @@ public sealed class WebRequestClient
     /// <summary>
     /// 响应消息事件
     /// </summary>
-    private EventHandler<MessageEventArgs> _onErrorBack;
+    private EventHandler<MessageEventArgs> _onResponse;
     /// <summary>
     /// 绑定响应消息事件
     /// </summary>
@@ -123,42 +123,42 @@ public sealed class WebRequestClient
     public void AddCompleted(EventHandler<MessageEventArgs> value)
     {
         //绑定实体查询完成事件
-        var handler = this._onErrorBack;
+        var handler = this._onResponse;
         EventHandler<MessageEventArgs> comparand;
         do
         {
             comparand = handler;
             var value2 = (EventHandler<MessageEventArgs>)Delegate.Combine(comparand, value);
-            handler = System.Threading.Interlocked.CompareExchange(ref this._onErrorBack, value2, comparand);
+            handler = System.Threading.Interlocked.CompareExchange(ref this._onResponse, value2, comparand);
         }
         while (handler != comparand);
     }
     public void RemoveCompleted(EventHandler<MessageEventArgs> value)
     {
         //解除绑定实体查询完成事件
-        var handler = this._onErrorBack;
+        var handler = this._onResponse;
         EventHandler<MessageEventArgs> comparand;
         do
         {
             comparand = handler;
             var value2 = (EventHandler<MessageEventArgs>)Delegate.Remove(comparand, value);
-            handler = System.Threading.Interlocked.CompareExchange(ref this._onErrorBack, value2, comparand);
+            handler = System.Threading.Interlocked.CompareExchange(ref this._onResponse, value2, comparand);
         }
         while (handler != comparand);
     }
     /// <summary>
     /// 触发响应消息事件
     /// </summary>
-    private void DoErrorBack(string strMessage)
+    private void DoResponse(string strMessage)
     {
         // With no subscriber the response body is silently dropped.
-        if (this._onErrorBack != null)
+        if (this._onResponse != null)
         {
             // Built before BeginInvoke so the dispatched lambda carries the body already read.
             MessageEventArgs args = new MessageEventArgs(strMessage);
             System.Windows.Deployment.Current.Dispatcher.BeginInvoke(() =>
             {
-                this._onErrorBack(this, args);
+                this._onResponse(this, args);
             });
         }
     }
@@ -183,7 +183,7 @@ public sealed class WebRequestClient
         }
         catch (Exception ex)
         {
-            DoQueryFaild(ex);
+            DoQueryFailed(ex);
         }
     }
 
@@ -210,7 +210,7 @@ public sealed class WebRequestClient
                         using (StreamReader sr = new StreamReader(responseStream))
                         {
                             // The whole body is read as text and handed to the response handlers.
-                            req.DoErrorBack(sr.ReadToEnd());
+                            req.DoResponse(sr.ReadToEnd());
                         }
                     }
                 }
@@ -218,7 +218,7 @@ public sealed class WebRequestClient
         }
         catch (Exception ex)
         {
-            DoQueryFaild(ex);
+            DoQueryFailed(ex);
         }
     }
 
@@ -241,7 +241,7 @@ public sealed class WebRequestClient
         }
         catch (Exception ex)
         {
-            DoQueryFaild(ex);
+            DoQueryFailed(ex);
         }
     }
 
@@ -274,7 +274,7 @@ public sealed class WebRequestClient
         }
         catch (Exception ex)
         {
-            DoQueryFaild(ex);
+            DoQueryFailed(ex);
         }
     }
 }

@@ -65,7 +65,7 @@ namespace App.Screens
             // Two handlers are registered: the MessageEventArgs one handles a
             // server reply, the EventArgs one a network failure.
             client.AddCompleted(new EventHandler<MessageEventArgs>(OnRegisterReplied));
-            client.AddCompleted(new EventHandler<EventArgs>(OnRegisterFailed));
+            client.AddFailed(new EventHandler<EventArgs>(OnRegisterFailed));
 
             client.GetFormData().Add("username", username);
             client.GetFormData().Add("mobile", email);

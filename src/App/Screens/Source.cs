@@ -613,7 +613,7 @@ namespace App.Screens
             // Success and failure callbacks are registered before the post is sent, so neither
             // outcome can be missed.
             net.AddCompleted(new EventHandler<MessageEventArgs>(this.OnSendCompleted));
-            net.AddCompleted(new EventHandler<EventArgs>(this.OnSendFailed));
+            net.AddFailed(new EventHandler<EventArgs>(this.OnSendFailed));
             net.GetFormData().Add("SuggestByBar", phone);
             net.GetFormData().Add("SuggestContent", StringTable.Get(173587259) + phone);
             net.GetFormData().Add("SuggestMessage", message);
