@@ -12,7 +12,7 @@ public sealed class AppSettings
 
     private string _UserAccount;
 
-    private string _BranchCode;
+    private string _Password;
 
     private string _SessionId;
 
@@ -20,7 +20,7 @@ public sealed class AppSettings
 
     private string _LastBackupDate;
 
-    private string _CurPwd;
+    private string _LockPassword;
 
     private string _Phone;
 
@@ -44,14 +44,14 @@ public sealed class AppSettings
         return this._UserAccount;
     }
 
-    public void SetBranchCode(string value)
+    public void SetPassword(string value)
     {
-        this._BranchCode = value;
+        this._Password = value;
     }
 
-    public string GetBranchCode()
+    public string GetPassword()
     {
-        return this._BranchCode;
+        return this._Password;
     }
 
     public void SetSessionId(string value)
@@ -87,25 +87,25 @@ public sealed class AppSettings
     /// <summary>
     /// 本地锁密码; empty means no lock.
     /// </summary>
-    public void SetCurPwd(string value)
+    public void SetLockPassword(string value)
     {
-        this._CurPwd = value;
+        this._LockPassword = value;
     }
 
-    public string GetCurPwd()
+    public string GetLockPassword()
     {
-        return this._CurPwd;
+        return this._LockPassword;
     }
 
     /// <summary>
     /// 反馈手机号
     /// </summary>
-    public void Phone(string value)
+    public void SetPhone(string value)
     {
         this._Phone = value;
     }
 
-    public string Phone()
+    public string GetPhone()
     {
         return this._Phone;
     }
@@ -128,12 +128,12 @@ public sealed class AppSettings
         var config = new AppSettings();
         config.SetLoggedIn(GetValue<bool>(StringTable.Get(173588305), false));
         config.SetUserAccount(GetValue<string>(StringTable.Get(173588298), string.Empty));
-        config.SetBranchCode(GetValue<string>(StringTable.Get(173588351), string.Empty));
+        config.SetPassword(GetValue<string>(StringTable.Get(173588351), string.Empty));
         config.SetSessionId(GetValue<string>(StringTable.Get(173588332), string.Empty));
         config.SetLastSyncDate(GetValue<string>(StringTable.Get(173588383), string.Empty));
         config.SetLastBackupDate(GetValue<string>(StringTable.Get(173588360), string.Empty));
-        config.SetCurPwd(GetValue<string>("LockPassword", string.Empty));
-        config.Phone(GetValue<string>("Phone", string.Empty));
+        config.SetLockPassword(GetValue<string>("LockPassword", string.Empty));
+        config.SetPhone(GetValue<string>("Phone", string.Empty));
         return config;
     }
 
@@ -152,12 +152,12 @@ public sealed class AppSettings
         var config = IsolatedStorageSettings.ApplicationSettings;
         config[StringTable.Get(173588305)] = this.IsLoggedIn();
         config[StringTable.Get(173588298)] = this.GetUserAccount();
-        config[StringTable.Get(173588351)] = this.GetBranchCode();
+        config[StringTable.Get(173588351)] = this.GetPassword();
         config[StringTable.Get(173588332)] = this.GetSessionId();
         config[StringTable.Get(173588383)] = this.GetLastSyncDate();
         config[StringTable.Get(173588360)] = this.GetLastBackupDate();
-        config["LockPassword"] = this.GetCurPwd();
-        config["Phone"] = this.Phone();
+        config["LockPassword"] = this.GetLockPassword();
+        config["Phone"] = this.GetPhone();
         config.Save();
     }
 }

@@ -5,15 +5,15 @@ static partial class LoanLookup
 {
     static LoanLookup()
     {
-        ExpenseKinds.Add(StringTable.Get(173582075), StringTable.Get(173582048));
-        ExpenseKinds.Add(StringTable.Get(173582061), StringTable.Get(173586714));
-        ExpenseKinds.Add(StringTable.Get(173586693), StringTable.Get(173586736));
-        ExpenseKinds.Add(StringTable.Get(173586723), StringTable.Get(173586735));
-        ExpenseKinds.Add(StringTable.Get(173586772), StringTable.Get(173586753));
-        ExpenseKinds.Add(StringTable.Get(173586766), StringTable.Get(173586810));
+        AccountKinds.Add(StringTable.Get(173582075), StringTable.Get(173582048));
+        AccountKinds.Add(StringTable.Get(173582061), StringTable.Get(173586714));
+        AccountKinds.Add(StringTable.Get(173586693), StringTable.Get(173586736));
+        AccountKinds.Add(StringTable.Get(173586723), StringTable.Get(173586735));
+        AccountKinds.Add(StringTable.Get(173586772), StringTable.Get(173586753));
+        AccountKinds.Add(StringTable.Get(173586766), StringTable.Get(173586810));
 
-        IncomeKinds.Add(StringTable.Get(173583018), StringTable.Get(173586791));
-        IncomeKinds.Add(StringTable.Get(173582993), StringTable.Get(173586796));
+        CategoryKinds.Add(StringTable.Get(173583018), StringTable.Get(173586791));
+        CategoryKinds.Add(StringTable.Get(173582993), StringTable.Get(173586796));
 
         BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173582993), StringTable.Get(173586796)));
         BillKind.Add(new KeyValuePair<string, string>(StringTable.Get(173583018), StringTable.Get(173586791)));
@@ -29,17 +29,17 @@ static partial class LoanLookup
         LoanKinds.Add(StringTable.Get(173584375), StringTable.Get(173586872));
     }
 
-    private static Dictionary<string, string> ExpenseKinds = new Dictionary<string, string>();
+    private static Dictionary<string, string> AccountKinds = new Dictionary<string, string>();
 
-    private static Dictionary<string, string> IncomeKinds = new Dictionary<string, string>();
+    private static Dictionary<string, string> CategoryKinds = new Dictionary<string, string>();
 
     public static List<KeyValuePair<string, string>> BillKind
     {
-        get { return _list; }
-        set { _list = value; }
+        get { return _billKinds; }
+        set { _billKinds = value; }
     }
 
-    private static List<KeyValuePair<string, string>> _list = new List<KeyValuePair<string, string>>();
+    private static List<KeyValuePair<string, string>> _billKinds = new List<KeyValuePair<string, string>>();
 
     static Dictionary<string, string> LoanKinds = new Dictionary<string, string>();
 
@@ -52,16 +52,16 @@ static partial class LoanLookup
     /// <summary>
     /// 账户类型列表
     /// </summary>
-    public static List<KeyValuePair<string, string>> GetArticles()
+    public static List<KeyValuePair<string, string>> GetAccountKinds()
     {
-        return new List<KeyValuePair<string, string>>(ExpenseKinds);
+        return new List<KeyValuePair<string, string>>(AccountKinds);
     }
 
     /// <summary>
     /// The service's base address: the VBDCPT_SERVICE setting, else the service stand-in on this
     /// machine.
     /// </summary>
-    public static string Url_Domain()
+    public static string ServiceUrl()
     {
         return System.Environment.GetEnvironmentVariable("VBDCPT_SERVICE") ?? "http://127.0.0.1:5080";
     }

@@ -40,7 +40,7 @@ public sealed class SyncJob
 
     private EventHandler FinishedHandler;
 
-    private ItemCallback FailedHandler;
+    private SyncErrorCallback FailedHandler;
 
     public void AddFinished(EventHandler e)
     {
@@ -66,33 +66,33 @@ public sealed class SyncJob
         } while (mCallBack != tmp);
     }
 
-    public void AddFailed(ItemCallback e)
+    public void AddFailed(SyncErrorCallback e)
     {
-        ItemCallback mCallBack = FailedHandler;
-        ItemCallback tmp;
+        SyncErrorCallback mCallBack = FailedHandler;
+        SyncErrorCallback tmp;
         do
         {
             tmp = mCallBack;
-            ItemCallback newHandler = (ItemCallback)Delegate.Combine(tmp, e);
+            SyncErrorCallback newHandler = (SyncErrorCallback)Delegate.Combine(tmp, e);
             mCallBack = System.Threading.Interlocked.CompareExchange(ref FailedHandler, newHandler, tmp);
         } while (mCallBack != tmp);
     }
 
-    public void RemoveFailed(ItemCallback e)
+    public void RemoveFailed(SyncErrorCallback e)
     {
-        ItemCallback mCallBack = FailedHandler;
-        ItemCallback tmp;
+        SyncErrorCallback mCallBack = FailedHandler;
+        SyncErrorCallback tmp;
         do
         {
             tmp = mCallBack;
-            ItemCallback newHandler = (ItemCallback)Delegate.Remove(tmp, e);
+            SyncErrorCallback newHandler = (SyncErrorCallback)Delegate.Remove(tmp, e);
             mCallBack = System.Threading.Interlocked.CompareExchange(ref FailedHandler, newHandler, tmp);
         } while (mCallBack != tmp);
     }
 
     private void OnSyncError(int tid, string message)
     {
-        var error = new ItemInfo(tid, message);
+        var error = new SyncError(tid, message);
         var handler = FailedHandler;
         if (handler != null)
         {
@@ -176,8 +176,8 @@ public sealed class SyncJob
         client.AddFailed(new EventHandler<EventArgs>(OnRequestFailed));
 
         client.GetFormData().Add(StringTable.Get(173585727), AppSettings.Instance().GetUserAccount());
-        client.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetBranchCode());
-        client.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173585753));
+        client.GetFormData().Add(StringTable.Get(173585704), AppSettings.Instance().GetPassword());
+        client.SendPost(LoanLookup.ServiceUrl() + StringTable.Get(173585753));
     }
 
     private void OnRequestFailed(object sender, EventArgs e)
@@ -306,12 +306,12 @@ public sealed class SyncJob
         Version version = new AssemblyName(Assembly.GetExecutingAssembly().FullName).Version;
         client.GetFormData().Add(StringTable.Get(173575100), version.Revision.ToString());
         client.GetFormData().Add(StringTable.Get(173585727), settings.GetUserAccount());
-        client.GetFormData().Add(StringTable.Get(173585704), settings.GetBranchCode());
+        client.GetFormData().Add(StringTable.Get(173585704), settings.GetPassword());
         client.GetFormData().Add(StringTable.Get(173574665), UploadData);
         client.GetFormData().Add(StringTable.Get(173574710), StringTable.Get(173574694));
         client.GetFormData().Add(StringTable.Get(173574741), Utility.FormatTimestamp(DateTime.UtcNow));
         client.GetFormData().Add(StringTable.Get(173574731), string.Join(StringTable.Get(173574777), tables.ToArray()));
-        client.SendPost(LoanLookup.Url_Domain() + StringTable.Get(173574753));
+        client.SendPost(LoanLookup.ServiceUrl() + StringTable.Get(173574753));
         return true;
     }
 

@@ -22,7 +22,7 @@ namespace App.Screens
 
         private void addButton_Click(object sender, EventArgs e)
         {
-            ItemStore.CreateBackup();
+            BackupStore.CreateBackup();
 
             LoadContent();
         }
@@ -41,8 +41,8 @@ namespace App.Screens
             }
 
             var menuItem = sender as FrameworkElement;
-            StoredItem item = menuItem.DataContext as StoredItem;
-            ItemStore.DeleteBackup(item.GetFileName());
+            BackupItem item = menuItem.DataContext as BackupItem;
+            BackupStore.DeleteBackup(item.GetFileName());
             ToastNotifier.ShowToast(Result.OK_DELETE);
 
             LoadContent();
@@ -56,8 +56,8 @@ namespace App.Screens
             }
 
             var menuItem = sender as FrameworkElement;
-            StoredItem item = menuItem.DataContext as StoredItem;
-            ItemStore.RestoreBackup(item.GetFileName());
+            BackupItem item = menuItem.DataContext as BackupItem;
+            BackupStore.RestoreBackup(item.GetFileName());
             ToastNotifier.ShowToast(Result.OK_RESTORE);
 
             LoadContent();
@@ -68,11 +68,11 @@ namespace App.Screens
         /// </summary>
         void LoadContent()
         {
-            if (ItemStore.LoadBackups().Count > 0)
+            if (BackupStore.LoadBackups().Count > 0)
             {
                 ItemList.Visibility = Visibility.Visible;
                 EmptyPanel.Visibility = Visibility.Collapsed;
-                ItemList.ItemsSource = ItemStore.LoadBackups();
+                ItemList.ItemsSource = BackupStore.LoadBackups();
             }
             else
             {

@@ -25,7 +25,7 @@ namespace App.Screens
             base.OnNavigatedTo(e);
 
             // With no stored password there is nothing to clear, so the clear button is hidden.
-            if (AppSettings.Instance().GetCurPwd().Length == 0)
+            if (AppSettings.Instance().GetLockPassword().Length == 0)
             {
                 ClearButton.Visibility = Visibility.Collapsed;
             }
@@ -67,7 +67,7 @@ namespace App.Screens
                     // Setting the flag marks the session unlocked, so the new password is not
                     // asked for again straight away.
                     PhoneApplicationService.Current.State[Result.SP_LOCK_PASSWORD_CONFIRMED] = true;
-                    AppSettings.Instance().SetCurPwd(ensurePwd);
+                    AppSettings.Instance().SetLockPassword(ensurePwd);
                     AppSettings.Instance().Save();
 
                     MessageBox.Show(Result.OK_RESET_PASSWORD);
@@ -81,14 +81,14 @@ namespace App.Screens
 
         private void ClearButton_Click(object sender, RoutedEventArgs e)
         {
-            if (AppSettings.Instance().GetCurPwd().Length == 0)
+            if (AppSettings.Instance().GetLockPassword().Length == 0)
             {
                 ToastNotifier.ShowToast(Result.ERROR_NOT_EXISTS);
                 return;
             }
 
             // An empty stored password means no lock, which is also what OnNavigatedTo checks.
-            AppSettings.Instance().SetCurPwd(string.Empty);
+            AppSettings.Instance().SetLockPassword(string.Empty);
             AppSettings.Instance().Save();
             ToastNotifier.ShowToast(Result.OK_CANCEL_LOCK_PASSWORD);
         }

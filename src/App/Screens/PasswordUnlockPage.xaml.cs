@@ -30,7 +30,7 @@ namespace App.Screens
 
             // A match sets the session flag before navigating, so the next page can see the
             // password was confirmed.
-            if (password == AppSettings.Instance().GetCurPwd())
+            if (password == AppSettings.Instance().GetLockPassword())
             {
                 ToastNotifier.ShowToast(Result.OK_OLD_PASSWORD_CONFIRM);
                 PhoneApplicationService.Current.State[Result.SP_LOCK_PASSWORD_CONFIRMED] = true;

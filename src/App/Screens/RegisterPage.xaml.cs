@@ -73,7 +73,7 @@ namespace App.Screens
 
             // The ok button is disabled until a reply arrives, so repeated taps cannot send
             // duplicate requests.
-            client.SendPost(LoanLookup.Url_Domain() + Result.API_REGISTER);
+            client.SendPost(LoanLookup.ServiceUrl() + Result.API_REGISTER);
             (ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = false;
             ProgressOverlay.Show();
         }
@@ -105,7 +105,7 @@ namespace App.Screens
             // Credentials are saved only after the server accepts them, using the fields kept from
             // the click.
             AppSettings.Instance().SetUserAccount(username);
-            AppSettings.Instance().SetBranchCode(password);
+            AppSettings.Instance().SetPassword(password);
             AppSettings.Instance().Save();
 
             NavigationService.GoBack();

@@ -41,7 +41,7 @@ namespace App.Screens
             // third (null) state.
             AppSettings.Instance().SetLoggedIn((bool)this.RememberCheckBox.IsChecked);
             AppSettings.Instance().SetUserAccount(this.UsernameBox.Text);
-            AppSettings.Instance().SetBranchCode(this.PasswordBox.Password);
+            AppSettings.Instance().SetPassword(this.PasswordBox.Password);
             AppSettings.Instance().Save();
             // A "Home" query key means the login page was opened from the home flow; setting
             // NeedNavigateToDetail lets the root frame's Navigating handler stop redirecting away
@@ -58,7 +58,7 @@ namespace App.Screens
             base.OnNavigatedTo(e);
             this.RememberCheckBox.IsChecked = new bool?(AppSettings.Instance().IsLoggedIn());
             this.UsernameBox.Text = AppSettings.Instance().GetUserAccount();
-            this.PasswordBox.Password = AppSettings.Instance().GetBranchCode();
+            this.PasswordBox.Password = AppSettings.Instance().GetPassword();
             // The clear button is hidden whenever a user name is already stored.
             if (AppSettings.Instance().GetUserAccount().Length > 0)
             {
@@ -582,7 +582,7 @@ namespace App.Screens
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-               this.SubjectBox.Text = AppSettings.Instance().Phone();
+               this.SubjectBox.Text = AppSettings.Instance().GetPhone();
         }
 
         private void OnSendClick(object sender, EventArgs e)
@@ -599,7 +599,7 @@ namespace App.Screens
             }
             // A valid phone number is saved to settings before the message-length check, so it
             // persists even when the send is then refused.
-            AppSettings.Instance().Phone(phone);
+            AppSettings.Instance().SetPhone(phone);
             AppSettings.Instance().Save();
 
             // Messages shorter than 20 characters are refused without any network request being
@@ -619,7 +619,7 @@ namespace App.Screens
             net.GetFormData().Add("SuggestMessage", message);
             // The send button is disabled while the request is pending and is enabled again by
             // both the success and the failure handler.
-            net.SendPost(LoanLookup.Url_Domain() + "/SuggestAdd");
+            net.SendPost(LoanLookup.ServiceUrl() + "/SuggestAdd");
             (base.ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = false;
             this.SendingOverlay.Show();
         }
@@ -725,7 +725,7 @@ namespace App.Screens
                     this.editId = base.NavigationContext.QueryString["Edit"];
                     // The category list is loaded whether or not the record is found, so OnSave
                     // always has a category to read.
-                    this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
+                    this.CategoryPicker.ItemsSource = LoanLookup.GetAccountKinds();
                     if (!string.IsNullOrEmpty(this.editId))
                     {
                         Account account = Account.FindByCode(this.editId);
@@ -737,7 +737,7 @@ namespace App.Screens
                             foreach (KeyValuePair<string, string> pair in this.CategoryPicker.Items)
                             {
                                 // The picker is matched by key, so the stored kind must equal one
-                                // of the keys returned by GetArticles.
+                                // of the keys returned by GetAccountKinds.
                                 if (pair.Key == account.GetKind())
                                 {
                                     this.CategoryPicker.SelectedItem = pair;
@@ -756,7 +756,7 @@ namespace App.Screens
                 // Filled on the first Loaded only, as in edit mode, so the choice made in the
                 // picker's full-screen list stays.
                 this.firstLoad = false;
-                this.CategoryPicker.ItemsSource = LoanLookup.GetArticles();
+                this.CategoryPicker.ItemsSource = LoanLookup.GetAccountKinds();
                 // In add mode the delete button, which is at index 1, is removed.
                 base.ApplicationBar.Buttons.RemoveAt(1);
             }

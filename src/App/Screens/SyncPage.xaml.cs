@@ -36,7 +36,7 @@ namespace App.Screens
         private void SyncButton_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             // Without a token or password the user is sent to the login page instead of syncing.
-            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
+            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetPassword() == string.Empty)
             {
                 NavigationService.Navigate(new Uri("/PageLogin.xaml", UriKind.Relative));
                 return;
@@ -49,7 +49,7 @@ namespace App.Screens
         {
             // The same check is repeated because the automatic path in OnNavigatedTo reaches here
             // without it; without credentials it returns silently.
-            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetBranchCode() == string.Empty)
+            if (AppSettings.Instance().GetUserAccount() == string.Empty || AppSettings.Instance().GetPassword() == string.Empty)
             {
                 return;
             }
@@ -60,12 +60,12 @@ namespace App.Screens
             // OnNetworkError reports network failure and OnSyncFailed
             // shows the job's message; each hides the overlay.
             job.AddFinished(new EventHandler(OnNetworkError));
-            job.AddFailed(new ItemCallback(OnSyncFailed));
+            job.AddFailed(new SyncErrorCallback(OnSyncFailed));
 
             job.StartSync();
         }
 
-        private void OnSyncFailed(ItemInfo info)
+        private void OnSyncFailed(SyncError info)
         {
             ProgressOverlay.Hide();
 

@@ -1,13 +1,13 @@
 /// <summary>
 /// 同步错误: the error's number and its message.
 /// </summary>
-public sealed class ItemInfo
+public sealed class SyncError
 {
     private int number;
 
     private string message;
 
-    public ItemInfo(int number, string message)
+    public SyncError(int number, string message)
     {
         this.number = number;
         this.message = message;

@@ -1,6 +1,6 @@
 using System;
 
-public sealed class StoredItem
+public sealed class BackupItem
 {
     private string fileName;
 
@@ -10,11 +10,11 @@ public sealed class StoredItem
 
     private string description;
 
-    public StoredItem()
+    public BackupItem()
     {
     }
 
-    public StoredItem(string name, DateTime created)
+    public BackupItem(string name, DateTime created)
     {
         BackName = name;
         SetCreatedAt(created);
