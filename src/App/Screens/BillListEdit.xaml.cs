@@ -51,13 +51,13 @@ namespace App.Screens
         {
             get
             {
-                var ltryListx = new List<Category>(Category.GetRootItems());
+                var list = new List<Category>(Category.GetRootItems());
 
-                var itemBlank = new Category();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
+                var blank = new Category();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
+                list.Insert(0, blank);
+                return list;
             }
         }
 
@@ -69,14 +69,14 @@ namespace App.Screens
         {
             get
             {
-                var itemBlank = new Category();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
+                var blank = new Category();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
 
-                var thatCategoryList = new List<Category>();
-                thatCategoryList.Add(itemBlank);
+                var list = new List<Category>();
+                list.Add(blank);
 
-                return thatCategoryList;
+                return list;
             }
         }
 
@@ -84,13 +84,13 @@ namespace App.Screens
         {
             get
             {
-                var ltryListx = new List<Account>(Account.GetAll());
+                var list = new List<Account>(Account.GetAll());
 
-                var itemBlank = new Account();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
+                var blank = new Account();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
+                list.Insert(0, blank);
+                return list;
             }
         }
 
@@ -98,13 +98,13 @@ namespace App.Screens
         {
             get
             {
-                var ltryListx = new List<Member>(Member.GetAll());
+                var list = new List<Member>(Member.GetAll());
 
-                var itemBlank = new Member();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
+                var blank = new Member();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
+                list.Insert(0, blank);
+                return list;
             }
         }
 
@@ -112,17 +112,17 @@ namespace App.Screens
         {
             get
             {
-                var ltryListx = new List<Borrower>(Borrower.GetAll());
+                var list = new List<Borrower>(Borrower.GetAll());
 
-                var itemBlank = new Borrower();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Insert(0, itemBlank);
-                return ltryListx;
+                var blank = new Borrower();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
+                list.Insert(0, blank);
+                return list;
             }
         }
 
-        private void MemberLink_Tap(object e, System.Windows.Input.GestureEventArgs a)
+        private void MemberLink_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             this.NavigationService.Navigate(new Uri(StringTable.Get(173583903), UriKind.Relative));
         }
@@ -131,39 +131,39 @@ namespace App.Screens
         /// Clears the placeholder text on focus so typing does not append to it; LostFocus puts it
         /// back when the box is left blank or holds only whitespace.
         /// </summary>
-        private void TextBox_GotFocus(object e, System.Windows.RoutedEventArgs a)
+        private void TextBox_GotFocus(object sender, System.Windows.RoutedEventArgs e)
         {
-            TextBox tbx = e as TextBox;
-            if (tbx.Text.Trim() == StringTable.Get(173582812)) { tbx.Text = string.Empty; }
+            TextBox box = sender as TextBox;
+            if (box.Text.Trim() == StringTable.Get(173582812)) { box.Text = string.Empty; }
         }
 
-        private void BorrowerLink_Tap(object e, System.Windows.Input.GestureEventArgs a)
+        private void BorrowerLink_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
             this.NavigationService.Navigate(new Uri(StringTable.Get(173583911), UriKind.Relative));
         }
 
-        private void TextBox_LostFocus(object e, System.Windows.RoutedEventArgs a)
+        private void TextBox_LostFocus(object sender, System.Windows.RoutedEventArgs e)
         {
-            TextBox tbx = e as TextBox;
-            if (tbx.Text.Trim().Length == 0) { tbx.Text = StringTable.Get(173582812); }
+            TextBox box = sender as TextBox;
+            if (box.Text.Trim().Length == 0) { box.Text = StringTable.Get(173582812); }
         }
 
         /// <summary>
         /// A blank category resets the subcategory list to just the blank item, so a subcategory
         /// from an earlier category cannot stay selected.
         /// </summary>
-        private void CategoryPicker_SelectionChanged(object e, SelectionChangedEventArgs a)
+        private void CategoryPicker_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             Category item = (Category)this.CategoryPicker.SelectedItem;
             if (item == null) { return; }
             if (item.GetCode() == string.Empty)
             {
-                List<Category> ltryListx = new List<Category>();
-                var itemBlank = new Category();
-                itemBlank.SetCode(string.Empty);
-                itemBlank.Name = StringTable.Get(173580517);
-                ltryListx.Add(itemBlank);
-                this.SubCategoryPicker.ItemsSource = ltryListx;
+                List<Category> list = new List<Category>();
+                var blank = new Category();
+                blank.SetCode(string.Empty);
+                blank.Name = StringTable.Get(173580517);
+                list.Add(blank);
+                this.SubCategoryPicker.ItemsSource = list;
             }
             else
             {
@@ -175,9 +175,9 @@ namespace App.Screens
         /// Builds one filter string out of clause fragments joined by a separator and passes it
         /// escaped in the query string of the list page.
         /// </summary>
-        private void SearchButton_Click(object e, EventArgs a)
+        private void SearchButton_Click(object sender, EventArgs e)
         {
-            var totalField = new List<string>();
+            var clauses = new List<string>();
 
             // Rejects an inverted date range before anything is built.
             if (this.StartDatePicker.Value.Value > this.EndDatePicker.Value.Value)
@@ -186,34 +186,34 @@ namespace App.Screens
                 return;
             }
 
-            double result1;
-            double result2;
+            double min;
+            double max;
             // Compares min and max only when both hold real numbers; a placeholder, a blank or an
             // unparsable value skips this check, and the same value is then left out of the filter
             // below.
-            if (this.MinAmountBox.Text.Trim() != StringTable.Get(173582812) && this.MinAmountBox.Text.Trim() != string.Empty && this.MaxAmountBox.Text.Trim() != StringTable.Get(173582812) && this.MaxAmountBox.Text.Trim() != string.Empty && double.TryParse(this.MinAmountBox.Text.Trim(), out result1) && double.TryParse(this.MaxAmountBox.Text.Trim(), out result2) && result1 > result2)
+            if (this.MinAmountBox.Text.Trim() != StringTable.Get(173582812) && this.MinAmountBox.Text.Trim() != string.Empty && this.MaxAmountBox.Text.Trim() != StringTable.Get(173582812) && this.MaxAmountBox.Text.Trim() != string.Empty && double.TryParse(this.MinAmountBox.Text.Trim(), out min) && double.TryParse(this.MaxAmountBox.Text.Trim(), out max) && min > max)
             {
                 ToastNotifier.ShowToast(StringTable.Get(173581107));
                 return;
             }
 
             var queryString = string.Empty;
-            totalField = new List<string>();
+            clauses = new List<string>();
             // The first fragment goes in unconditionally, so the join never receives an empty
             // array.
-            totalField.Add(StringTable.Get(173581100));
+            clauses.Add(StringTable.Get(173581100));
 
             var kind = ((KeyValuePair<string, string>)this.BillKindPicker.SelectedItem).Key;
-            if (kind.Length > 0) { totalField.Add(StringTable.Get(173581144) + kind + StringTable.Get(173581130)); }
+            if (kind.Length > 0) { clauses.Add(StringTable.Get(173581144) + kind + StringTable.Get(173581130)); }
 
             if (this.StartDatePicker.Value.Value > new DateTime(1999, 1, 1))
             {
-                totalField.Add(StringTable.Get(173581170) + this.StartDatePicker.Value.Value.ToString(StringTable.Get(173581153)) + StringTable.Get(173581200));
+                clauses.Add(StringTable.Get(173581170) + this.StartDatePicker.Value.Value.ToString(StringTable.Get(173581153)) + StringTable.Get(173581200));
             }
 
             if (this.EndDatePicker.Value.Value < new DateTime(2037, 1, 1))
             {
-                totalField.Add(StringTable.Get(173581215) + this.EndDatePicker.Value.Value.ToString(StringTable.Get(173581153)) + StringTable.Get(173581200));
+                clauses.Add(StringTable.Get(173581215) + this.EndDatePicker.Value.Value.ToString(StringTable.Get(173581153)) + StringTable.Get(173581200));
             }
 
             double minAmount;
@@ -221,45 +221,45 @@ namespace App.Screens
             {
                 // Invariant formatting keeps a decimal point in the filter text whatever the
                 // phone's culture, so 12,5 typed under a comma locale is written as 12.5.
-                totalField.Add(StringTable.Get(173581198) + minAmount.ToString(CultureInfo.InvariantCulture));
+                clauses.Add(StringTable.Get(173581198) + minAmount.ToString(CultureInfo.InvariantCulture));
             }
 
             double maxAmount;
             if (this.MaxAmountBox.Text.Trim().Length > 0 && this.MaxAmountBox.Text.Trim() != StringTable.Get(173582812) && double.TryParse(this.MaxAmountBox.Text.Trim(), out maxAmount))
             {
-                totalField.Add(StringTable.Get(173581223) + maxAmount.ToString(CultureInfo.InvariantCulture));
+                clauses.Add(StringTable.Get(173581223) + maxAmount.ToString(CultureInfo.InvariantCulture));
             }
 
-            var accoutId = ((Account)this.AccountPicker.SelectedItem).GetCode();
-            if (accoutId.Length > 0)
+            var accountId = ((Account)this.AccountPicker.SelectedItem).GetCode();
+            if (accountId.Length > 0)
             {
                 // The account code goes into two places in this fragment.
-                totalField.Add(StringTable.Get(173581273) + accoutId + StringTable.Get(173581260) + accoutId + StringTable.Get(173581289));
+                clauses.Add(StringTable.Get(173581273) + accountId + StringTable.Get(173581260) + accountId + StringTable.Get(173581289));
             }
 
-            var membId = ((ReportItem)this.SubCategoryPicker.SelectedItem).GetCode();
+            var subCategoryId = ((ReportItem)this.SubCategoryPicker.SelectedItem).GetCode();
             var categoryId = ((ReportItem)this.CategoryPicker.SelectedItem).GetCode();
             // A chosen subcategory replaces the category filter; the category code is used only
             // when no subcategory is picked.
-            if (membId.Length > 0)
+            if (subCategoryId.Length > 0)
             {
-                totalField.Add(StringTable.Get(173580823) + membId + StringTable.Get(173581289));
+                clauses.Add(StringTable.Get(173580823) + subCategoryId + StringTable.Get(173581289));
             }
             else if (categoryId.Length > 0)
             {
-                totalField.Add(StringTable.Get(173580813) + categoryId + StringTable.Get(173581289));
+                clauses.Add(StringTable.Get(173580813) + categoryId + StringTable.Get(173581289));
             }
 
-            var memId1 = ((ReportItem)this.BorrowerPicker.SelectedItem).GetCode();
-            if (memId1.Length > 0)
+            var borrowerId = ((ReportItem)this.BorrowerPicker.SelectedItem).GetCode();
+            if (borrowerId.Length > 0)
             {
-                totalField.Add(StringTable.Get(173580839) + memId1 + StringTable.Get(173581289));
+                clauses.Add(StringTable.Get(173580839) + borrowerId + StringTable.Get(173581289));
             }
 
-            var borderId = ((ReportItem)this.MemberPicker.SelectedItem).GetCode();
-            if (borderId.Length > 0)
+            var memberId = ((ReportItem)this.MemberPicker.SelectedItem).GetCode();
+            if (memberId.Length > 0)
             {
-                totalField.Add(StringTable.Get(173580891) + borderId + StringTable.Get(173581289));
+                clauses.Add(StringTable.Get(173580891) + memberId + StringTable.Get(173581289));
             }
 
             if (this.NoteBox.Text.Length > 0)
@@ -267,10 +267,10 @@ namespace App.Screens
                 // Single quotes are doubled to match the quoting of the SQL string literal this
                 // note text is placed inside.
                 var noteText = this.NoteBox.Text.Replace("'", "''");
-                totalField.Add(StringTable.Get(173580877) + noteText + StringTable.Get(173580903) + noteText + StringTable.Get(173580935));
+                clauses.Add(StringTable.Get(173580877) + noteText + StringTable.Get(173580903) + noteText + StringTable.Get(173580935));
             }
 
-            queryString = string.Join(StringTable.Get(173580940), totalField.ToArray());
+            queryString = string.Join(StringTable.Get(173580940), clauses.ToArray());
 
             // EscapeDataString keeps separators such as & and = in the filter text from breaking
             // the relative URI.

@@ -64,24 +64,24 @@ namespace App.Screens
         /// Relies on the template layout: the header TextBlock sits inside a StackPanel whose
         /// second child is the item ListBox.
         /// </summary>
-        private void GroupHeader_Tap(object e, System.Windows.Input.GestureEventArgs a)
+        private void GroupHeader_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            var sndr = e as TextBlock;
-            var parent = (VisualTreeHelper.GetParent(sndr) as StackPanel);
-            var gh = (parent.Children[1] as ListBox);
-            if (gh.Visibility == System.Windows.Visibility.Collapsed)
+            var header = sender as TextBlock;
+            var parent = (VisualTreeHelper.GetParent(header) as StackPanel);
+            var items = (parent.Children[1] as ListBox);
+            if (items.Visibility == System.Windows.Visibility.Collapsed)
             {
-                gh.Visibility = System.Windows.Visibility.Visible;
+                items.Visibility = System.Windows.Visibility.Visible;
             }
             else
             {
-                gh.Visibility = System.Windows.Visibility.Collapsed;
+                items.Visibility = System.Windows.Visibility.Collapsed;
             }
         }
 
-        private void Leaf_Tap(object e, System.Windows.Input.GestureEventArgs a)
+        private void Leaf_Tap(object sender, System.Windows.Input.GestureEventArgs e)
         {
-            TreeLeaf item = (e as FrameworkElement).DataContext as TreeLeaf;
+            TreeLeaf item = (sender as FrameworkElement).DataContext as TreeLeaf;
             string linkUri = StringTable.Get(173583760) + item.GetGroupKey() + StringTable.Get(173583757) + item.GetMode();
             this.NavigationService.Navigate(new Uri(linkUri, UriKind.Relative));
         }

@@ -22,11 +22,11 @@ namespace App.Screens
             this.InitializeComponent();
         }
 
-        private void ModePivot_SelectionChanged(object e, SelectionChangedEventArgs a)
+        private void ModePivot_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
         }
 
-        private void Page_Loaded(object e, RoutedEventArgs a)
+        private void Page_Loaded(object sender, RoutedEventArgs e)
         {
             // For a subcategory the item key is matched through FindChildByCode, and for a category
             // through FindByCode.
@@ -51,13 +51,13 @@ namespace App.Screens
                         groupCode = item.GetGroupCode();
                         this.OwnerPicker.ItemsSource = Category.FilterByCode(groupCode);
 
-                        foreach (var item1 in this.OwnerPicker.Items)
+                        foreach (var candidate in this.OwnerPicker.Items)
                         {
                             // Preselects the parent by comparing the candidate's code with the
                             // subcategory's parent code.
-                            if (((Category)item1).GetCode() == item.GetParentCode())
+                            if (((Category)candidate).GetCode() == item.GetParentCode())
                             {
-                                this.OwnerPicker.SelectedItem = item1;
+                                this.OwnerPicker.SelectedItem = candidate;
                                 break;
                             }
                         }
@@ -90,7 +90,7 @@ namespace App.Screens
             }
         }
 
-        private void SaveButton_Click(object e, EventArgs a)
+        private void SaveButton_Click(object sender, EventArgs e)
         {
             if (!this.NavigationContext.QueryString.ContainsKey(StringTable.Get(173582751)))
             {
@@ -128,11 +128,11 @@ namespace App.Screens
                 {
                     item = new Category();
                 }
-                var itemP = OwnerPicker.SelectedItem as Category;
+                var parent = OwnerPicker.SelectedItem as Category;
                 // A subcategory takes its group from the parent it is given, not from the page's
                 // groupCode.
-                item.SetGroupCode(itemP.GetGroupCode());
-                item.SetParentCode(itemP.GetCode());
+                item.SetGroupCode(parent.GetGroupCode());
+                item.SetParentCode(parent.GetCode());
                 item.Name = this.MemberNameBox.Text;
                 item.Description = this.MemberDescriptionBox.Text;
             }
@@ -149,12 +149,12 @@ namespace App.Screens
             NavigationService.GoBack();
         }
 
-        private void DeleteButton_Click(object e, EventArgs a)
+        private void DeleteButton_Click(object sender, EventArgs e)
         {
             if (!this.isChild)
             {
-                // Deleting is refused while the category still has children, checked through both
-                // the stored relation and the loaded Children list.
+                // Deleting is refused while bills use the category or it still has children, the
+                // latter checked through the loaded Children list.
                 if (Category.FindByCode(itemCode).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582098)); return; }
                 if (Category.FindByCode(itemCode).Children.Count > 0) { ToastNotifier.ShowToast(StringTable.Get(173582139)); return; }
                 Category.FindByCode(itemCode).Delete();
