@@ -31,7 +31,7 @@ public class StartTests
         {
             new[] { "login", "LoginPage" }, new[] { "register", "RegisterPage" }, new[] { "lock password", "PasswordSetupPage" },
             new[] { "unlock", "PasswordUnlockPage" }, new[] { "borrowers", "AccountListPage" }, new[] { "new borrower", "ItemEditPage" },
-            new[] { "members", "TagListPage" }, new[] { "accounts", "CategoryListPage" }, new[] { "new account", "TransactionEditPage2" },
+            new[] { "members", "TagListPage" }, new[] { "accounts", "CategoryListPage" }, new[] { "new account", "AccountEditPage" },
             new[] { "reports", "CategoryTreePage" }, new[] { "backups", "ManageItemsPage" }, new[] { "sync", "SyncPage" },
             new[] { "reset", "ResetPage" }, new[] { "feedback", "FeedbackPage" }, new[] { "help", "HelpPage" }, new[] { "about", "AboutPage" },
         };

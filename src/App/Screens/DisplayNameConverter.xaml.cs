@@ -13,30 +13,30 @@ namespace App.Screens
         public object Convert(object value, Type targetType,
             object parameter, CultureInfo culture)
         {
-            string accountName = string.Empty;
+            string title = string.Empty;
 
-            Transaction f = value as Transaction;
-            if (f != null)
+            Transaction transaction = value as Transaction;
+            if (transaction != null)
             {
-                if (!string.IsNullOrEmpty(f.GetMemo()))
+                if (!string.IsNullOrEmpty(transaction.GetMemo()))
                 {
-                    accountName = f.GetMemo();
+                    title = transaction.GetMemo();
                 }
-                else if (!string.IsNullOrEmpty(f.Description))
+                else if (!string.IsNullOrEmpty(transaction.Description))
                 {
-                    accountName = f.Description;
+                    title = transaction.Description;
                 }
-                else if (f.GetPayer() != null)
+                else if (transaction.GetPayer() != null)
                 {
-                    accountName = f.GetPayer().Name;
+                    title = transaction.GetPayer().Name;
                 }
                 else
                 {
-                    accountName = Result.FORM_TITLE_NO_SELECT;
+                    title = Result.FORM_TITLE_NO_SELECT;
                 }
             }
 
-            return accountName;
+            return title;
         }
 
         // No need to implement converting back on a one-way binding 

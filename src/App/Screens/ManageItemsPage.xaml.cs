@@ -48,7 +48,7 @@ namespace App.Screens
             LoadContent();
         }
 
-        private void MenuItem_ClickClear(object sender, RoutedEventArgs e)
+        private void MenuItem_Click_Restore(object sender, RoutedEventArgs e)
         {
             if (MessageBox.Show(Result.DIALOG_CONFIRM_RESTORE, Result.DIALOG_RESTORE_TITLE, MessageBoxButton.OKCancel) != MessageBoxResult.OK)
             {

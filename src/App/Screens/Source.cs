@@ -48,7 +48,7 @@ namespace App.Screens
             // from the login page.
             if (base.NavigationContext.QueryString.ContainsKey("Home"))
             {
-                ((IDictionary<string, object>)PhoneApplicationService.Current.State)["NeedNavigateToDetail"] = true;
+                PhoneApplicationService.Current.State["NeedNavigateToDetail"] = true;
             }
             base.NavigationService.GoBack();
         }
@@ -56,7 +56,7 @@ namespace App.Screens
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-            this.RememberCheckBox.IsChecked = new bool?(AppSettings.Instance().IsLoggedIn());
+            this.RememberCheckBox.IsChecked = AppSettings.Instance().IsLoggedIn();
             this.UsernameBox.Text = AppSettings.Instance().GetUserAccount();
             this.PasswordBox.Password = AppSettings.Instance().GetPassword();
             // The clear button is hidden whenever a user name is already stored.
@@ -207,20 +207,19 @@ namespace App.Screens
             {
                 if (AppSettings.Instance().GetUserAccount().Length > 0)
                 {
-                    bool flag = false;
+                    bool needNavigateToDetail = false;
                     if (PhoneApplicationService.Current.State.ContainsKey("NeedNavigateToDetail"))
                     {
-                        flag = (bool)PhoneApplicationService.Current.State["NeedNavigateToDetail"];
+                        needNavigateToDetail = (bool)PhoneApplicationService.Current.State["NeedNavigateToDetail"];
                     }
 
-                    if (!flag)
+                    if (!needNavigateToDetail)
                     {
                         // The navigation cannot be replaced from inside the Navigating handler, so
                         // it is cancelled here and the splash navigation is queued on the
                         // dispatcher to run after this event returns.
                         e.Cancel = true;
-                        System.Windows.Threading.Dispatcher dispatcher = this.GetRootFrame().Dispatcher;
-                        dispatcher.BeginInvoke(new Action(this.NavigateToStart));
+                        this.GetRootFrame().Dispatcher.BeginInvoke(new Action(this.NavigateToStart));
                     }
                 }
             }
@@ -383,7 +382,7 @@ namespace App.Screens
         /// </summary>
         private void OnResetWork(object sender, DoWorkEventArgs e)
         {
-            Thread.Sleep(0x3e8);
+            Thread.Sleep(1000);
             DataBootstrap.Bootstrap();
         }
 
@@ -565,8 +564,8 @@ namespace App.Screens
         internal TextBlock ApplicationTitle;
         internal TextBlock PageTitle;
         internal Grid FormGrid;
-        internal TextBlock SubjectLabel;
-        internal TextBox SubjectBox;
+        internal TextBlock PhoneLabel;
+        internal TextBox PhoneBox;
         internal TextBlock BodyLabel;
         internal TextBox BodyBox;
         internal TextBlock HintText;
@@ -582,14 +581,14 @@ namespace App.Screens
         protected override void OnNavigatedTo(NavigationEventArgs e)
         {
             base.OnNavigatedTo(e);
-               this.SubjectBox.Text = AppSettings.Instance().GetPhone();
+               this.PhoneBox.Text = AppSettings.Instance().GetPhone();
         }
 
         private void OnSendClick(object sender, EventArgs e)
         {
-            // The subject box holds the phone number. It is trimmed before validation and before
+            // The phone number is trimmed before validation and before
             // it is stored.
-            string phone =SubjectBox.Text.Trim();
+            string phone =PhoneBox.Text.Trim();
 
             string message =this.BodyBox.Text;
             if (!Utility.IsValidPhone(phone))
@@ -609,17 +608,17 @@ namespace App.Screens
                 ToastNotifier.ShowToast(StringTable.Get(173586682));
                 return;
 }
-            WebRequestClient net = new WebRequestClient();
+            WebRequestClient client = new WebRequestClient();
             // Success and failure callbacks are registered before the post is sent, so neither
             // outcome can be missed.
-            net.AddCompleted(new EventHandler<MessageEventArgs>(this.OnSendCompleted));
-            net.AddFailed(new EventHandler<EventArgs>(this.OnSendFailed));
-            net.GetFormData().Add("SuggestByBar", phone);
-            net.GetFormData().Add("SuggestContent", StringTable.Get(173587259) + phone);
-            net.GetFormData().Add("SuggestMessage", message);
+            client.AddCompleted(new EventHandler<MessageEventArgs>(this.OnSendCompleted));
+            client.AddFailed(new EventHandler<EventArgs>(this.OnSendFailed));
+            client.GetFormData().Add("SuggestByBar", phone);
+            client.GetFormData().Add("SuggestContent", StringTable.Get(173587259) + phone);
+            client.GetFormData().Add("SuggestMessage", message);
             // The send button is disabled while the request is pending and is enabled again by
             // both the success and the failure handler.
-            net.SendPost(LoanLookup.ServiceUrl() + "/SuggestAdd");
+            client.SendPost(LoanLookup.ServiceUrl() + "/SuggestAdd");
             (base.ApplicationBar.Buttons[0] as ApplicationBarIconButton).IsEnabled = false;
             this.SendingOverlay.Show();
         }
@@ -656,8 +655,8 @@ namespace App.Screens
                 this.ApplicationTitle = (TextBlock)base.FindName("tbTitle");
                 this.PageTitle = (TextBlock)base.FindName("Copyright");
                 this.FormGrid = (Grid)base.FindName("ContentGrid");
-                this.SubjectLabel = (TextBlock)base.FindName("tbDanger");
-                this.SubjectBox = (TextBox)base.FindName("txtCaption");
+                this.PhoneLabel = (TextBlock)base.FindName("tbDanger");
+                this.PhoneBox = (TextBox)base.FindName("txtCaption");
                 this.BodyLabel = (TextBlock)base.FindName(StringTable.Get(173582482));
                 this.BodyBox = (TextBox)base.FindName("txtContent");
                 this.HintText = (TextBlock)base.FindName(StringTable.Get(173582435));
@@ -681,7 +680,7 @@ namespace App.Screens
     using System.Windows.Controls;
     using System.Windows.Navigation;
 
-    public sealed class TransactionEditPage2 : PhoneApplicationPage
+    public sealed class AccountEditPage : PhoneApplicationPage
     {
 
         // Fields
@@ -695,22 +694,22 @@ namespace App.Screens
         internal Grid FormGrid;
         internal TextBlock NameLabel;
         internal TextBlock AmountLabel;
-        internal TextBlock CategoryLabel;
+        internal TextBlock KindLabel;
         internal TextBlock DescriptionLabel;
         internal TextBox NameBox;
         internal TextBox AmountBox;
         internal TextBox DescriptionBox;
-        internal ListPicker CategoryPicker;
+        internal ListPicker KindPicker;
 
         // Methods
-        public TransactionEditPage2()
+        public AccountEditPage()
         {
             this.editId = string.Empty;
             this.firstLoad = true;
             this.InitializeComponent();
             // Passing a threshold of 10 makes the picker switch to a full-screen list once it
-            // holds more than ten categories.
-            this.CategoryPicker.SetValue(ListPicker.ItemCountThresholdProperty, 10);
+            // holds more than ten kinds.
+            this.KindPicker.SetValue(ListPicker.ItemCountThresholdProperty, 10);
         }
 
         private void OnLoaded(object sender, RoutedEventArgs e)
@@ -723,9 +722,9 @@ namespace App.Screens
                 {
                     this.firstLoad = false;
                     this.editId = base.NavigationContext.QueryString["Edit"];
-                    // The category list is loaded whether or not the record is found, so OnSave
-                    // always has a category to read.
-                    this.CategoryPicker.ItemsSource = LoanLookup.GetAccountKinds();
+                    // The kind list is loaded whether or not the record is found, so OnSave
+                    // always has a kind to read.
+                    this.KindPicker.ItemsSource = LoanLookup.GetAccountKinds();
                     if (!string.IsNullOrEmpty(this.editId))
                     {
                         Account account = Account.FindByCode(this.editId);
@@ -734,13 +733,13 @@ namespace App.Screens
                             this.NameBox.Text = account.Name;
                             this.AmountBox.Text = account.Amount.ToString();
                             this.DescriptionBox.Text = account.Description;
-                            foreach (KeyValuePair<string, string> pair in this.CategoryPicker.Items)
+                            foreach (KeyValuePair<string, string> pair in this.KindPicker.Items)
                             {
                                 // The picker is matched by key, so the stored kind must equal one
                                 // of the keys returned by GetAccountKinds.
                                 if (pair.Key == account.GetKind())
                                 {
-                                    this.CategoryPicker.SelectedItem = pair;
+                                    this.KindPicker.SelectedItem = pair;
                                     break;
                                 }
                             }
@@ -756,7 +755,7 @@ namespace App.Screens
                 // Filled on the first Loaded only, as in edit mode, so the choice made in the
                 // picker's full-screen list stays.
                 this.firstLoad = false;
-                this.CategoryPicker.ItemsSource = LoanLookup.GetAccountKinds();
+                this.KindPicker.ItemsSource = LoanLookup.GetAccountKinds();
                 // In add mode the delete button, which is at index 1, is removed.
                 base.ApplicationBar.Buttons.RemoveAt(1);
             }
@@ -781,8 +780,8 @@ namespace App.Screens
                 }
                 item.Name = this.NameBox.Text;
                 // SelectedItem must not be null here; the cast to KeyValuePair throws if no
-                // category is selected.
-                item.SetKind(((KeyValuePair<string, string>)this.CategoryPicker.SelectedItem).Key);
+                // kind is selected.
+                item.SetKind(((KeyValuePair<string, string>)this.KindPicker.SelectedItem).Key);
                 double result = 0.0;
                 // If the text does not parse, TryParse leaves result at 0, so text such as "abc"
                 // saves an amount of 0.
@@ -803,7 +802,7 @@ namespace App.Screens
 
         private void OnDelete(object sender, EventArgs e)
         {
-            // A budget item that still has transactions cannot be deleted.
+            // An account that still has transactions cannot be deleted.
             if (Account.FindByCode(this.editId).HasTransactions()) { ToastNotifier.ShowToast(StringTable.Get(173582779)); } else
             {
                 Account.FindByCode(this.editId).Delete();
@@ -842,12 +841,12 @@ namespace App.Screens
                 this.FormGrid = (Grid)base.FindName("ContentGrid");
                 this.NameLabel = (TextBlock)base.FindName("tbDanger");
                 this.AmountLabel = (TextBlock)base.FindName(StringTable.Get(173582435));
-                this.CategoryLabel = (TextBlock)base.FindName(StringTable.Get(173582482));
+                this.KindLabel = (TextBlock)base.FindName(StringTable.Get(173582482));
                 this.DescriptionLabel = (TextBlock)base.FindName("tbName");
                 this.NameBox = (TextBox)base.FindName("txtName");
                 this.AmountBox = (TextBox)base.FindName("txtAmount");
                 this.DescriptionBox = (TextBox)base.FindName("txtDescription");
-                this.CategoryPicker = (ListPicker)base.FindName("ddUnit");
+                this.KindPicker = (ListPicker)base.FindName("ddUnit");
             }
         }
 

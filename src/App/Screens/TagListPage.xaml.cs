@@ -29,8 +29,8 @@ namespace App.Screens
         {
             if (TagList.SelectedItems.Count > 0)
             {
-                Member Filter = (Member)TagList.SelectedItems[0];
-                NavigationService.Navigate(new Uri("/CreateFilterPage.xaml?id=" + Filter.GetCode(), UriKind.Relative));
+                Member selected = (Member)TagList.SelectedItems[0];
+                NavigationService.Navigate(new Uri("/CreateFilterPage.xaml?id=" + selected.GetCode(), UriKind.Relative));
             }
         }
 

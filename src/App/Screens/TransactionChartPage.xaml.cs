@@ -20,24 +20,24 @@ namespace App.Screens
             base.OnNavigatedTo(e);
 
             // Both query keys must be present; a missing key makes the indexer throw, and
-            // int.Parse throws on a non-numeric lotteryType.
-            string issueNo = NavigationContext.QueryString["issueno"];
-            string lotteryType = NavigationContext.QueryString["lotteryType"];
-            List<ReportRow> investList = ReportBuilder.BuildReport(issueNo, int.Parse(lotteryType));
-            TransactionList.ItemsSource = investList;
-            PieChart.DataSource = investList;
+            // int.Parse throws on a non-numeric period.
+            string kind = NavigationContext.QueryString["issueno"];
+            string period = NavigationContext.QueryString["lotteryType"];
+            List<ReportRow> rows = ReportBuilder.BuildReport(kind, int.Parse(period));
+            TransactionList.ItemsSource = rows;
+            PieChart.DataSource = rows;
 
             // The column chart gets copies with absolute amounts so negative values draw as upward
             // columns, while the list and pie keep the signed rows.
-            var flow = new List<ReportRow>();
-            foreach (var item in investList)
+            var columns = new List<ReportRow>();
+            foreach (var item in rows)
             {
-                var m = new ReportRow();
-                m.Amount = Math.Abs(item.Amount);
-                m.Name = item.Name;
-                flow.Add(m);
+                var column = new ReportRow();
+                column.Amount = Math.Abs(item.Amount);
+                column.Name = item.Name;
+                columns.Add(column);
             }
-            this.SerialChart.DataSource = flow;
+            this.SerialChart.DataSource = columns;
         }
 
         private void TransactionList_SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -45,10 +45,10 @@ namespace App.Screens
             if (TransactionList.SelectedItems.Count == 0)
                 return;
 
-            ReportRow i = (ReportRow)TransactionList.SelectedItems[0];
+            ReportRow row = (ReportRow)TransactionList.SelectedItems[0];
             // The row's query text is escaped so characters like & or = cannot split the hm
             // parameter.
-            NavigationService.Navigate(new Uri("/OpenResultPage.xaml?hm=" + Uri.EscapeDataString(i.GetQuery()), UriKind.Relative));
+            NavigationService.Navigate(new Uri("/OpenResultPage.xaml?hm=" + Uri.EscapeDataString(row.GetQuery()), UriKind.Relative));
         }
     }
 }

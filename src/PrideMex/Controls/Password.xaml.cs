@@ -52,7 +52,7 @@ namespace PrideMex.Controls
                 // The digits typed are kept in Tag; Text holds only mask characters.
                 if (this.tbPassword.Tag != null)
                 {
-                    return ((object)this.tbPassword.Tag).ToString();
+                    return this.tbPassword.Tag.ToString();
                 }
                 return string.Empty;
             }
@@ -76,7 +76,7 @@ namespace PrideMex.Controls
             }
             Button button = sender as Button;
             // Button Content is the digit itself, so the label text is what gets stored.
-            this.tbPassword.Tag = this.tbPassword.Tag + ((object)button.Content).ToString();
+            this.tbPassword.Tag = this.tbPassword.Tag + button.Content.ToString();
         }
 
         private void Back_Click(object sender, RoutedEventArgs e)
@@ -86,7 +86,7 @@ namespace PrideMex.Controls
             if (this.tbPassword.Text.Length > 0)
             {
                 this.tbPassword.Text = this.tbPassword.Text.Substring(0, this.tbPassword.Text.Length - 1);
-                this.tbPassword.Tag = ((object)this.tbPassword.Tag).ToString().Substring(0, ((object)this.tbPassword.Tag).ToString().Length - 1);
+                this.tbPassword.Tag = this.tbPassword.Tag.ToString().Substring(0, this.tbPassword.Tag.ToString().Length - 1);
             }
         }
 
