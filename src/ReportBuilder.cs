@@ -4,10 +4,10 @@ using System.Data.SQLite;
 
 public sealed class ReportBuilder
 {
-    private static string yearFilter;
-    private static string otherYearFilter;
+    private static string monthFilter;
+    private static string previousMonthFilter;
     private static string yearPatternFilter;
-    private static string otherYearPatternFilter;
+    private static string previousYearPatternFilter;
 
     /// <summary>
     /// The filters are built once, when the type is first used, from Utility's values at that
@@ -15,10 +15,10 @@ public sealed class ReportBuilder
     /// </summary>
     static ReportBuilder()
     {
-        yearFilter = "'" + Utility.CurrentYearMonth() + "'";
-        otherYearFilter = "'" + Utility.PreviousYearMonth() + "'";
+        monthFilter = "'" + Utility.CurrentYearMonth() + "'";
+        previousMonthFilter = "'" + Utility.PreviousYearMonth() + "'";
         yearPatternFilter = "'" + Utility.CurrentYear() + "??" + Utility.CurrentYear() + "%'";
-        otherYearPatternFilter = "'" + Utility.PreviousYear() + "??" + Utility.PreviousYear() + "%'";
+        previousYearPatternFilter = "'" + Utility.PreviousYear() + "??" + Utility.PreviousYear() + "%'";
     }
 
     public ReportBuilder()
@@ -46,11 +46,11 @@ public sealed class ReportBuilder
                 // filter.
                 if (period == 0)
                 {
-                    filter = yearFilter;
+                    filter = monthFilter;
                 }
                 else if (period == 1)
                 {
-                    filter = otherYearFilter;
+                    filter = previousMonthFilter;
                 }
                 else
                 {

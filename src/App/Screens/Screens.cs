@@ -309,7 +309,7 @@ namespace App.Screens
 					queue.Enqueue(child);
 				}
 			}
-			return null as T;
+			return null;
 		}
 
 		private void OnFirstButtonClick(object sender, global::System.EventArgs args)
