@@ -306,34 +306,34 @@ public sealed class Account : ReportItem
             {
                 code = (string)reader[StringTable.Get(173587916)];
             }
-            string init = (string)reader[StringTable.Get(173583217)];
+            string kind = (string)reader[StringTable.Get(173583217)];
             double sum = (double)reader[StringTable.Get(173585671)];
 
             foreach (Account balance in balanceList)
             {
                 if (balance.GetCode() == code)
                 {
-                    if (init == StringTable.Get(173583018))
+                    if (kind == StringTable.Get(173583018))
                     {
                         balance.SetIncomeSum(sum);
                     }
-                    else if (init == StringTable.Get(173582993))
+                    else if (kind == StringTable.Get(173582993))
                     {
                         balance.SetExpenseSum(sum);
                     }
-                    else if (init == StringTable.Get(173584345))
+                    else if (kind == StringTable.Get(173584345))
                     {
                         balance.SetBorrowSum(sum);
                     }
-                    else if (init == StringTable.Get(173584300))
+                    else if (kind == StringTable.Get(173584300))
                     {
                         balance.SetLendSum(sum);
                     }
-                    else if (init == StringTable.Get(173584324))
+                    else if (kind == StringTable.Get(173584324))
                     {
                         balance.SetRefundSum(sum);
                     }
-                    else if (init == StringTable.Get(173584375))
+                    else if (kind == StringTable.Get(173584375))
                     {
                         balance.SetRepaySum(sum);
                     }
@@ -481,36 +481,36 @@ public sealed class Account : ReportItem
     static public List<Account> LoadWhere(string sql)
     {
         List<Account> result = new List<Account>();
-        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(sql);
+        SQLiteDataReader reader = Database.ExecuteReader(sql);
 
-        while (sqliteDataReader.Read())
+        while (reader.Read())
         {
-            result.Add(Account.FromReader(sqliteDataReader));
+            result.Add(Account.FromReader(reader));
         }
 
-        sqliteDataReader.Close();
+        reader.Close();
         return result;
     }
 
-    static public Account FromReader(SQLiteDataReader result)
+    static public Account FromReader(SQLiteDataReader reader)
     {
-        Account balance = new Account();
-        balance.SetCode((String)result[StringTable.Get(173582751)]);
-        balance.Name = (String)result[StringTable.Get(173572761)];
-        balance.SetKind((string)result[StringTable.Get(173583217)]);
-        balance.Amount = Math.Round((Double)result[StringTable.Get(173585671)], 2);
+        Account account = new Account();
+        account.SetCode((String)reader[StringTable.Get(173582751)]);
+        account.Name = (String)reader[StringTable.Get(173572761)];
+        account.SetKind((string)reader[StringTable.Get(173583217)]);
+        account.Amount = Math.Round((Double)reader[StringTable.Get(173585671)], 2);
 
-        if (result[StringTable.Get(173572742)] is System.DBNull)
+        if (reader[StringTable.Get(173572742)] is System.DBNull)
         {
-            balance.Description = string.Empty;
+            account.Description = string.Empty;
         }
         else
         {
-            balance.Description = (String)result[StringTable.Get(173572742)];
+            account.Description = (String)reader[StringTable.Get(173572742)];
         }
-        balance.SetPosition((Int32)result[StringTable.Get(173572788)]);
+        account.SetPosition((Int32)reader[StringTable.Get(173572788)]);
 
-        return balance;
+        return account;
     }
 
     /// <summary>

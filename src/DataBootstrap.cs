@@ -217,10 +217,10 @@ public sealed class DataBootstrap
     }
 
     /// <summary>
-    /// Inserts one level of parent categories under rootCode, each followed by its children. Codes
+    /// Inserts one level of parent categories in groupCode, each followed by its children. Codes
     /// are two digits with zero padding below 10, so sequence 3 becomes "03" and 12 stays "12".
     /// </summary>
-    private static void CreateCategories(string rootCode, ref int sequence, ref int childSequence, List<string> names, Dictionary<string, List<string>> children)
+    private static void CreateCategories(string groupCode, ref int sequence, ref int childSequence, List<string> names, Dictionary<string, List<string>> children)
     {
         Category category;
         Category child;
@@ -239,7 +239,7 @@ public sealed class DataBootstrap
             }
 
             category.Name = name;
-            category.SetGroupCode(rootCode);
+            category.SetGroupCode(groupCode);
             category.Description = name;
             category.Insert();
 
@@ -264,7 +264,7 @@ public sealed class DataBootstrap
 
                 child.SetParentCode(parentCode);
                 child.Name = childName;
-                child.SetGroupCode(rootCode);
+                child.SetGroupCode(groupCode);
                 child.Description = childName;
                 child.Insert();
 

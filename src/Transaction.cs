@@ -7,7 +7,7 @@ using System.Text.RegularExpressions;
 public sealed class Transaction
 {
     // 筛选条件
-    private static string isFilter;
+    private static string lastFilter;
 
     // 账单ID
     private string id;
@@ -457,10 +457,10 @@ public sealed class Transaction
     /// <returns>账单的列表</returns>
     static public List<Transaction> LoadFiltered(string filter)
     {
-        if (Transaction.isFilter == null || Transaction.isFilter != filter)
+        if (Transaction.lastFilter == null || Transaction.lastFilter != filter)
         {
             all = null;
-            Transaction.isFilter = filter;
+            Transaction.lastFilter = filter;
         }
 
         if (all == null)
@@ -474,14 +474,14 @@ public sealed class Transaction
 
             string sql = StringTable.Get(173573268) + filter + StringTable.Get(173573894);
 
-            SQLiteDataReader sqliteDataReader = Database.ExecuteReader(sql);
+            SQLiteDataReader reader = Database.ExecuteReader(sql);
 
-            while (sqliteDataReader.Read())
+            while (reader.Read())
             {
-                result.Add(FromReader(sqliteDataReader));
+                result.Add(FromReader(reader));
             }
 
-            sqliteDataReader.Close();
+            reader.Close();
 
             all = result;
         }
@@ -570,14 +570,14 @@ public sealed class Transaction
     {
         List<string> result = new List<string>();
 
-        SQLiteDataReader sqliteDataReader = Database.ExecuteReader(StringTable.Get(173573678));
+        SQLiteDataReader reader = Database.ExecuteReader(StringTable.Get(173573678));
 
-        while (sqliteDataReader.Read())
+        while (reader.Read())
         {
-            result.Add(sqliteDataReader.GetString(0));
+            result.Add(reader.GetString(0));
         }
 
-        sqliteDataReader.Close();
+        reader.Close();
 
         return result;
     }
@@ -609,32 +609,32 @@ public sealed class Transaction
         bill.SetBorrowerText((String)reader[StringTable.Get(173587475)]);
         bill.SetMemberText((String)reader[StringTable.Get(173587939)]);
 
-        String init = (String)reader[StringTable.Get(173583217)];
-        if (init == StringTable.Get(173582993))
+        String kind = (String)reader[StringTable.Get(173583217)];
+        if (kind == StringTable.Get(173582993))
         {
             bill.type = TransactionKind.Expense;
         }
-        else if (init == StringTable.Get(173583018))
+        else if (kind == StringTable.Get(173583018))
         {
             bill.type = TransactionKind.Income;
         }
-        else if (init == StringTable.Get(173584310))
+        else if (kind == StringTable.Get(173584310))
         {
             bill.type = TransactionKind.Transfer;
         }
-        else if (init == StringTable.Get(173584300))
+        else if (kind == StringTable.Get(173584300))
         {
             bill.type = TransactionKind.Lend;
         }
-        else if (init == StringTable.Get(173584345))
+        else if (kind == StringTable.Get(173584345))
         {
             bill.type = TransactionKind.Borrow;
         }
-        else if (init == StringTable.Get(173584375))
+        else if (kind == StringTable.Get(173584375))
         {
             bill.type = TransactionKind.Repay;
         }
-        else if (init == StringTable.Get(173584324))
+        else if (kind == StringTable.Get(173584324))
         {
             bill.type = TransactionKind.Refund;
         }
