@@ -276,9 +276,7 @@ public sealed class Account : ReportItem
         // 缓存不存在
         if (allBalances == null)
         {
-            List<Account> result = LoadWhere(StringTable.Get(173572570));
-
-            allBalances = result;
+            allBalances = LoadWhere(StringTable.Get(173572570));
         }
 
         return allBalances;

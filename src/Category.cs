@@ -262,8 +262,7 @@ public sealed class Category : ReportItem
     public static List<Category> FilterByCode(string groupCode)
     {
         List<Category> rootList = GetRootItems();
-        List<Category> query = rootList.Where(o => o.GetGroupCode() == groupCode).ToList();
-        return query;
+        return rootList.Where(o => o.GetGroupCode() == groupCode).ToList();
     }
     /// <summary>
     /// 保存属性

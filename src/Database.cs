@@ -63,8 +63,7 @@ public static class Database
     {
         using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
         {
-            int result = command.ExecuteNonQuery();
-            return result;
+            return command.ExecuteNonQuery();
         }
     }
 
@@ -79,8 +78,7 @@ public static class Database
         // while its reader is open is released when the reader closes.
         using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
         {
-            SQLiteDataReader reader = command.ExecuteReader();
-            return reader;
+            return command.ExecuteReader();
         }
     }
 
@@ -104,8 +102,7 @@ public static class Database
     {
         using (SQLiteCommand command = CreateCommand(connection, strSQL, values))
         {
-            object result = command.ExecuteScalar();
-            return result;
+            return command.ExecuteScalar();
         }
     }
 

@@ -70,8 +70,7 @@ public sealed class Utility
         DateTime now = DateTime.Now;
         if (now.Month != 1)
         {
-            DateTime time2 = DateTime.Now;
-            return (((time2.Year * 100) + DateTime.Now.Month) - 1);
+            return (((DateTime.Now.Year * 100) + DateTime.Now.Month) - 1);
         }
         return (((DateTime.Now.Year - 1) * 100) + 12);
     }
@@ -96,29 +95,26 @@ public sealed class Utility
     {
         DateTime now = DateTime.Now;
         int year = now.Month != 1 ? DateTime.Now.Year : DateTime.Now.Year - 1;
-        DateTime time2 = DateTime.Now;
-        int iMonth = time2.Month == 1 ? 12 : DateTime.Now.Month - 1;
+        int month = DateTime.Now.Month == 1 ? 12 : DateTime.Now.Month - 1;
 
-        return GetDaysInMonth(year, iMonth);
+        return GetDaysInMonth(year, month);
     }
 
-    public static int GetDaysInMonth(int iYear, int iMonth)
+    public static int GetDaysInMonth(int year, int month)
     {
-        return DateTime.DaysInMonth(iYear, iMonth);
+        return DateTime.DaysInMonth(year, month);
     }
 
     public static DateTime StartOfWeek(DateTime dt)
     {
         int day = ((int)dt.DayOfWeek + 6) % 7;
-        DateTime time = dt.AddDays((double)-day);
-        return time;
+        return dt.AddDays(-day);
     }
 
     public static DateTime NextWeekStart(DateTime dt)
     {
         int day = ((int)dt.DayOfWeek + 6) % 7;
-        DateTime time = dt.AddDays((double)-day);
-        DateTime time2 = time.AddDays(7.0);
-        return time2;
+        DateTime time = dt.AddDays(-day);
+        return time.AddDays(7);
     }
 }
